@@ -1,0 +1,1587 @@
+using GameSparks.Api.Requests;
+using GameSparks.Api.Responses;
+using GameSparks.Core;
+using JsonFx.Json;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+
+public class UserManager
+{
+	public static UserManager Instance = new UserManager();
+
+	public const int ITEM_MODE_OPEN_COUNT = 1;
+
+	public const int BOSS_MODE_OPEN_COUNT = 2;
+
+	[Header("Other")]
+	private string _dataSaveKey = "SAVE_DATA_KEY_PLACEHOLDER_32CHAR";
+
+	private readonly string SAVE_PATH_DEFAULT = Application.persistentDataPath + "/data_e";
+
+	private readonly string SAVE_PATH_STAGE_CLEAR = Application.persistentDataPath + "/data_boss_e";
+
+	private readonly string SAVE_PATH_SCORE = Application.persistentDataPath + "/data_score_e";
+
+    private UserManager.DefaultData _defaultData = new UserManager.DefaultData();
+
+    private UserManager.ScoreData _scoreData = new UserManager.ScoreData();
+
+    private UserManager.BossClearData _bossClearData = new UserManager.BossClearData();
+
+	public const int DAYLY_REWARD_COUNT = 7;
+
+	private bool _gamesparksLogined;
+
+	private DailyRewardData _dailyRewardData;
+
+	private UserManager.ResultLogin _resultLogin;
+
+	private bool _init;
+
+	private bool _snsLogin;
+
+	private string _userId;
+
+	private string _gameVersion;
+
+	public string GameVersion
+	{
+		get
+		{
+			return this._gameVersion;
+		}
+	}
+
+	public DailyRewardData DailyRewardData
+	{
+		get
+		{
+			return this._dailyRewardData;
+		}
+	}
+
+	public CharacterID CurrentBallID
+	{
+		get
+		{
+			return this._defaultData.CurrentBallID;
+		}
+	}
+
+	public Dictionary<string, bool> ViewRewardDataList
+	{
+		get
+		{
+			return this._defaultData.viewRewardDataList;
+		}
+	}
+
+	public int NormalModeBestTurn
+	{
+		get
+		{
+			return (int)this._scoreData.NormalModeBestTurn;
+		}
+		set
+		{
+			if ((int)this._scoreData.NormalModeBestTurn < value)
+			{
+				this._scoreData.NormalModeBestTurn = value;
+			}
+		}
+	}
+
+	public int ItemModeBestTurn
+	{
+		get
+		{
+			return (int)this._scoreData.ItemModeBestTurn;
+		}
+		set
+		{
+			if ((int)this._scoreData.ItemModeBestTurn < value)
+			{
+				this._scoreData.ItemModeBestTurn = value;
+			}
+		}
+	}
+
+	public int NormalModeBestScore
+	{
+		get
+		{
+			return (int)this._scoreData.NormalModeBestScore;
+		}
+		set
+		{
+			if ((int)this._scoreData.NormalModeBestScore < value)
+			{
+				this._scoreData.NormalModeBestScore = value;
+			}
+		}
+	}
+
+	public int ItemModeBestScore
+	{
+		get
+		{
+			return (int)this._scoreData.ItemModeBestScore;
+		}
+		set
+		{
+			if ((int)this._scoreData.ItemModeBestScore < value)
+			{
+				this._scoreData.ItemModeBestScore = value;
+			}
+		}
+	}
+
+	public long BossModeBestScore
+	{
+		get
+		{
+			long bossClearData = 0L;
+			int num = 0;
+			int num1 = 0;
+			for (int i = 0; i < this._bossClearData.DataList.Count; i++)
+			{
+				bossClearData = bossClearData + this._bossClearData.DataList[i].Score;
+				switch (this._bossClearData.DataList[i].ClearShotCount)
+				{
+					case 1:
+					{
+						num = num + 3;
+						break;
+					}
+					case 2:
+					{
+						num = num + 2;
+						break;
+					}
+					case 3:
+					{
+						num++;
+						break;
+					}
+				}
+				BossData bossData = BossDataManager.Instance.GetBossData(this._bossClearData.DataList[i].BossNewID);
+				if (bossData != null)
+				{
+					num1 = num1 + bossData.StarCount(this._bossClearData.DataList[i].ClearShotCount);
+				}
+			}
+			bossClearData = bossClearData + (long)(num1 * 1000) + (long)(num * 1000);
+			return bossClearData;
+		}
+	}
+
+	public int BossPlayedTotalTurn
+	{
+		get
+		{
+			int bossClearData = 0;
+			for (int i = 0; i < this._bossClearData.DataList.Count; i++)
+			{
+				bossClearData = bossClearData + (int)this._bossClearData.DataList[i].ClearShotCount;
+			}
+			return bossClearData;
+		}
+	}
+
+	public bool NewItemGot
+	{
+		get
+		{
+			return (bool)this._defaultData.NewItemGot;
+		}
+	}
+
+	public bool IsPlayItemMode
+	{
+		get
+		{
+			return (bool)this._defaultData.ItemModePlay;
+		}
+	}
+
+	public bool IsSecondWeekOver
+	{
+		get
+		{
+			return (bool)this._defaultData.IsSecondWeekOver;
+		}
+	}
+
+	public int Diamond
+	{
+		get
+		{
+			return (int)this._defaultData.Diamond;
+		}
+	}
+
+	public bool IsAgree
+	{
+		get
+		{
+			if (Application.systemLanguage != SystemLanguage.Korean)
+			{
+				return true;
+			}
+			return 1 == PlayerPrefs.GetInt("Agree", 0);
+		}
+		set
+		{
+			PlayerPrefs.SetInt("Agree", 1);
+		}
+	}
+
+	public string UserID
+	{
+		get
+		{
+			return this._userId;
+		}
+	}
+
+	public UserManager()
+	{
+		this._dailyRewardData = new DailyRewardData();
+		this._dailyRewardData.DayReward = new Dictionary<int, DailyRewardData.Reward>();
+		DailyRewardData.Reward reward = new DailyRewardData.Reward();
+		reward.RewardItems.Add(ItemID.ItemA);
+		this._dailyRewardData.DayReward.Add(1, reward);
+		reward = new DailyRewardData.Reward();
+		reward.RewardItems.Add(ItemID.ItemB);
+		this._dailyRewardData.DayReward.Add(2, reward);
+		reward = new DailyRewardData.Reward();
+		reward.RewardItems.Add(ItemID.ItemA);
+		reward.RewardItems.Add(ItemID.ItemC);
+		this._dailyRewardData.DayReward.Add(3, reward);
+		reward = new DailyRewardData.Reward();
+		reward.RewardItems.Add(ItemID.ItemD);
+		reward.DiamondCount = 3;
+		this._dailyRewardData.DayReward.Add(4, reward);
+		reward = new DailyRewardData.Reward();
+		reward.RewardItems.Add(ItemID.ItemD);
+		reward.RewardItems.Add(ItemID.ItemE);
+		reward.DiamondCount = 5;
+		this._dailyRewardData.DayReward.Add(5, reward);
+		reward = new DailyRewardData.Reward();
+		reward.RewardItems.Add(ItemID.ItemC);
+		reward.RewardItems.Add(ItemID.ItemE);
+		reward.DiamondCount = 7;
+		this._dailyRewardData.DayReward.Add(6, reward);
+		reward = new DailyRewardData.Reward();
+		reward.RewardBall = CharacterID.Character_003;
+		reward.RewardItems.Add(ItemID.ItemB);
+		reward.DiamondCount = 10;
+		this._dailyRewardData.DayReward.Add(7, reward);
+		reward = new DailyRewardData.Reward();
+		reward.RewardItems.Add(ItemID.ItemB);
+		reward.RewardItems.Add(ItemID.ItemC);
+		reward.RewardItems.Add(ItemID.ItemD);
+		reward.DiamondCount = 5;
+		this._dailyRewardData.DayReward.Add(8, reward);
+		this.LoadData();
+		this.InitData();
+	}
+
+	public bool AddCharacter(CharacterID ballID, bool newMark = false)
+	{
+		bool flag = false;
+		if (0 > this._defaultData.BallList.IndexOf(ballID))
+		{
+			this._defaultData.BallList.Add(ballID);
+			flag = true;
+
+			if (!this._defaultData.NewItemGot)
+			{
+				this._defaultData.NewItemGot = newMark;
+			}
+
+		}
+		return flag;
+	}
+
+	public void AddDiamond(int diamond)
+	{
+		this._defaultData.Diamond = this._defaultData.Diamond + diamond;
+		this.SaveDefaultData();
+		if (MainSceneUI.Instance != null)
+		{
+			MainSceneUI.Instance.UpdateDiamond();
+		}
+	}
+
+	public void AddItem(ItemID itemID, int count, bool newMark)
+	{
+		if (itemID == ItemID.Diamond)
+		{
+			this.AddDiamond(count);
+			return;
+		}
+		if (this._defaultData.ItemCount.ContainsKey(itemID.ToString()))
+		{
+			DefaultData obscuredInt = this._defaultData;
+			obscuredInt.ItemCount[itemID.ToString()] = obscuredInt.ItemCount[itemID.ToString()] + count;
+		}
+		else
+		{
+			this._defaultData.ItemCount.Add(itemID.ToString(), count);
+		}
+		if (!this._defaultData.NewItemGot)
+		{
+			this._defaultData.NewItemGot = newMark;
+		}
+	}
+
+	public void AddSpecialItem(SpecialItemID specialItemID)
+	{
+		if (0 <= this._defaultData.SpecialItemList.FindIndex((SpecialItemID itemID) => specialItemID == itemID))
+		{
+			return;
+		}
+
+        this._defaultData.SpecialItemList.Add(specialItemID);
+		
+	}
+
+	public void AddStar(int star)
+	{
+		this._defaultData.AcquiredStarCount = this._defaultData.AcquiredStarCount + star;
+	}
+
+	public void AddBadge(int badge)
+	{
+		this._defaultData.AcquiredBadgeCount = this._defaultData.AcquiredBadgeCount + badge;
+	}
+
+	public void AddVideoViewData()
+	{
+		if ((int)this._defaultData.RewardViewCount == 10)
+		{
+			return;
+		}
+		int obscuredInt = (int)this._defaultData.RewardViewCount + 1;
+		if (!this._defaultData.viewRewardDataList.ContainsKey(obscuredInt.ToString()))
+		{
+			DefaultData defaultData = this._defaultData;
+			obscuredInt = (int)defaultData.RewardViewCount + 1;
+			defaultData.RewardViewCount = obscuredInt;
+			this._defaultData.viewRewardDataList.Add(this._defaultData.RewardViewCount.ToString(), false);
+			this.SaveDefaultData();
+			Debug.Log("AddVideoViewData() Call");
+		}
+	}
+
+    public bool AddStage(int stageIndex)
+    {
+		bool retVal = false;
+		if (0 > this._defaultData.haveStageList.IndexOf(stageIndex))
+        {
+			this._defaultData.haveStageList.Add(stageIndex);
+			retVal = true;
+			this.SaveDefaultData();
+		}
+		return retVal;
+	}
+
+    public bool CanPlayStage(int stageIndex)
+    {
+		int passStageIndex = stageIndex - 1;
+		// 1. 이전 스테이지가 있다. (그 스테이지를 클리어했는지 확인)
+		if(this.GetBossClearShotCount(passStageIndex) > 0)
+        {
+			return true;
+        }
+
+		// 2. 스테이지를 가지고 있다. (새로운 스테이지)
+		if (this.HasStage(stageIndex))
+		{
+			return true;
+		}
+
+		// 3. 해당 스테이지가 스테이지 A, B, C, D 의 첫번째 스테이지인 경우
+		int stageNumber = stageIndex % 1000;
+		if (stageNumber == 0x001 || stageNumber == 0x002 || stageNumber == 0x003 || stageNumber == 0x004)
+        {
+			return true;
+        }
+
+		// 4. 마지막으로 스테이지를 가지고 있지 않다 (false)
+		return false;
+    }
+
+    public bool CheckBadge(int checkBadge)
+	{
+		int num = 0;
+		int num1 = 0;
+		this.GetBadgeCountAndStarCount(ref num, ref num1);
+		return 0 <= num - checkBadge;
+	}
+
+	public bool CheckDailyReward()
+	{
+		bool flag = false;
+		this.LoadDefaultData();
+		DateTime now = DateTime.Now;
+		DateTime dateTime = now;
+		if (!string.IsNullOrEmpty(this._defaultData.CheckDailyRewardTime))
+		{
+			dateTime = Convert.ToDateTime(this._defaultData.CheckDailyRewardTime);
+			if (now.Year != dateTime.Year || now.Month != dateTime.Month || now.Day != dateTime.Day)
+			{
+				flag = true;
+			}
+		}
+		else
+		{
+			flag = true;
+		}
+		if (flag)
+		{
+			DefaultData defaultData = this._defaultData;
+			int playDay = (int)defaultData.PlayDay + 1;
+			int num1 = playDay;
+			defaultData.PlayDay = playDay;
+			playDay = num1;
+			if (7 < playDay)
+			{
+				this._defaultData.PlayDay = 1;
+				this._defaultData.IsSecondWeekOver = true;
+				playDay = 1;
+			}
+			if (playDay == 7 && this._defaultData.IsSecondWeekOver)
+			{
+				playDay = 8;
+			}
+			this._defaultData.CheckDailyRewardTime = DateTime.Now.ToString();
+			DailyRewardData.Reward reward = null;
+			if (this._dailyRewardData.DayReward.TryGetValue(playDay, out reward))
+			{
+				if (reward.RewardBall != CharacterID.None)
+				{
+					this.AddCharacter(reward.RewardBall, true);
+				}
+				for (int i = 0; i < reward.RewardItems.Count; i++)
+				{
+					this.AddItem(reward.RewardItems[i], 1, true);
+				}
+				this.AddDiamond(reward.DiamondCount);
+			}
+			this.SaveDefaultData();
+		}
+		return flag;
+	}
+
+	public void CheckDailyAdReward()
+	{
+		DateTime now = DateTime.Now;
+		DateTime dateTime = now;
+		if (!string.IsNullOrEmpty(this._defaultData.CheckDailyAdRewardTime))
+		{
+			dateTime = Convert.ToDateTime(this._defaultData.CheckDailyAdRewardTime);
+			if (now.Year != dateTime.Year || now.Month != dateTime.Month || now.Day != dateTime.Day)
+			{
+				this.InitViewRewardDataData();
+			}
+		}
+		else
+		{
+			this.InitViewRewardDataData();
+		}
+	}
+
+	public void ConfirmItemModeFirstPlay()
+	{
+		this._defaultData.ItemModePlay = true;
+		this.SaveDefaultData();
+	}
+
+	public void ConfirmNewItem()
+	{
+		this._defaultData.NewItemGot = false;
+		this.SaveDefaultData();
+	}
+
+    public bool CheckStar(int checkStar)
+	{
+		int num = 0;
+		int num1 = 0;
+		this.GetBadgeCountAndStarCount(ref num, ref num1);
+		return 0 <= num1 - checkStar;
+	}
+
+	public bool HasBall(CharacterID ballID)
+	{
+		return 0 <= this._defaultData.BallList.IndexOf(ballID);
+	}
+
+    public bool HasSpecialItem(SpecialItemID specialItemID)
+    {
+		return 0 <= this._defaultData.SpecialItemList.FindIndex((SpecialItemID itemID) => specialItemID == itemID);
+	}
+
+	public bool IsSelectedSpecialItem(SpecialItemID specialItemID)
+	{
+		return 0 <= this._defaultData.SelectedSpecialItemList.FindIndex((SpecialItemID itemID) => specialItemID == itemID);
+	}
+
+	public bool HasStage(int stageIndex)
+    {
+		return 0 <= this._defaultData.haveStageList.IndexOf(stageIndex);
+	}
+
+	public bool CheckDiamond(int diamond)
+	{
+		return 0 <= this._defaultData.Diamond - diamond;
+	}
+
+	public bool IsClearBoss(int bossID)
+	{
+		bool flag = true;
+		for (int i = 0; i < this._bossClearData.DataList.Count; i++)
+		{
+			if (this._bossClearData.DataList[i].BossNewID.Equals(bossID))
+			{
+				Debug.Log("ClearBoss:" + bossID);
+				return true;
+			}
+		}
+		return false;
+	}
+
+    
+
+    public bool IsSelectedItem(ItemID itemID)
+	{
+		return 0 <= this._defaultData.SelectedItem.IndexOf(itemID);
+	}
+
+    public bool IsBossModeBuy(ModeType bossMode)
+	{
+		return this._defaultData.BossBuyAndPlay.ContainsKey(bossMode.ToString());
+	}
+
+	public void SetBossModeBuy(ModeType bossMode)
+	{
+		if (!this.IsBossModeBuy(bossMode))
+		{
+			this._defaultData.BossBuyAndPlay.Add(bossMode.ToString(), false);
+		}
+	}
+
+	public void GotBossD50Stage()
+	{
+		this._defaultData.BossDStage50Check = true;
+	}
+
+	public bool HasBossD50Stage()
+	{
+		return (bool)this._defaultData.BossDStage50Check;
+	}
+
+    public bool IsBossModePlayed(ModeType bossMode)
+	{
+		bool flag = false;
+		this._defaultData.BossBuyAndPlay.TryGetValue(bossMode.ToString(), out flag);
+		return flag;
+	}
+
+	public void ClearBoss(int bossID, int clearTime, int clearShotCount, long score)
+	{
+		bool flag = true;
+		for (int i = 0; i < this._bossClearData.DataList.Count; i++)
+		{
+			if (this._bossClearData.DataList[i].BossNewID.Equals(bossID))
+			{
+				BossData bossDatum = BossDataManager.Instance.GetBossData(bossID);
+				if (!UserManager.Instance.HasBossD50Stage() && bossDatum.Type.Equals("D") && bossDatum.Number == 21)
+				{
+					UserManager.Instance.GotBossD50Stage();
+				}
+				if (bossDatum.Number == 100)
+				{
+					string type = bossDatum.Type;
+					if (type == "A")
+					{
+						this.SetBossModeBuy(ModeType.BossB);
+					}
+					else if (type == "B")
+					{
+						this.SetBossModeBuy(ModeType.BossC);
+					}
+				}
+				flag = false;
+				if (0 < clearTime && (this._bossClearData.DataList[i].ClearTime > clearTime || 0 >= this._bossClearData.DataList[i].ClearTime))
+				{
+					this._bossClearData.DataList[i].ClearTime = clearTime;
+				}
+				if (this._bossClearData.DataList[i].Score < score)
+				{
+					this._bossClearData.DataList[i].Score = score;
+				}
+				if (0 < clearShotCount && (this._bossClearData.DataList[i].ClearShotCount > clearShotCount || 0 >= this._bossClearData.DataList[i].ClearShotCount))
+				{
+					this._bossClearData.DataList[i].ClearShotCount = clearShotCount;
+				}
+				break;
+			}
+		}
+		if (flag)
+		{
+			this._bossClearData.DataList.Add(new UserManager.BossClearData.BossStageData()
+			{
+				BossNewID = bossID,
+				ClearTime = clearTime,
+				ClearShotCount = clearShotCount,
+				Score = score
+			});
+		}
+	}
+
+	public bool CheckFacebookReward()
+	{
+		return true;
+	}
+
+    public System.Collections.IEnumerator SelectedItemEnumerator()
+	{
+		return this._defaultData.SelectedItem.GetEnumerator();
+	}
+
+	public void GetBadgeCountAndStarCount(ref int badgeCount, ref int starCount)
+	{
+        for (ModeType i = ModeType.BossA; (int)i <= 12; i++)
+        {
+			IEnumerator enumerator = BossDataManager.Instance.GetBossEnumerator(i);
+			if (enumerator == null)
+			{
+				break;
+			}
+			while (enumerator.MoveNext())
+			{
+				BossData current = enumerator.Current as BossData;
+				if (current != null)
+				{
+					int bossClearShotCount = this.GetBossClearShotCount(current.BossID);
+					switch (bossClearShotCount)
+					{
+						case 1:
+						{
+							badgeCount = badgeCount + 3;
+							break;
+						}
+						case 2:
+						{
+							badgeCount = badgeCount + 2;
+							break;
+						}
+						case 3:
+						{
+							badgeCount++;
+							break;
+						}
+					}
+					starCount = starCount + current.StarCount(bossClearShotCount);
+				}
+			}
+		}
+		badgeCount = badgeCount - (int)this._defaultData.UsedBadgeCount;
+		starCount = starCount - (int)this._defaultData.UsedStarCount;
+		badgeCount = badgeCount + (int)this._defaultData.AcquiredBadgeCount;
+		starCount = starCount + (int)this._defaultData.AcquiredStarCount;
+	}
+
+	public int GetBossClearStageCount(ModeType bossType)
+	{
+		int num = 0;
+		BossData nullable = null;
+		for (int i = 0; i < this._bossClearData.DataList.Count; i++)
+		{
+			if (0 >= this._bossClearData.DataList[i].ClearShotCount)
+			{
+				continue;
+			}
+			nullable = BossDataManager.Instance.GetBossData(this._bossClearData.DataList[i].BossNewID);
+			if (nullable != null)
+			{
+				ModeType modeType = (ModeType)Enum.Parse(typeof(ModeType), string.Concat("Boss", nullable.Type));
+				if (modeType == bossType)
+				{
+					num++;
+				}
+			}
+		}
+		return num;
+	}
+
+	public int GetBossClearShotCount(int bossID)
+	{
+		int clearShotCount = 0;
+		for (int i = 0; i < this._bossClearData.DataList.Count; i++)
+		{
+			if (this._bossClearData.DataList[i].BossNewID.Equals(bossID))
+			{
+				clearShotCount = (int)this._bossClearData.DataList[i].ClearShotCount;
+				break;
+			}
+		}
+		return clearShotCount;
+	}
+
+	public int GetBossClearTime(int bossID)
+	{
+		int clearTime = -1;
+		for (int i = 0; i < this._bossClearData.DataList.Count; i++)
+		{
+			if (this._bossClearData.DataList[i].BossNewID.Equals(bossID))
+			{
+				clearTime = (int)this._bossClearData.DataList[i].ClearTime;
+				break;
+			}
+		}
+		return clearTime;
+	}
+
+	public long GetBossScore(int bossID)
+	{
+		long score = 0L;
+		for (int i = 0; i < this._bossClearData.DataList.Count; i++)
+		{
+			if (this._bossClearData.DataList[i].BossNewID.Equals(bossID))
+			{
+				score = this._bossClearData.DataList[i].Score;
+				break;
+			}
+		}
+		return score;
+	}
+	public int GetItemCount(ItemID itemID)
+	{
+		int num = 0;
+		this._defaultData.ItemCount.TryGetValue(itemID.ToString(), out num);
+		return num;
+	}
+
+	public int GetPlayDay()
+	{
+		return this._defaultData.PlayDay;
+	}
+
+	public void Init(long gameVersion, UserManager.ResultLogin resultLogin)
+	{
+		if (this._init)
+		{
+			resultLogin(true, false);
+			return;
+		}
+		this._init = true;
+		this._resultLogin = resultLogin;
+		this._gameVersion = gameVersion.ToString();
+		AndroidNativeUtility.OnAndroidIdLoaded += OnAndroidIdLoaded;
+		SA.Common.Pattern.Singleton<AndroidNativeUtility>.Instance.LoadAndroidId();
+		this._resultLogin(true, false);
+	}
+
+	public void SnsLogin()
+	{
+		if (this._snsLogin)
+		{
+			return;
+		}
+		this._snsLogin = true;
+	}
+
+	private void SnsLoginResult(bool succeed)
+	{
+	}
+
+	private void OnAndroidIdLoaded(string id)
+	{
+		Debug.Log(string.Concat("OnAndroidIdLoaded() => UserID: ", id));
+		AndroidNativeUtility.OnAndroidIdLoaded -= OnAndroidIdLoaded;
+		this._userId = id;
+	}
+	public bool IsRewardAdItem(string itemIdx)
+	{
+		if (!this._defaultData.viewRewardDataList.ContainsKey(itemIdx))
+		{
+			return false;
+		}
+		if (this._defaultData.viewRewardDataList[itemIdx])
+		{
+			return false;
+		}
+		return true;
+	}
+
+	public void GainRewardAdItem(string itemIdx)
+	{
+		if (!this._defaultData.viewRewardDataList.ContainsKey(itemIdx))
+		{
+			return;
+		}
+		this._defaultData.viewRewardDataList[itemIdx] = true;
+	}
+
+    public void InitViewRewardDataData()
+	{
+		this._defaultData.viewRewardDataList.Clear();
+		DateTime nowDate = DateTime.Now;
+
+		DateTime dateTime = new DateTime(nowDate.Year, nowDate.Month, nowDate.Day, 0, 0, 0);
+		this._defaultData.CheckDailyAdRewardTime = dateTime.ToString();
+		SaveDefaultData();
+
+		Debug.Log("InitViewRewardDataData() Call");
+	}
+
+    public void LoadData()
+	{
+		this.LoadDefaultData();
+		try
+		{
+			string str = File.ReadAllText(this.SAVE_PATH_SCORE);
+			str = Encrypt.AESDecrypt256(str, this._dataSaveKey);
+			this._scoreData = JsonReader.Deserialize<UserManager.ScoreData>(str);
+		}
+		catch (Exception exception1)
+		{
+			Exception ex = exception1;
+			Debug.Log(string.Concat("<color=green>", ex, "</color>"));
+		}
+		try
+		{
+			string str1 = File.ReadAllText(this.SAVE_PATH_STAGE_CLEAR);
+			str1 = Encrypt.AESDecrypt256(str1, this._dataSaveKey);
+			this._bossClearData = JsonReader.Deserialize<UserManager.BossClearData>(str1);
+		}
+		catch (Exception exception3)
+		{
+			Exception ex = exception3;
+			Debug.Log(string.Concat("<color=green>", ex, "</color>"));
+		}
+	}
+
+	private void LoadDefaultData()
+	{
+		try
+		{
+			string str = File.ReadAllText(this.SAVE_PATH_DEFAULT);
+			str = Encrypt.AESDecrypt256(str, this._dataSaveKey);
+			this._defaultData = JsonReader.Deserialize<UserManager.DefaultData>(str);
+		}
+		catch (Exception exception1)
+		{
+			Exception ex = exception1;
+			Debug.Log(string.Concat("<color=green>", ex, "</color>"));
+		}
+		this.InitData();
+	}
+
+	public void OverwriteData(string loadData)
+	{
+		string str = Encrypt.AESDecrypt256(loadData, this._dataSaveKey);
+		string[] strArrays = str.Split(new char[] { '#' });
+		this._defaultData = JsonReader.Deserialize<UserManager.DefaultData>(strArrays[0]);
+		this._scoreData = JsonReader.Deserialize<UserManager.ScoreData>(strArrays[1]);
+		this._bossClearData = JsonReader.Deserialize<UserManager.BossClearData>(strArrays[2]);
+		this.SaveData();
+	}
+
+	public void RemoveData()
+	{
+		try
+		{
+			File.Delete(this.SAVE_PATH_DEFAULT);
+			File.Delete(this.SAVE_PATH_SCORE);
+			File.Delete(this.SAVE_PATH_STAGE_CLEAR);
+			this._defaultData = new UserManager.DefaultData();
+			this._scoreData = new UserManager.ScoreData();
+			this._bossClearData = new UserManager.BossClearData();
+			this.InitData();
+		}
+		catch (Exception exception1)
+		{
+			Exception ex = exception1;
+			Debug.Log(string.Concat("<color=green>", ex, "</color>"));
+		}
+	}
+
+	private void InitData()
+	{
+		if (this._defaultData.SelectedItem.Count == 0)
+		{
+			this._defaultData.SelectedItem.Add(ItemID.ItemA);
+			this._defaultData.SelectedItem.Add(ItemID.ItemB);
+			this._defaultData.SelectedItem.Add(ItemID.ItemC);
+			this._defaultData.SelectedItem.Add(ItemID.ItemD);
+		}
+
+        if (this._defaultData.BallList.Count == 0)
+		{
+			this._defaultData.BallList.Add(CharacterID.Character_000);
+		}
+		else if (0 > this._defaultData.BallList.IndexOf(CharacterID.Character_000))
+		{
+			this._defaultData.BallList.Add(CharacterID.Character_000);
+			this.SaveDefaultData();
+		}
+		if (this._defaultData.ItemCount.Count == 0)
+		{
+			this._defaultData.ItemCount.Add(ItemID.ItemA.ToString(), 0);
+			this._defaultData.ItemCount.Add(ItemID.ItemB.ToString(), 0);
+			this._defaultData.ItemCount.Add(ItemID.ItemC.ToString(), 0);
+			this._defaultData.ItemCount.Add(ItemID.ItemD.ToString(), 0);
+		}
+
+		if (this._defaultData.haveStageList.Count == 0)
+        {
+			this._defaultData.haveStageList.Add(2001);
+			this._defaultData.haveStageList.Add(2002);
+			this._defaultData.haveStageList.Add(2003);
+			this._defaultData.haveStageList.Add(2004);
+			this._defaultData.haveStageList.Add(3001);
+			this._defaultData.haveStageList.Add(3002);
+			this._defaultData.haveStageList.Add(3003);
+			this._defaultData.haveStageList.Add(3004);
+			this._defaultData.haveStageList.Add(4001);
+			this._defaultData.haveStageList.Add(4002);
+			this._defaultData.haveStageList.Add(4003);
+			this._defaultData.haveStageList.Add(4004);
+			this._defaultData.haveStageList.Add(5001);
+			this._defaultData.haveStageList.Add(5002);
+			this._defaultData.haveStageList.Add(5003);
+			this._defaultData.haveStageList.Add(5004);
+			this._defaultData.haveStageList.Add(1001);
+		}
+
+	}
+
+	public void LoginGameSpark(UserManager.LoginGameSparksDelegate loginGameSparksDelegate)
+	{
+		Debug.Log("LoginGameSpark");
+		string str = PlayerPrefs.GetString("checkName", string.Empty);
+		if (string.IsNullOrEmpty(str))
+		{
+			this.RegistGameSpark(this.UserID, (bool succeed, string deviceUserId) => {
+				if (!succeed)
+				{
+					loginGameSparksDelegate(false);
+					return;
+				}
+				(new AuthenticationRequest()).SetPassword(string.Concat(deviceUserId, "pw")).SetUserName(deviceUserId).Send((AuthenticationResponse response) => {
+					if (response.HasErrors)
+					{
+						loginGameSparksDelegate(false);
+					}
+					else
+					{
+						loginGameSparksDelegate(true);
+					}
+				});
+			});
+			return;
+		}
+		(new AuthenticationRequest()).SetPassword(string.Concat(str, "pw")).SetUserName(str).Send((AuthenticationResponse response) => {
+			if (response.HasErrors)
+			{
+				loginGameSparksDelegate(false);
+			}
+			else
+			{
+				loginGameSparksDelegate(true);
+			}
+		});
+	}
+
+	private void RegistGameSpark(string deviceUserId, UserManager.RegistGameSparksDelegate registGameSparks)
+	{
+		(new RegistrationRequest()).SetDisplayName(deviceUserId).SetPassword(string.Concat(deviceUserId, "pw")).SetUserName(deviceUserId).Send((RegistrationResponse response) => {
+			if (!response.HasErrors)
+			{
+				PlayerPrefs.SetString("checkName", deviceUserId);
+				registGameSparks(true, deviceUserId);
+			}
+			else
+			{
+				string empty = string.Empty;
+				if (response.Errors.ContainsKey("USERNAME"))
+				{
+					empty = response.Errors.GetString("USERNAME");
+				}
+                if (empty.Equals("TAKEN"))
+				{
+					PlayerPrefs.SetString("checkName", deviceUserId);
+					registGameSparks(true, deviceUserId);
+					return;
+				}
+				registGameSparks(false, string.Empty);
+			}
+		});
+	}
+
+    public void SaveData()
+	{
+		this.SaveDefaultData();
+		this.SaveScoreData();
+		this.SaveStageClearData();
+	}
+
+	public void SaveDefaultData()
+	{
+		try
+		{
+			string str = JsonWriter.Serialize(this._defaultData);
+			string str1 = Encrypt.AESEncrypt256(str, this._dataSaveKey);
+			File.WriteAllText(this.SAVE_PATH_DEFAULT, str1);
+		}
+		catch (Exception exception1)
+		{
+			Debug.Log(string.Concat("<color=green>", exception1, "</color>"));
+		}
+	}
+
+	public void SaveScoreData()
+	{
+		try
+		{
+			string str = JsonWriter.Serialize(this._scoreData);
+			string str1 = Encrypt.AESEncrypt256(str, this._dataSaveKey);
+			File.WriteAllText(this.SAVE_PATH_SCORE, str1);
+		}
+		catch (Exception exception1)
+		{
+			Exception ex = exception1;
+			Debug.Log(string.Concat("<color=green>", ex, "</color>"));
+		}
+		if (null != GoogleManager.Instance)
+		{
+			GoogleManager.Instance.SubmitScore();
+			GoogleManager.Instance.UnlockAchievement();
+		}
+	}
+
+	public void SaveStageClearData()
+	{
+		try
+		{
+			string str = JsonWriter.Serialize(this._bossClearData);
+			string str1 = Encrypt.AESEncrypt256(str, this._dataSaveKey);
+			File.WriteAllText(this.SAVE_PATH_STAGE_CLEAR, str1);
+		}
+		catch (Exception exception1)
+		{
+			Exception ex = exception1;
+			Debug.Log(string.Concat("<color=green>", ex, "</color>"));
+		}
+	}
+
+	public string GetSaveData()
+	{
+		string str = null;
+		this.SaveData();
+		string str1 = JsonWriter.Serialize(this._defaultData);
+		string str2 = JsonWriter.Serialize(this._scoreData);
+		string str3 = JsonWriter.Serialize(this._bossClearData);
+		str = string.Concat(new string[] { str1, "#", str2, "#", str3 });
+		return Encrypt.AESEncrypt256(str, this._dataSaveKey);
+	}
+
+	public void SelectItem(ItemID itemID)
+	{
+		if (0 > this._defaultData.SelectedItem.IndexOf(itemID))
+		{
+			this._defaultData.SelectedItem.Add(itemID);
+            this._defaultData.SelectedItem.RemoveAt(0);
+			ItemData data = ItemDataManager.Instance.GetData(itemID);
+			if (data != null)
+			{
+				AnalyticsManager.Instance.SendEvent("선택한 아이템", data.Name);
+			}
+		}
+	}
+
+    public bool SelectSpecialItem(SpecialItemID specialItemID, bool forceSelect = false)
+    {
+		if (this.HasSpecialItem(specialItemID))
+        {
+			if (this.IsSelectedSpecialItem(specialItemID))
+			{
+				if (forceSelect == false)
+                {
+					this._defaultData.SelectedSpecialItemList.Remove(specialItemID);
+					return false;
+				}
+				// 선택 되어 있지만 강제로 선택함...
+				return true;
+			}
+			this._defaultData.SelectedSpecialItemList.Add(specialItemID);
+			return true;
+        }
+		return false;
+	}
+
+	public bool SelectBall(CharacterID ballID)
+	{
+		if (0 > this._defaultData.BallList.IndexOf(ballID))
+		{
+			return false;
+		}
+		this._defaultData.CurrentBallID = ballID;
+		CharacterData data = CharacterDataManager.Instance.GetData(ballID);
+		if (data != null)
+		{
+			AnalyticsManager.Instance.SendEvent("선택한 공", data.Name);
+		}
+		return true;
+	}
+
+	public void SetBossModePlayed(ModeType bossMode)
+	{
+		if (this.IsBossModeBuy(bossMode))
+		{
+			this._defaultData.BossBuyAndPlay[bossMode.ToString()] = true;
+		}
+	}
+
+	public void SetFacebookReward()
+	{
+		if (this._defaultData.CheckFacebookReward)
+		{
+			return;
+		}
+		this._defaultData.CheckFacebookReward = true;
+		this.AddDiamond(5);
+		this.SaveDefaultData();
+	}
+
+	public void SetVideoViewData(string viewIdx, bool reward)
+	{
+		if (this._defaultData.viewRewardDataList.Count == 0)
+		{
+			return;
+		}
+		if (this._defaultData.viewRewardDataList.ContainsKey(viewIdx))
+		{
+			this._defaultData.viewRewardDataList[viewIdx] = reward;
+			this.SaveDefaultData();
+			Debug.Log("SetVideoViewData() Call");
+		}
+	}
+
+	public void UpdateBossScore(int bossID, long score)
+	{
+		bool flag = true;
+		for (int i = 0; i < this._bossClearData.DataList.Count; i++)
+		{
+			if (this._bossClearData.DataList[i].BossNewID.Equals(bossID))
+			{
+				flag = false;
+				if (this._bossClearData.DataList[i].Score < score)
+				{
+					this._bossClearData.DataList[i].Score = score;
+				}
+				break;
+			}
+		}
+		if (flag)
+		{
+			this._bossClearData.DataList.Add(new UserManager.BossClearData.BossStageData()
+			{
+				BossNewID = bossID,
+				ClearTime = 0,
+				ClearShotCount = 0,
+				Score = score
+			});
+		}
+	}
+
+	public bool UseBadge(int badge)
+	{
+		bool flag = false;
+		if (this.CheckBadge(badge))
+		{
+            this._defaultData.UsedBadgeCount += badge;
+			this.SaveDefaultData();
+		}
+		return flag;
+	}
+
+	public bool UseDiamond(int diamond)
+	{
+		bool flag = false;
+		if (this.CheckDiamond(diamond))
+		{
+			this._defaultData.Diamond = this._defaultData.Diamond - diamond;
+			if (MainSceneUI.Instance != null)
+			{
+				MainSceneUI.Instance.UpdateDiamond();
+			}
+		}
+		return flag;
+	}
+
+	public bool UseStar(int star)
+	{
+		bool flag = false;
+		if (this.CheckStar(star))
+		{
+			this._defaultData.UsedStarCount += star;
+			this.SaveDefaultData();
+		}
+		return flag;
+	}
+
+    public void UseItem(ItemID itemID)
+	{
+		if (this._defaultData.ItemCount.ContainsKey(itemID.ToString()) && 0 < this._defaultData.ItemCount[itemID.ToString()])
+		{
+			this._defaultData.ItemCount[itemID.ToString()]--;
+		}
+	}
+
+	public delegate void LoginGameSparksDelegate(bool succeed);
+
+	private delegate void RegistGameSparksDelegate(bool succeed, string deviceUserId);
+
+	public delegate void ResultLogin(bool loginSucceed, bool forceUpdate);
+
+	public class DefaultData
+	{
+		public bool CheckFacebookReward;
+
+		public CharacterID CurrentBallID = CharacterID.Character_000;
+
+		private CodeStage.AntiCheat.ObscuredTypes.ObscuredInt _diamond = 50;
+
+		private CodeStage.AntiCheat.ObscuredTypes.ObscuredBool _newItemGot = false;
+
+		private CodeStage.AntiCheat.ObscuredTypes.ObscuredBool _itemModePlay = false;
+
+		private CodeStage.AntiCheat.ObscuredTypes.ObscuredInt _playDay = 0;
+
+		private CodeStage.AntiCheat.ObscuredTypes.ObscuredBool _isSecondWeekOver = false;
+
+		private CodeStage.AntiCheat.ObscuredTypes.ObscuredString _checkDailyRewardTime = string.Empty;
+
+        private CodeStage.AntiCheat.ObscuredTypes.ObscuredInt _usedBadgeCount = 0;
+
+		private CodeStage.AntiCheat.ObscuredTypes.ObscuredInt _usedStarCount = 0;
+
+		private CodeStage.AntiCheat.ObscuredTypes.ObscuredInt _acquiredBadgeCount = 0;
+
+		private CodeStage.AntiCheat.ObscuredTypes.ObscuredInt _acquiredStarCount = 0;
+
+		private CodeStage.AntiCheat.ObscuredTypes.ObscuredBool _bossDStage50Check = false;
+
+		private CodeStage.AntiCheat.ObscuredTypes.ObscuredString _checkDailyAdRewardTime = string.Empty;
+
+		private CodeStage.AntiCheat.ObscuredTypes.ObscuredInt _rewardViewCount = 0;
+
+		public Dictionary<string, bool> viewRewardDataList = new Dictionary<string, bool>();
+
+		public Dictionary<string, bool> BossBuyAndPlay = new Dictionary<string, bool>();
+
+        public Dictionary<string, int> ItemCount = new Dictionary<string, int>();
+
+		public List<CharacterID> BallList = new List<CharacterID>();
+
+		public List<ItemID> SelectedItem = new List<ItemID>();
+
+		public List<SpecialItemID> SpecialItemList = new List<SpecialItemID>();
+
+        public List<SpecialItemID> SelectedSpecialItemList = new List<SpecialItemID>();
+
+        // 스테이지 가지고 있는 ID 리스트
+        public List<int> haveStageList = new List<int>();
+
+		public int Diamond
+		{
+			get
+			{
+				return (int)this._diamond;
+			}
+			set
+			{
+				this._diamond = value;
+			}
+		}
+
+		public bool NewItemGot
+		{
+			get
+			{
+				return (bool)this._newItemGot;
+			}
+			set
+			{
+				this._newItemGot = value;
+			}
+		}
+
+		public bool ItemModePlay
+		{
+			get
+			{
+				return (bool)this._itemModePlay;
+			}
+			set
+			{
+				this._itemModePlay = value;
+			}
+		}
+
+		public int PlayDay
+		{
+			get
+			{
+				return (int)this._playDay;
+			}
+			set
+			{
+				this._playDay = value;
+			}
+		}
+
+		public bool IsSecondWeekOver
+		{
+			get
+			{
+				return (bool)this._isSecondWeekOver;
+			}
+			set
+			{
+				this._isSecondWeekOver = value;
+			}
+		}
+
+		public string CheckDailyRewardTime
+		{
+			get
+			{
+				return (string)this._checkDailyRewardTime;
+			}
+			set
+			{
+				this._checkDailyRewardTime = value;
+			}
+		}
+
+		public int UsedBadgeCount
+		{
+			get
+			{
+				return (int)this._usedBadgeCount;
+			}
+			set
+			{
+				this._usedBadgeCount = value;
+			}
+		}
+
+		public int UsedStarCount
+		{
+			get
+			{
+				return (int)this._usedStarCount;
+			}
+			set
+			{
+				this._usedStarCount = value;
+			}
+		}
+
+		public int AcquiredBadgeCount
+		{
+			get
+			{
+				return (int)this._acquiredBadgeCount;
+			}
+			set
+			{
+				this._acquiredBadgeCount = value;
+			}
+		}
+
+		public int AcquiredStarCount
+		{
+			get
+			{
+				return (int)this._acquiredStarCount;
+			}
+			set
+			{
+				this._acquiredStarCount = value;
+			}
+		}
+
+		public bool BossDStage50Check
+		{
+			get
+			{
+				return (bool)this._bossDStage50Check;
+			}
+			set
+			{
+				this._bossDStage50Check = value;
+			}
+		}
+
+		public string CheckDailyAdRewardTime
+		{
+			get
+			{
+				return (string)this._checkDailyAdRewardTime;
+			}
+			set
+			{
+				this._checkDailyAdRewardTime = value;
+			}
+		}
+
+		public int RewardViewCount
+		{
+			get
+			{
+				return (int)this._rewardViewCount;
+			}
+			set
+			{
+				this._rewardViewCount = value;
+			}
+		}
+	}
+
+	public class ScoreData
+	{
+		private CodeStage.AntiCheat.ObscuredTypes.ObscuredInt _normalModeBestScore = 1;
+
+		private CodeStage.AntiCheat.ObscuredTypes.ObscuredInt _itemModeBestScore = 1;
+
+		private CodeStage.AntiCheat.ObscuredTypes.ObscuredInt _normalModeBestTurn = 1;
+
+		private CodeStage.AntiCheat.ObscuredTypes.ObscuredInt _itemModeBestTurn = 1;
+
+		public int NormalModeBestScore
+		{
+			get
+			{
+				return (int)this._normalModeBestScore;
+			}
+			set
+			{
+				this._normalModeBestScore = value;
+			}
+		}
+
+		public int ItemModeBestScore
+		{
+			get
+			{
+				return (int)this._itemModeBestScore;
+			}
+			set
+			{
+				this._itemModeBestScore = value;
+			}
+		}
+
+		public int NormalModeBestTurn
+		{
+			get
+			{
+				return (int)this._normalModeBestTurn;
+			}
+			set
+			{
+				this._normalModeBestTurn = value;
+			}
+		}
+
+		public int ItemModeBestTurn
+		{
+			get
+			{
+				return (int)this._itemModeBestTurn;
+			}
+			set
+			{
+				this._itemModeBestTurn = value;
+			}
+		}
+	}
+
+	public class BossClearData
+	{
+		public List<UserManager.BossClearData.BossStageData> DataList = new List<UserManager.BossClearData.BossStageData>();
+
+		public class BossStageData
+		{
+			private CodeStage.AntiCheat.ObscuredTypes.ObscuredInt _bossNewID;
+
+			private CodeStage.AntiCheat.ObscuredTypes.ObscuredInt _clearTime = 0;
+
+			private CodeStage.AntiCheat.ObscuredTypes.ObscuredInt _clearShotCount = 0;
+
+            private CodeStage.AntiCheat.ObscuredTypes.ObscuredLong _score = 0L;
+
+			public int BossNewID
+			{
+				get
+				{
+					return (int)this._bossNewID;
+				}
+				set
+				{
+					this._bossNewID = value;
+				}
+			}
+
+			public int ClearTime
+			{
+				get
+				{
+					return (int)this._clearTime;
+				}
+				set
+				{
+					this._clearTime = value;
+				}
+			}
+
+			public int ClearShotCount
+			{
+				get
+				{
+					return (int)this._clearShotCount;
+				}
+				set
+				{
+					this._clearShotCount = value;
+				}
+			}
+
+			public long Score
+			{
+				get
+				{
+					return (long)this._score;
+				}
+				set
+                {
+                    this._score = value;
+				}
+			}
+
+			public BossStageData()
+			{
+			}
+		}
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class ShotBaseLine : MonoBehaviour
+{
+    public virtual void UpdateLine()
+    {
+    }
+}

@@ -1,0 +1,50 @@
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// 세로 브릭 부서짐 별도처리
+/// </summary>
+public class BrickVerticalBoom : BrickBossGage 
+{
+	protected override void AwakeImpl()
+	{
+		base.AwakeImpl();
+	}
+    
+	/// <summary>
+	/// 브릭 종류 파괴 
+	/// </summary>
+	public override void RemoveBrick()
+	{
+		if (null != hpText)
+		{
+			Destroy(hpText.gameObject);
+		}
+
+		if (_isRemove)
+			return;
+
+		Singleton<SoundManager>.Instance.PlayFX(SoundManager.FX.FX_Line_Booming);
+
+		_isRemove = true;
+		MessageManager.Instance.Send(MessageID.Play_Brick_Remove, this, MessageID.Play_Brick_Remove);
+		MessageManager.Instance.Send(MessageID.Play_Effect_Vertical_Boom, this, transform.position.x);
+		MessageManager.Instance.Send(MessageID.Play_Brick_Check_Boom, this, transform.position);
+
+		StartCoroutine(Remove());
+	}
+
+	private IEnumerator Remove()
+	{
+		var spriteRenderers = GetComponentsInChildren<SpriteRenderer>(true);
+		for (int i = 0; i < spriteRenderers.Length; i++)
+		{
+			spriteRenderers[i].enabled = false;
+		}
+
+		yield return null;
+		yield return new WaitForSeconds(0.2f);
+
+		gameObject.SetActive(false);
+	}
+}
