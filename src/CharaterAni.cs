@@ -9,6 +9,7 @@ public class CharaterAni : MonoBehaviour
     private Vector2 ChangePos;
     public float delayTime = 0.06f;
     public static int AniType;
+    public enum CAC_TYPE { IDLE = 0, LEFT_RIGHT = 1, UP_DOWN = 2, RELOAD = 3 }
 
     void Start()
     {

@@ -28,10 +28,10 @@ public class MessageManager
         }
     }
 
-    public void Send(MessageID msgId, object sender, object args)
+    public void Send(MessageID message, object sender = null, object args = null)
     {
         MessageDelegate del = null;
-        if (_eventDic.TryGetValue(msgId, out del))
+        if (_eventDic.TryGetValue(message, out del))
         {
             if (del != null)
                 del(sender, args);

@@ -998,7 +998,7 @@ public class BrickController : MonoBehaviour
         {
             for (int brickIndex = 0; brickIndex < _bricks[lineIndex].Count; brickIndex++)
             {
-                _bricks[lineIndex][brickIndex].DestroyBrick(delay: destroyDelay);
+                _bricks[lineIndex][brickIndex].DestroyBrick(false, destroyDelay);
             }
 
             StartCoroutine(PlayBricksDestroySoundEffect(destroyDelay));
@@ -1014,7 +1014,7 @@ public class BrickController : MonoBehaviour
     {
         yield return new WaitForSeconds(delay);
 
-        Singleton<SoundManager>.Instance.PlayFX(clip: SoundManager.FX.FX_PlusBall);
+        Singleton<SoundManager>.Instance.PlayFX(fx: SoundManager.FX.FX_PlusBall);
     }
 
     /// <summary>

@@ -317,7 +317,7 @@ public class UserManager
 		}
 	}
 
-	public void AddItem(ItemID itemID, int count, bool newMark)
+	public void AddItem(ItemID itemID, int count, bool newMark = false)
 	{
 		if (itemID == ItemID.Diamond)
 		{

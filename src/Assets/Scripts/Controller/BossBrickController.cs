@@ -42,6 +42,7 @@ public class BossBrickController : Singleton<BossBrickController>
         var active = true;
 
         if (ModeType.None == (ModeType)TempDataManager.Instance.GetData(TempDataManager.Key.Mode) || 
+            ModeType.Normal == (ModeType)TempDataManager.Instance.GetData(TempDataManager.Key.Mode) ||
             ModeType.Item == (ModeType)TempDataManager.Instance.GetData(TempDataManager.Key.Mode))
         {
             active = false;

@@ -31,7 +31,7 @@ public class BrickFactory : MonoBehaviour
 	/// <summary>
 	/// 브릭 종류 회수
 	/// </summary>
-	public void Despawn(BrickBase brickObject, float dealy)
+	public void Despawn(BrickBase brickObject, float dealy = 0f)
 	{
 		_brickSpawnPool.Despawn(brickObject.transform, dealy);
 	}

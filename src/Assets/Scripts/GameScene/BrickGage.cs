@@ -126,6 +126,11 @@ public class BrickGage : BrickBase {
 
 	protected override void OnEnableImpl()
 	{
+		if (null != hpText)
+		{
+			Destroy(hpText.gameObject);
+			hpText = null;
+		}
 		if (null != Gage)
 		{
 			Gage.localScale = _baseGageScale;
@@ -249,6 +254,7 @@ public class BrickGage : BrickBase {
 						else
 						{
                             hpText = UIFactoryManager.Instance.CreateHpText(transform.position).GetComponent<Text>();
+							hpText.transform.SetParent(transform, true);
 						}
 						if (hpText != null)
 						{

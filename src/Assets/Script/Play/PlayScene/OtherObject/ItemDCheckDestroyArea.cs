@@ -10,7 +10,7 @@ public class ItemCCheckDestroyArea : MonoBehaviour
     {
         if (col.tag.Equals("Brick"))
         {
-            col.GetComponent<BrickBase>().DestroyBrick();
+            col.GetComponent<BrickBase>().DestroyBrick(true);
 
             if (false == _disable)
             {

@@ -1,0 +1,7 @@
+public enum MoneyType
+{
+	None = 0,
+	Diamond,
+	Badge,
+	Star
+}

@@ -1,0 +1,8 @@
+public enum SpecialItemID
+{
+	Guide,
+	Wall,
+	Brick,
+	ItemPack1,
+	ItemPack2
+}

@@ -1,0 +1,118 @@
+// Stand-in for UnityEngine's Application, QualitySettings, Debug and PlayerPrefs (no Unity here).
+using System.Collections.Generic;
+using System.IO;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace UnityEngine
+{
+	public enum SystemLanguage
+	{
+		Chinese, English, French, German, Italian, Japanese, Korean, Portuguese, Russian, Spanish,
+		ChineseSimplified, ChineseTraditional, Unknown
+	}
+
+	public static class Application
+	{
+		static string dataPath = System.Environment.GetEnvironmentVariable("GLOWBRICKS_DATA")
+			?? Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.UserProfile), ".glowbricks");
+
+		// The save folder (created on use). The host sets it before any game code runs.
+		public static string persistentDataPath
+		{
+			get { Directory.CreateDirectory(dataPath); return dataPath; }
+			set { dataPath = value; }
+		}
+
+		// From LANG: ko* → Korean, ja* → Japanese, ..., anything else → English.
+		public static SystemLanguage systemLanguage
+		{
+			get
+			{
+				var lang = (System.Environment.GetEnvironmentVariable("LANG") ?? "").ToLowerInvariant();
+				string[] codes = { "ko", "ja", "zh", "fr", "de", "it", "pt", "ru", "es" };
+				SystemLanguage[] langs = { SystemLanguage.Korean, SystemLanguage.Japanese, SystemLanguage.Chinese, SystemLanguage.French,
+					SystemLanguage.German, SystemLanguage.Italian, SystemLanguage.Portuguese, SystemLanguage.Russian, SystemLanguage.Spanish };
+				for (int i = 0; i < codes.Length; i++) if (lang.StartsWith(codes[i])) return langs[i];
+				return SystemLanguage.English;
+			}
+		}
+
+		public static int targetFrameRate { get; set; } = -1;
+		public static bool isEditor { get { return false; } }
+		public static bool isPlaying { get { return true; } }
+		public static string version { get { return "1.0"; } }
+
+		public static void Quit()
+		{
+			Engine.QuitRequested = true;
+			System.Console.Out.WriteLine("[app] Quit");
+		}
+
+		public static void OpenURL(string url) { System.Console.Out.WriteLine("[app] OpenURL " + url); }
+	}
+
+	public static class QualitySettings
+	{
+		public static int vSyncCount { get; set; } = 1;
+	}
+
+	// Each call writes one line to Console.Out (warnings and errors prefixed).
+	public static class Debug
+	{
+		public static void Log(object message) { Write("", message); }
+		public static void Log(object message, Object context) { Write("", message); }
+		public static void LogWarning(object message) { Write("[warning] ", message); }
+		public static void LogWarning(object message, Object context) { Write("[warning] ", message); }
+		public static void LogError(object message) { Write("[error] ", message); }
+		public static void LogError(object message, Object context) { Write("[error] ", message); }
+		public static void LogException(System.Exception exception) { Write("[error] ", exception); }
+		public static void LogFormat(string format, params object[] args) { Write("", string.Format(format, args)); }
+		public static void LogWarningFormat(string format, params object[] args) { Write("[warning] ", string.Format(format, args)); }
+		public static void LogErrorFormat(string format, params object[] args) { Write("[error] ", string.Format(format, args)); }
+
+		static void Write(string prefix, object message)
+		{
+			string text = message is System.Exception e ? e.GetType().Name + ": " + e.Message : message == null ? "Null" : message.ToString();
+			System.Console.Out.WriteLine(prefix + text);
+		}
+	}
+
+	// Kept in persistentDataPath/prefs.json, written on every change.
+	public static class PlayerPrefs
+	{
+		static Dictionary<string, object> data;
+		static string loadedFrom;
+
+		static string FilePath() { return Path.Combine(Application.persistentDataPath, "prefs.json"); }
+
+		static Dictionary<string, object> Data
+		{
+			get
+			{
+				var f = FilePath();
+				if (data != null && loadedFrom == f) return data;
+				data = new Dictionary<string, object>();
+				loadedFrom = f;
+				if (File.Exists(f))
+					foreach (var p in JObject.Parse(File.ReadAllText(f)).Properties())
+						data[p.Name] = p.Value.Type == JTokenType.Integer ? (int)p.Value
+							: p.Value.Type == JTokenType.Float ? (float)p.Value : (object)(string)p.Value;
+				return data;
+			}
+		}
+
+		public static bool HasKey(string key) { return Data.ContainsKey(key); }
+		public static int GetInt(string key, int defaultValue = 0) { return Data.TryGetValue(key, out var v) && v is int i ? i : defaultValue; }
+		public static float GetFloat(string key, float defaultValue = 0f) { return Data.TryGetValue(key, out var v) && v is float f ? f : defaultValue; }
+		public static string GetString(string key, string defaultValue = "") { return Data.TryGetValue(key, out var v) && v is string s ? s : defaultValue; }
+		public static void SetInt(string key, int value) { Data[key] = value; Save(); }
+		public static void SetFloat(string key, float value) { Data[key] = value; Save(); }
+		public static void SetString(string key, string value) { Data[key] = value; Save(); }
+		public static void DeleteKey(string key) { Data.Remove(key); Save(); }
+		public static void DeleteAll() { Data.Clear(); Save(); }
+		public static void Save() { File.WriteAllText(FilePath(), JsonConvert.SerializeObject(Data, Formatting.Indented)); }
+
+		internal static void Unload() { data = null; loadedFrom = null; }
+	}
+}

@@ -1,0 +1,171 @@
+// Stand-in for UnityEngine's Input, Touch, KeyCode, Camera and Screen (no Unity here): input comes from the host.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+
+	public struct Touch
+	{
+		public int fingerId { get; set; }
+		public Vector2 position { get; set; }
+		public Vector2 deltaPosition { get; set; }
+		public TouchPhase phase { get; set; }
+		public int tapCount { get; set; }
+	}
+
+	public enum KeyCode
+	{
+		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
+		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
+		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+		Delete = 127, UpArrow = 273, DownArrow, RightArrow, LeftArrow,
+		F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
+		Mouse0 = 323, Mouse1, Mouse2
+	}
+
+	// Host events are queued; each frame takes at most one mouse event and one touch event.
+	public static class Input
+	{
+		static readonly Queue<KeyValuePair<Vector3, bool>> mouseQueue = new Queue<KeyValuePair<Vector3, bool>>();
+		static readonly Queue<KeyValuePair<TouchPhase, Vector2>> touchQueue = new Queue<KeyValuePair<TouchPhase, Vector2>>();
+		static Vector3 mouse;
+		static bool held, down, up;
+		static readonly List<Touch> touchList = new List<Touch>();
+		static HashSet<KeyCode> pendingKeys = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
+		static GameObject hover, pressed;
+
+		public static Vector3 mousePosition { get { return mouse; } }
+		public static bool GetMouseButton(int button) { return button == 0 && held; }
+		public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
+		public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
+		public static int touchCount { get { return touchList.Count; } }
+		public static Touch GetTouch(int index) { return touchList[index]; }
+		public static Touch[] touches { get { return touchList.ToArray(); } }
+		public static bool multiTouchEnabled { get; set; } = true;
+		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
+		public static bool GetKey(KeyCode key) { return keysDown.Contains(key); }
+		public static bool GetKeyUp(KeyCode key) { return keysUp.Contains(key); }
+
+		// Host: the mouse (button 0) at a screen pixel, held or not.
+		public static void HostMouse(Vector3 screenPos, bool buttonHeld) { mouseQueue.Enqueue(new KeyValuePair<Vector3, bool>(screenPos, buttonHeld)); }
+		// Host: one finger (it does not move the mouse; call HostMouse too for that).
+		public static void HostTouch(TouchPhase phase, Vector2 screenPos) { touchQueue.Enqueue(new KeyValuePair<TouchPhase, Vector2>(phase, screenPos)); }
+		// Host: a key pressed for the next frame.
+		public static void HostKey(KeyCode key) { pendingKeys.Add(key); }
+
+		internal static void BeginFrame()
+		{
+			var t = keysDown; keysDown = pendingKeys; pendingKeys = t; pendingKeys.Clear();
+			if (touchQueue.Count > 0)
+			{
+				var e = touchQueue.Dequeue();
+				var last = touchList.Count > 0 ? touchList[0].position : e.Value;
+				touchList.Clear();
+				touchList.Add(new Touch { phase = e.Key, position = e.Value, deltaPosition = e.Value - last, tapCount = 1 });
+			}
+			bool moved = mouseQueue.Count > 0;
+			if (moved)
+			{
+				var e = mouseQueue.Dequeue();
+				mouse = e.Key;
+				down = e.Value && !held;
+				up = !e.Value && held;
+				held = e.Value;
+			}
+			if (moved || held) Pointer();
+		}
+
+		// OnMouseEnter/Exit/Down/Drag/Up(AsButton) to the collider under the pointer, as Unity's SendMouseEvents.
+		static void Pointer()
+		{
+			var cam = Camera.main;
+			Collider2D hit = Physics2D.OverlapPoint(cam.ScreenToWorldPoint(mouse));
+			GameObject over = hit != null ? hit.gameObject : null;
+			if (over != hover)
+			{
+				if (hover != null) hover.SendMessage("OnMouseExit", SendMessageOptions.DontRequireReceiver);
+				hover = over;
+				if (over != null) over.SendMessage("OnMouseEnter", SendMessageOptions.DontRequireReceiver);
+			}
+			if (down) { pressed = over; if (over != null) over.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver); }
+			else if (held && pressed != null) pressed.SendMessage("OnMouseDrag", SendMessageOptions.DontRequireReceiver);
+			if (up && pressed != null)
+			{
+				var p = pressed;
+				pressed = null;
+				p.SendMessage("OnMouseUp", SendMessageOptions.DontRequireReceiver);
+				if (p == over) p.SendMessage("OnMouseUpAsButton", SendMessageOptions.DontRequireReceiver);
+			}
+		}
+
+		internal static void EndFrame()
+		{
+			var t = keysUp; keysUp = keysDown; keysDown = t; keysDown.Clear();
+			down = up = false;
+			if (touchList.Count > 0)
+			{
+				var touch = touchList[0];
+				if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) touchList.Clear();
+				else { touch.phase = TouchPhase.Stationary; touch.deltaPosition = Vector2.zero; touchList[0] = touch; }
+			}
+		}
+
+		internal static void Reset()
+		{
+			mouseQueue.Clear(); touchQueue.Clear(); touchList.Clear();
+			pendingKeys.Clear(); keysDown.Clear(); keysUp.Clear();
+			mouse = Vector3.zero; held = down = up = false;
+			hover = pressed = null;
+		}
+	}
+
+	public static class Screen
+	{
+		public static int width { get { return 720; } }
+		public static int height { get { return 1280; } }
+		public static float dpi { get { return 320f; } }
+		public static int sleepTimeout { get; set; }
+	}
+
+	// Orthographic camera: world = camera position + (screen - centre) * 2 * orthographicSize / Screen.height.
+	public sealed class Camera : Behaviour
+	{
+		static Camera mainCamera;
+		public bool orthographic = true;
+		public float orthographicSize = 5f;
+		public float fieldOfView = 60f;
+		public float aspect { get { return (float)Screen.width / Screen.height; } }
+
+		// The enabled camera tagged "MainCamera"; if the scene has none, one is made at (0,0,-10).
+		public static Camera main
+		{
+			get
+			{
+				if (mainCamera != null && mainCamera._enabled && mainCamera.gameObject.Live && mainCamera.CompareTag("MainCamera")) return mainCamera;
+				foreach (var g in Engine.SceneObjects())
+				{
+					var c = g.Live && g.tag == "MainCamera" ? g.GetComponent<Camera>() : null;
+					if (c != null && c._enabled) return mainCamera = c;
+				}
+				var go = new GameObject("Main Camera") { tag = "MainCamera" };
+				go.transform.position = new Vector3(0, 0, -10);
+				return mainCamera = go.AddComponent<Camera>();
+			}
+		}
+
+		public Vector3 ScreenToWorldPoint(Vector3 p)
+		{
+			float k = 2f * orthographicSize / Screen.height;
+			var c = transform.position;
+			return new Vector3(c.x + (p.x - Screen.width / 2f) * k, c.y + (p.y - Screen.height / 2f) * k, c.z + p.z);
+		}
+
+		public Vector3 WorldToScreenPoint(Vector3 w)
+		{
+			float k = Screen.height / (2f * orthographicSize);
+			var c = transform.position;
+			return new Vector3((w.x - c.x) * k + Screen.width / 2f, (w.y - c.y) * k + Screen.height / 2f, w.z - c.z);
+		}
+	}
+}
