@@ -225,6 +225,7 @@ public class PlayController : MonoBehaviour
         }
 
         object[] angles = data as object[];
+        Debug.Log("[dbg] shot " + angles.Length + " " + angles[0] + " balls " + _ballCount); //DBG
 
         Vector3 position = _shotPosition;
         if (ModeType.Battle == _mode)
@@ -281,6 +282,7 @@ public class PlayController : MonoBehaviour
         }
 
         _returnedBalls.Add(ball);
+        Debug.Log("[dbg] back " + position + " " + _returnedBalls.Count + "/" + _firedCount); //DBG
 
         if (!_firstBack && ModeType.Battle != _mode)
         {
@@ -328,6 +330,7 @@ public class PlayController : MonoBehaviour
     private IEnumerator EndTurn()
     {
         _shooting = false;
+        Debug.Log("[dbg] endturn"); //DBG
 
         // 떨어지는 아이템 공을 기다림
         while (FallingItemBall())
