@@ -832,6 +832,7 @@ public class UserManager
     public void InitViewRewardDataData()
 	{
 		this._defaultData.viewRewardDataList.Clear();
+		this._defaultData.RewardViewCount = 0;
 		DateTime nowDate = DateTime.Now;
 
 		DateTime dateTime = new DateTime(nowDate.Year, nowDate.Month, nowDate.Day, 0, 0, 0);
@@ -1209,6 +1210,7 @@ public class UserManager
 		{
             this._defaultData.UsedBadgeCount += badge;
 			this.SaveDefaultData();
+			flag = true;
 		}
 		return flag;
 	}
@@ -1219,6 +1221,7 @@ public class UserManager
 		if (this.CheckDiamond(diamond))
 		{
 			this._defaultData.Diamond = this._defaultData.Diamond - diamond;
+			flag = true;
 			if (MainSceneUI.Instance != null)
 			{
 				MainSceneUI.Instance.UpdateDiamond();
@@ -1234,6 +1237,7 @@ public class UserManager
 		{
 			this._defaultData.UsedStarCount += star;
 			this.SaveDefaultData();
+			flag = true;
 		}
 		return flag;
 	}

@@ -26,6 +26,7 @@ public class ShotDirection : MonoBehaviour
 
 	public void SubscribePlayTouchUp()
 	{
+		MessageManager.Instance.Unsubscribe(MessageID.Play_Touch_Up, MessagePlayTouchUp);
 		MessageManager.Instance.Subscribe(MessageID.Play_Touch_Up, 			MessagePlayTouchUp);
 	}
 

@@ -164,6 +164,7 @@ public class ShotDirectionRotate : MonoBehaviour
 
 	public void SubscribePlayTouchUp()
 	{
+		MessageManager.Instance.Unsubscribe(MessageID.Play_Touch_Up, MessagePlayTouchUp);
 		MessageManager.Instance.Subscribe(MessageID.Play_Touch_Up, 		MessagePlayTouchUp);
 	}
 }

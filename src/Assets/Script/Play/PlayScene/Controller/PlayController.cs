@@ -174,6 +174,11 @@ public class PlayController : MonoBehaviour
                     BallBack(_balls[i], _balls[i].transform.position);
                 }
             }
+
+            if (_returnedBalls.Count >= _firedCount)
+            {
+                StartCoroutine(EndTurn());
+            }
         }
     }
 
@@ -225,7 +230,6 @@ public class PlayController : MonoBehaviour
         }
 
         object[] angles = data as object[];
-        Debug.Log("[dbg] shot " + angles.Length + " " + angles[0] + " balls " + _ballCount); //DBG
 
         Vector3 position = _shotPosition;
         if (ModeType.Battle == _mode)
@@ -282,7 +286,6 @@ public class PlayController : MonoBehaviour
         }
 
         _returnedBalls.Add(ball);
-        Debug.Log("[dbg] back " + position + " " + _returnedBalls.Count + "/" + _firedCount); //DBG
 
         if (!_firstBack && ModeType.Battle != _mode)
         {
@@ -290,11 +293,6 @@ public class PlayController : MonoBehaviour
             _firstBack = true;
             _nextPosition = new Vector3(Mathf.Clamp(position.x, -SHOT_LIMIT_X, SHOT_LIMIT_X), _shotPosition.y, 0f);
             MessageManager.Instance.Send(MessageID.Play_Direction_SetPosition, this, _nextPosition);
-        }
-
-        if (!_firing && _returnedBalls.Count >= _firedCount)
-        {
-            StartCoroutine(EndTurn());
         }
     }
 
@@ -321,7 +319,6 @@ public class PlayController : MonoBehaviour
 
         MessageManager.Instance.Send(MessageID.Play_Ball_Set_Position, this, _nextPosition);
         MessageManager.Instance.Send(MessageID.Play_Direction_SetPosition, this, _nextPosition);
-        StartCoroutine(EndTurn());
     }
 
     /// <summary>
@@ -330,7 +327,6 @@ public class PlayController : MonoBehaviour
     private IEnumerator EndTurn()
     {
         _shooting = false;
-        Debug.Log("[dbg] endturn"); //DBG
 
         // 떨어지는 아이템 공을 기다림
         while (FallingItemBall())
@@ -348,6 +344,7 @@ public class PlayController : MonoBehaviour
             }
 
             ShowBattlePlayer(1 - battlePlayerIdx);
+            Debug.Log($"[play] battle turn: {battlePlayerIdx + 1}P");
             MessageManager.Instance.Send(MessageID.Play_Ball_All_Stop, this, null);
             yield break;
         }
@@ -360,6 +357,7 @@ public class PlayController : MonoBehaviour
         {
             _turn++;
             SaveBest();
+            Debug.Log($"[play] turn {_turn} score {_score} balls {_ballCount}");
         }
         else if (null != StageSaveManager.Instance.BossData)
         {
@@ -449,6 +447,7 @@ public class PlayController : MonoBehaviour
 
             Singleton<SoundManager>.Instance.PlayFX(SoundManager.FX.FX_GameOver);
             MessageManager.Instance.Send(MessageID.Play_Brick_Bottom_Arrival, this, null);
+            Debug.Log($"[play] game over: score {_score} best {best} turn {_turn}");
             MessageManager.Instance.Send(MessageID.Play_GameOver, this, new object[] { _score, best, _turn });
         }
         else
