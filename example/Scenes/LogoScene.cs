@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// LogoScene: the first commit has no script for it; a root with a popup canvas.
+// LogoScene: LogoController (sign-in and start-up, then the daily reward or MainScene) and a popup canvas.
 public static class LogoSceneBuilder
 {
 	public static void Build()
@@ -10,6 +10,7 @@ public static class LogoSceneBuilder
 		GameObject canvas = new GameObject("Canvas");
 		canvas.transform.SetParent(root.transform, false);
 		canvas.transform.tag = "MainCanvas";
+		root.AddComponent<LogoController>();
 		root.SetActive(true);
 	}
 }
