@@ -297,18 +297,22 @@ namespace GlowBricks.Tests
 			}
 		}
 
-		[Fact(Skip = "the host's call verb cannot pass the callbacks Init and LoginGameSpark take")]
+		[Fact]
 		public void SignInRegistersTheDeviceIdOnceThenAuthenticates()
 		{
 			using (var host = new Host()) {
-				string output = Play(host, $"call {U}Init 105 done\ncall {U}LoginGameSpark login\nshow {U}IsAgree => True");
+				// LogoScene signs in: UserManager.Init takes the device id, LoginGameSpark registers it the first time.
+				string output = Play(host, $"click /AgreeScene OnClick_Yes\nwait 1\nshow {U}IsAgree => True");
 				string id = output.Split('\n').First(l => l.StartsWith("OnAndroidIdLoaded() => UserID: "))[31..];
 				Assert.Contains("[gamesparks] registration " + id + ": ok", output);
 				Assert.Contains("[gamesparks] authentication " + id + ": ok", output);
-				output = Play(host, $"click /AgreeScene OnClick_Yes\nshow {U}IsAgree => False\ncall {U}Init 105 done\nshow UnityEngine.PlayerPrefs.GetString checkName => {id}\ncall {U}LoginGameSpark login\ncall {U}set_IsAgree true", "ko_KR.UTF-8");
+				output = Play(host, $"show UnityEngine.PlayerPrefs.GetString checkName => {id}\nshow {U}IsAgree => False\ncall {U}set_IsAgree true\ncall UnityEngine.PlayerPrefs.DeleteKey checkName", "ko_KR.UTF-8");
 				Assert.DoesNotContain("registration", output);
 				Assert.Contains("authentication " + id + ": ok", output);
-				Play(host, $"show {U}IsAgree => True", "ko_KR.UTF-8");
+				// the server already holds the id: "TAKEN" counts as registered
+				output = Play(host, $"show {U}IsAgree => True", "ko_KR.UTF-8");
+				Assert.Contains("TAKEN", output);
+				Assert.Contains("authentication " + id + ": ok", output);
 			}
 		}
 	}
