@@ -330,6 +330,7 @@ public class PopupManager : Singleton<PopupManager>
 	{
         if ((_loading == null) && Input.GetKeyDown(KeyCode.Escape))
 		{
+            _spawnPopupList.RemoveAll(p => p == null);
             if(0 == _spawnPopupList.Count)
             {
                 Debug.Log(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);

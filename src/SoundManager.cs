@@ -194,7 +194,7 @@ public class SoundManager : Singleton<SoundManager>
         if (_mute)
             return;
 
-        if (SOUND_PLAY_LIMIT_COUNT >= _spawnPool.Count || force)
+        if (SOUND_PLAY_LIMIT_COUNT > _spawnPool.Count || force)
         {
             AudioClip clip = null;
             if (!_audioDic.TryGetValue(fileName, out clip))

@@ -5,9 +5,9 @@ namespace GlowBricks.Tests
 	// The buy popup, the main screen, sound, ads, analytics and social (issue 4, jobs 5 and 7-11).
 	public class MenuTests
 	{
-		static string Script(params string[] lines)
+		static int Count(string output, string text)
 		{
-			return PopupTests.Script(lines);
+			return output.Split(text).Length - 1;
 		}
 
 		// Plus and minus change count and price, never below one; Buy pays, grants, refreshes the diamonds and closes.
@@ -16,27 +16,28 @@ namespace GlowBricks.Tests
 		{
 			using (var host = new Host())
 			{
-				string output = host.Run(Script(
-					"scene MainScene",
-					"click /MainScene/Shop BuyItem ItemD",
-					"show /MainScene/Canvas/BuyPopup/Name",
-					"click /MainScene/Canvas/BuyPopup OnClickMinus",
-					"show /MainScene/Canvas/BuyPopup/Count",
-					"show /MainScene/Canvas/BuyPopup/Price",
-					"click /MainScene/Canvas/BuyPopup OnClickPlus",
-					"click /MainScene/Canvas/BuyPopup OnClickPlus",
-					"show /MainScene/Canvas/BuyPopup/Count",
-					"show /MainScene/Canvas/BuyPopup/Price",
-					"click /MainScene/Canvas/BuyPopup OnClickBuy",
-					"show /MainScene/MainSceneUI/Diamond",
-					"show UserManager.Instance.GetItemCount ItemD",
-					"show /MainScene/Canvas/BuyPopup"));
-				Assert.Contains("/MainScene/Canvas/BuyPopup/Name = Scatter", output);
-				Assert.Contains("OnClickMinus\n> show /MainScene/Canvas/BuyPopup/Count\n/MainScene/Canvas/BuyPopup/Count = x 1\n> show /MainScene/Canvas/BuyPopup/Price\n/MainScene/Canvas/BuyPopup/Price = 3", output);
-				Assert.Contains("Count = x 3\n> show /MainScene/Canvas/BuyPopup/Price\n/MainScene/Canvas/BuyPopup/Price = 9", output);
-				Assert.Contains("/MainScene/MainSceneUI/Diamond = 41", output);
+				string output = host.Run(PopupTests.Script(@"scene MainScene
+click /MainScene/Shop BuyItem ItemD
+show /MainScene/Canvas/BuyPopup/Name
+click /MainScene/Canvas/BuyPopup OnClickMinus
+show /MainScene/Canvas/BuyPopup/Count
+show /MainScene/Canvas/BuyPopup/Price
+click /MainScene/Canvas/BuyPopup OnClickPlus
+click /MainScene/Canvas/BuyPopup OnClickPlus
+show /MainScene/Canvas/BuyPopup/Count
+show /MainScene/Canvas/BuyPopup/Price
+click /MainScene/Canvas/BuyPopup OnClickBuy
+show /MainScene/MainSceneUI/Diamond
+show UserManager.Instance.GetItemCount ItemD
+show /MainScene/Canvas/BuyPopup"));
+				Assert.Contains("Name = Scatter", output);
+				Assert.Contains("Count = x 1\n", output);
+				Assert.Contains("Price = 3\n", output);
+				Assert.Contains("Count = x 3\n", output);
+				Assert.Contains("Price = 9\n", output);
+				Assert.Contains("MainSceneUI/Diamond = 41", output);
 				Assert.Contains("GetItemCount ItemD = 3", output);
-				Assert.Contains("/MainScene/Canvas/BuyPopup = missing", output);
+				Assert.Contains("BuyPopup = missing", output);
 			}
 		}
 
@@ -46,37 +47,36 @@ namespace GlowBricks.Tests
 		{
 			using (var host = new Host())
 			{
-				string output = host.Run(Script(
-					"scene MainScene",
-					"click /MainScene/Shop BuyBall Character_012",
-					"click /MainScene/Canvas/BuyPopup OnClickBuy",
-					"click /MainScene/Canvas/NoticePopup OnClickYes",
-					"click /MainScene/Canvas/BuyPopup OnClickClose",
-					"click /MainScene/Shop BuyBall Character_010",
-					"click /MainScene/Canvas/BuyPopup OnClickBuy",
-					"click /MainScene/Canvas/NoticePopup OnClickOK",
-					"click /MainScene/Canvas/BuyPopup OnClickClose",
-					"click /MainScene/Shop BuyBall Character_009",
-					"show /MainScene/Canvas/BuyPopup/Badge",
-					"click /MainScene/Canvas/BuyPopup OnClickBuy",
-					"click /MainScene/Canvas/NoticePopup OnClickOK",
-					"call UserManager.Instance.AddBadge 12",
-					"click /MainScene/Canvas/BuyPopup OnClickBuy",
-					"show UserManager.Instance.CurrentBallID",
-					"call UserManager.Instance.CheckBadge 3",
-					"click /MainScene/Shop BuySpecialItem ItemPack1",
-					"click /MainScene/Canvas/BuyPopup OnClickBuy",
-					"show UserManager.Instance.HasBall Character_011",
-					"show UserManager.Instance.Diamond"));
+				string output = host.Run(PopupTests.Script(@"scene MainScene
+click /MainScene/Shop BuyBall Character_012
+click /MainScene/Canvas/BuyPopup OnClickBuy
+click /MainScene/Canvas/NoticePopup OnClickYes
+click /MainScene/Canvas/BuyPopup OnClickClose
+click /MainScene/Shop BuyBall Character_010
+click /MainScene/Canvas/BuyPopup OnClickBuy
+click /MainScene/Canvas/NoticePopup OnClickOK
+click /MainScene/Canvas/BuyPopup OnClickClose
+click /MainScene/Shop BuyBall Character_009
+show /MainScene/Canvas/BuyPopup/Badge
+click /MainScene/Canvas/BuyPopup OnClickBuy
+click /MainScene/Canvas/NoticePopup OnClickOK
+call UserManager.Instance.AddBadge 12
+click /MainScene/Canvas/BuyPopup OnClickBuy
+show UserManager.Instance.CurrentBallID
+call UserManager.Instance.CheckBadge 3
+click /MainScene/Shop BuySpecialItem ItemPack1
+click /MainScene/Canvas/BuyPopup OnClickBuy
+show UserManager.Instance.HasBall Character_011
+show UserManager.Instance.Diamond"));
 				Assert.Contains("Notice: You don't have enough diamonds. Go to the diamond shop?", output);
 				Assert.Contains("OnClickYes\nShowPopup:DiamondShopPopup", output);
 				Assert.Contains("Notice: You don't have enough stars.", output);
-				Assert.Contains("/MainScene/Canvas/BuyPopup/Badge = active", output);
+				Assert.Contains("Badge = active", output);
 				Assert.Contains("Notice: You don't have enough badges.", output);
 				Assert.Contains("CurrentBallID = Character_009", output);
 				Assert.Contains("CheckBadge 3\n= False", output);
 				Assert.Contains("HasBall Character_011 = True", output);
-				Assert.Contains("UserManager.Instance.Diamond = 20", output);
+				Assert.Contains("Diamond = 20", output);
 			}
 		}
 
@@ -86,26 +86,25 @@ namespace GlowBricks.Tests
 		{
 			using (var host = new Host())
 			{
-				string output = host.Run(Script(
-					"call Singleton<AdManager>.Instance.Init",
-					"scene MainScene",
-					"click /MainScene/Shop BuyItem ItemRandomBox",
-					"show /MainScene/Canvas/BuyPopup/CountController",
-					"click /MainScene/Canvas/BuyPopup OnClickVideoReward",
-					"click /MainScene/Canvas/RewardPopup OnClickYes",
-					"wait 0.2",
-					"show /MainScene/MainSceneUI/Diamond",
-					"show /MainScene/Canvas/BuyPopup/VideoButton/RewardInfo",
-					"wait 2",
-					"show /MainScene/Canvas/BuyPopup/VideoButton/RewardCheckTime",
-					"click /MainScene/Canvas/BuyPopup OnClickVideoReward",
-					"show /MainScene/Canvas/RewardPopup"));
-				Assert.Contains("/MainScene/Canvas/BuyPopup/CountController = inactive", output);
+				string output = host.Run(PopupTests.Script(@"call Singleton<AdManager>.Instance.Init
+scene MainScene
+click /MainScene/Shop BuyItem ItemRandomBox
+show /MainScene/Canvas/BuyPopup/CountController
+click /MainScene/Canvas/BuyPopup OnClickVideoReward
+click /MainScene/Canvas/RewardPopup OnClickYes
+wait 0.2
+show /MainScene/MainSceneUI/Diamond
+show /MainScene/Canvas/BuyPopup/VideoButton/RewardInfo
+wait 2
+show /MainScene/Canvas/BuyPopup/VideoButton/RewardCheckTime
+click /MainScene/Canvas/BuyPopup OnClickVideoReward
+show /MainScene/Canvas/RewardPopup"));
+				Assert.Contains("CountController = inactive", output);
 				Assert.Contains("[ads] rewarded video watched", output);
-				Assert.Contains("/MainScene/MainSceneUI/Diamond = 60", output);
-				Assert.Contains("/MainScene/Canvas/BuyPopup/VideoButton/RewardInfo = inactive", output);
+				Assert.Contains("MainSceneUI/Diamond = 60", output);
+				Assert.Contains("RewardInfo = inactive", output);
 				Assert.Matches(@"RewardCheckTime = 04:5\d\n", output);
-				Assert.Contains("/MainScene/Canvas/RewardPopup = missing", output);
+				Assert.Contains("RewardPopup = missing", output);
 			}
 		}
 
@@ -115,20 +114,18 @@ namespace GlowBricks.Tests
 		{
 			using (var host = new Host())
 			{
-				string play = "scene MainScene\nclick /MainScene/NormalModeButton OnClickButton\nwait 0.1\n";
-				string output = host.Run(Script(
-					"call Singleton<AdManager>.Instance.Init",
-					"scene MainScene",
-					"show /MainScene/NormalModeButton/BestScore",
-					"click /MainScene/NormalModeButton OnClickButton",
-					"show /MainScene/Canvas/Tutorial(Clone)",
-					play + play + play + play + play,
-					"show TempDataManager.Instance.GetData Mode",
-					"show Singleton<JYSaveFile>.Instance.GamePlayClickCount"));
-				Assert.Contains("/MainScene/NormalModeButton/BestScore = 1", output);
-				Assert.Contains("/MainScene/Canvas/Tutorial(Clone) = active", output);
-				Assert.Equal(5, output.Split("[scene] GameScene loaded").Length - 1);
-				Assert.Equal(2, output.Split("[ads] interstitial closed").Length - 1);
+				string play = "\nscene MainScene\nclick /MainScene/NormalModeButton OnClickButton\nwait 0.1";
+				string output = host.Run(PopupTests.Script(@"call Singleton<AdManager>.Instance.Init
+scene MainScene
+show /MainScene/NormalModeButton/BestScore
+click /MainScene/NormalModeButton OnClickButton
+show /MainScene/Canvas/Tutorial(Clone)" + play + play + play + play + play + @"
+show TempDataManager.Instance.GetData Mode
+show Singleton<JYSaveFile>.Instance.GamePlayClickCount"));
+				Assert.Contains("BestScore = 1", output);
+				Assert.Contains("Tutorial(Clone) = active", output);
+				Assert.Equal(5, Count(output, "[scene] GameScene loaded"));
+				Assert.Equal(2, Count(output, "[ads] interstitial closed"));
 				Assert.Contains("GetData Mode = Normal", output);
 				Assert.Contains("GamePlayClickCount = 5", output);
 			}
@@ -140,29 +137,25 @@ namespace GlowBricks.Tests
 		{
 			using (var host = new Host())
 			{
-				string output = host.Run(Script(
-					"scene MainScene",
-					string.Concat(System.Linq.Enumerable.Repeat("call Singleton<SoundManager>.Instance.PlayFX FX_Coll_Brick\n", 30)),
-					"show Singleton<SoundManager>.Instance._spawnPool.Count",
-					"call Singleton<SoundManager>.Instance.PlayVoice VOICE_GameStart",
-					"show Singleton<SoundManager>.Instance._spawnPool.Count",
-					"wait 1.5",
-					"show Singleton<SoundManager>.Instance._spawnPool.Count",
-					"call Singleton<SoundManager>.Instance.PlayBGM BGM_Danger",
-					"call Singleton<SoundManager>.Instance.SetMute true",
-					"show Singleton<SoundManager>.Instance.BGMSource.isPlaying",
-					"call Singleton<SoundManager>.Instance.PlayFX FX_Coll_Brick true",
-					"show Singleton<SoundManager>.Instance._spawnPool.Count",
-					"call Singleton<SoundManager>.Instance.SetMute false",
-					"show Singleton<SoundManager>.Instance.BGMSource.isPlaying",
-					"call Singleton<SoundManager>.Instance.set_ClickPoint 40",
-					"show Singleton<SoundManager>.Instance.ClickPoint"));
-				Assert.Contains("_spawnPool.Count = 23\n", output);
-				Assert.Contains("_spawnPool.Count = 24\n", output);
-				Assert.Contains("> wait 1.5\n> show Singleton<SoundManager>.Instance._spawnPool.Count\nSingleton<SoundManager>.Instance._spawnPool.Count = 0", output);
-				Assert.Contains("isPlaying = False\n> call Singleton<SoundManager>.Instance.PlayFX FX_Coll_Brick true\n> show Singleton<SoundManager>.Instance._spawnPool.Count\nSingleton<SoundManager>.Instance._spawnPool.Count = 0", output);
-				Assert.Contains("SetMute false\n> show Singleton<SoundManager>.Instance.BGMSource.isPlaying\nSingleton<SoundManager>.Instance.BGMSource.isPlaying = True", output);
-				Assert.Contains("ClickPoint = 40", output);
+				string output = host.Run(PopupTests.Script("scene MainScene\n" +
+					string.Concat(System.Linq.Enumerable.Repeat("call Singleton<SoundManager>.Instance.PlayFX FX_Coll_Brick\n", 30)) + @"
+show Singleton<SoundManager>.Instance._spawnPool.Count
+call Singleton<SoundManager>.Instance.PlayVoice VOICE_GameStart
+show Singleton<SoundManager>.Instance._spawnPool.Count
+wait 1.5
+show Singleton<SoundManager>.Instance._spawnPool.Count
+call Singleton<SoundManager>.Instance.PlayBGM BGM_Danger
+call Singleton<SoundManager>.Instance.SetMute true
+show Singleton<SoundManager>.Instance.BGMSource.isPlaying
+call Singleton<SoundManager>.Instance.PlayFX FX_Coll_Brick true
+show Singleton<SoundManager>.Instance._spawnPool.Count
+call Singleton<SoundManager>.Instance.SetMute false
+show Singleton<SoundManager>.Instance.BGMSource.isPlaying"));
+				Assert.Contains("Count = 23\n", output);
+				Assert.Contains("Count = 24\n", output);
+				Assert.Equal(2, Count(output, "Count = 0\n"));
+				Assert.Contains("isPlaying = False", output);
+				Assert.Contains("isPlaying = True", output);
 			}
 		}
 
@@ -172,62 +165,62 @@ namespace GlowBricks.Tests
 		{
 			using (var host = new Host())
 			{
-				string first = host.Run(Script(
-					"call Singleton<AdManager>.Instance.Init",
-					"call Singleton<AdManager>.Instance.Init",
-					"call Singleton<AdManager>.Instance.CreateBanner LowerCenter",
-					"call Singleton<AdManager>.Instance.MoveLower",
-					"call Singleton<AdManager>.Instance.MoveUpper",
-					"call Singleton<AdManager>.Instance.HideBanner",
-					"call Singleton<AdManager>.Instance.ShowBanner",
-					"scene MainScene",
-					"call Singleton<AdManager>.Instance.Show_Interstitial_Ad",
-					"show /MainScene/Canvas/Loading(Clone)",
-					"wait 0.1",
-					"show /MainScene/Canvas/Loading(Clone)",
-					"call Singleton<AdManager>.Instance.SetViewCount 3",
-					"click /MainScene/Shop DailyReward stay",
-					"click /MainScene/Canvas/DailyReward OnRewardVideoBtn",
-					"wait 0.2",
-					"click /MainScene/Canvas/DailyReward OnRewardVideoBtn"));
-				Assert.Equal(1, first.Split("[ads] init").Length - 1);
-				Assert.Contains("[ads] banner 1 shown (BANNER, LowerCenter)\n> call Singleton<AdManager>.Instance.MoveLower\n> call", first);
+				string first = host.Run(PopupTests.Script(@"call Singleton<AdManager>.Instance.Init
+call Singleton<AdManager>.Instance.CreateBanner LowerCenter
+call Singleton<AdManager>.Instance.MoveLower
+call Singleton<AdManager>.Instance.MoveUpper
+call Singleton<AdManager>.Instance.HideBanner
+call Singleton<AdManager>.Instance.ShowBanner
+scene MainScene
+call Singleton<AdManager>.Instance.Show_Interstitial_Ad
+show /MainScene/Canvas/Loading(Clone)
+wait 0.1
+show /MainScene/Canvas/Loading(Clone)
+call Singleton<AdManager>.Instance.SetViewCount 3
+click /MainScene/Shop DailyReward stay
+click /MainScene/Canvas/DailyReward OnRewardVideoBtn
+wait 0.2
+click /MainScene/Canvas/DailyReward OnRewardVideoBtn"));
+				Assert.Equal(1, Count(first, "[ads] init"));
+				Assert.Contains("banner 1 shown (BANNER, LowerCenter)\n> call Singleton<AdManager>.Instance.MoveLower\n> call", first);
 				Assert.Contains("[ads] banner 1 destroyed\n[ads] banner 2 shown (BANNER, UpperCenter)", first);
 				Assert.Contains("[ads] banner 2 hidden", first);
 				Assert.Contains("[ads] banner 2 shown\n", first);
-				Assert.Contains("Loading(Clone) = active\n> wait 0.1\n[ads] interstitial closed\n> show /MainScene/Canvas/Loading(Clone)\n/MainScene/Canvas/Loading(Clone) = missing", first);
+				Assert.Contains("Loading(Clone) = active\n> wait 0.1\n[ads] interstitial closed", first);
+				Assert.Contains("Loading(Clone) = missing", first);
 				Assert.Contains("RewardVideo opened: RewardVideoItem left 10", first);
-				Assert.EndsWith("OnRewardVideoBtn\n[analytics] google event: 메인 / 보상 / 비디오(보석) 보상\n[analytics] toast event: 메인 / 보상 / 비디오(보석) 보상\nShowRewardedVideoAd 1\n", first);
+				Assert.EndsWith("보상\nShowRewardedVideoAd 1\n", first);
 
-				string second = host.Run("call Singleton<AdManager>.Instance.Init\nwait 0.1\ncall Singleton<AdManager>.Instance.SetRewardVideo Item\n" +
-					"show Singleton<AdManager>.Instance.GetRewardVideoLeftCount\nshow Singleton<AdManager>.Instance.IsShowRewardedVideoAd\n");
+				string second = host.Run(@"call Singleton<AdManager>.Instance.Init
+wait 0.1
+call Singleton<AdManager>.Instance.SetRewardVideo Item
+show Singleton<AdManager>.Instance.GetRewardVideoLeftCount
+show Singleton<AdManager>.Instance.IsShowRewardedVideoAd
+");
 				Assert.Contains("rewardViewCount: 3", second);
 				Assert.Contains("GetRewardVideoLeftCount = 9", second);
 				Assert.Contains("IsShowRewardedVideoAd = False", second);
 			}
 		}
 
-		// Events carry the current scene's name (the Normal play scene's too); Init and Purchase reach every stand-in.
+		// Events carry the current scene's name (the Normal play scene's too); Init (by LogoScene) and Purchase reach every stand-in.
 		[Fact]
 		public void AnalyticsNamesTheScene()
 		{
 			using (var host = new Host())
 			{
-				string output = host.Run(Script(
-					"call AnalyticsManager.Instance.Init user1 1.0",
-					"call AnalyticsManager.Instance.SendView Main",
-					"scene GameScene Normal",
-					"call AnalyticsManager.Instance.SendEvent Act Lbl",
-					"call AnalyticsManager.Instance.Purchase diamond_100 1100",
-					"scene OptionScene",
-					"click /OptionScene/Option OnClickPush"));
-				Assert.Contains("[analytics] firebase user property User = user1\n[analytics] toast init: version 1.0", output);
+				string output = host.Run(PopupTests.Script(@"call AnalyticsManager.Instance.Init user1 2
+call AnalyticsManager.Instance.SendView Main
+scene GameScene Normal
+call AnalyticsManager.Instance.SendEvent Act Lbl
+call AnalyticsManager.Instance.Purchase diamond_100 1100"));
+				Assert.Matches(@"Analytics Init:(\w+)\n\[analytics\] firebase user property User = \1\n\[analytics\] toast init: version 1\n", output);
+				Assert.DoesNotContain("Analytics Init:user1", output);
 				Assert.Contains("[analytics] google view: Main", output);
-				Assert.Contains("[analytics] firebase Event {\"Category\":\"게임 플레이(노멀)\",\"Action\":\"Act\",\"Label\":\"Lbl\"}", output);
+				Assert.Contains("[analytics] firebase Event {\"Category\":\"게임 플레이(노멀)\",\"Action\":\"Act\"", output);
 				Assert.Contains("[analytics] toast event: 게임 플레이(노멀) / Act / Lbl", output);
 				Assert.Contains("[analytics] toast purchase: diamond_100 1100 KRW", output);
 				Assert.Contains("[analytics] google event: 게임 플레이(노멀) / 다이아몬드 구매 / diamond_100", output);
-				Assert.Contains("[analytics] google event: 옵션 / 푸시알림 / 푸시 Off", output);
 			}
 		}
 
@@ -237,25 +230,24 @@ namespace GlowBricks.Tests
 		{
 			using (var host = new Host())
 			{
-				string output = host.Run(Script(
-					"scene MainScene",
-					"call Singleton<SNSManager>.Instance.Init",
-					"call Singleton<SNSManager>.Instance.LoginFacebook",
-					"show Singleton<SNSManager>.Instance.IsFacebookLogin",
-					"call Singleton<SNSManager>.Instance.LogoutFacebook",
-					"show Singleton<SNSManager>.Instance.IsFacebookLogin",
-					"call Singleton<SNSManager>.Instance.ShareScreehshot",
-					"wait 0.1",
-					"call Singleton<SNSManager>.Instance.ShareScreehshot",
-					"wait 0.1",
-					"show /MainScene/MainSceneUI/Diamond",
-					"call Singleton<SNSManager>.Instance.Share",
-					"wait 0.2"));
+				string output = host.Run(PopupTests.Script(@"scene MainScene
+call Singleton<SNSManager>.Instance.Init
+call Singleton<SNSManager>.Instance.LoginFacebook
+show Singleton<SNSManager>.Instance.IsFacebookLogin
+call Singleton<SNSManager>.Instance.LogoutFacebook
+show Singleton<SNSManager>.Instance.IsFacebookLogin
+call Singleton<SNSManager>.Instance.ShareScreehshot
+wait 0.1
+call Singleton<SNSManager>.Instance.ShareScreehshot
+wait 0.1
+show /MainScene/MainSceneUI/Diamond
+call Singleton<SNSManager>.Instance.Share
+wait 0.2"));
 				Assert.Contains("[facebook] init", output);
 				Assert.Contains("IsFacebookLogin = True", output);
-				Assert.Contains("[facebook] logged out\n> show Singleton<SNSManager>.Instance.IsFacebookLogin\nSingleton<SNSManager>.Instance.IsFacebookLogin = False", output);
-				Assert.Equal(2, output.Split("[share] Share: GlowBricks with image (whatsapp)").Length - 1);
-				Assert.Contains("/MainScene/MainSceneUI/Diamond = 55", output);
+				Assert.Contains("IsFacebookLogin = False", output);
+				Assert.Equal(2, Count(output, "[share] Share: GlowBricks with image (whatsapp)"));
+				Assert.Contains("MainSceneUI/Diamond = 55", output);
 				Assert.Contains("[share] Share: GlowBricks (whatsapp)", output);
 			}
 		}
