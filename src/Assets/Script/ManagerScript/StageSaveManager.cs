@@ -101,7 +101,7 @@ public class StageSaveManager
 		{
 			if (!this.IsCurrent(this._data) || !(this._data is StageSaveManager.BossSaveData))
 			{
-				this._data = new StageSaveManager.BossSaveData() { ModeType = this.CurrentMode, BossID = this.CurrentBossID };
+				this._data = new StageSaveManager.BossSaveData() { ModeType = this.CurrentMode, BossID = this.CurrentBossID, Moves = BossDataManager.Instance.GetBossData(this.CurrentBossID).Turn };
 				this._createdSceneRoot = GameObject.Find("/" + SceneManager.GetActiveScene().name);
 			}
 			return (StageSaveManager.BossSaveData)this._data;

@@ -756,7 +756,8 @@ public class BossBrickController : Singleton<BossBrickController>
         if(Input.GetKeyDown(KeyCode.F2))
         {
             // 테스트 메시지, 블록의 변화 감지 및 변화가 일어났을 때 붙어있는 블록체크
-            MessageManager.Instance.Send(MessageID.Play_Brick_Check_Boom, this, null);
+            BrickBase brick = _bossBricks.GetComponentInChildren<BrickBase>();
+            MessageManager.Instance.Send(MessageID.Play_Brick_Check_Boom, brick, brick.transform.position);
         }
     }
 
