@@ -243,9 +243,9 @@ public static class GameSceneBuilder
 			bo.battleScoreText2p = Label(playUI.BattleMode, "Score2P");
 			bo.loserList = new List<GameObject> { Inactive(UI(playUI.BattleMode, "Loser1P", 200, 100)), Inactive(UI(playUI.BattleMode, "Loser2P", 200, 100)) };
 			bo.winnerList = new List<GameObject> { Inactive(UI(playUI.BattleMode, "Winner1P", 200, 100)), Inactive(UI(playUI.BattleMode, "Winner2P", 200, 100)) };
-			bo.battleMapList = new List<int> { 1001, 1002, 1003, 1004, 1005, 1006, 1007, 1008, 1009, 1010 };
-			bo.battleBrickControlList = new List<string> { "Obstacle_Object01", "Obstacle_Object02", "Obstacle_Object03", "Obstacle_Object04", "Obstacle_Object05",
-				"Obstacle_Object06", "Obstacle_Object07", "Obstacle_Object08", "Obstacle_Object09", "Obstacle_Object10" };
+			bo.battleMapList = new List<int> { 1001, 1002, 1003, 1004, 2001, 2002, 2003, 2004, 3001, 3002 };
+			bo.battleBrickControlList = new List<string> { "Obstacle_Object_Wall01", "Obstacle_Object_Wall02", "Obstacle_Object_Wall03", "Obstacle_Object_Wall04", "Obstacle_Object_Wall05",
+				"Obstacle_Object_Wall06", "Obstacle_Object_Wall07", "Obstacle_Object_Wall08", "Obstacle_Object_Wall09", "Obstacle_Object_Wall10" };
 			bo.bossBrickController = boss;
 			bo.battleBallID = CharacterID.Character_000;
 			// 아래 반 = 1P, 위 반 = 2P (캔버스 픽셀 좌표)

@@ -24,7 +24,7 @@ namespace UnityEngine
 	public class Collider2D : Behaviour
 	{
 		static int _nextId;
-		internal readonly int id = ++_nextId;
+		[System.NonSerialized] internal readonly int id = ++_nextId;	// not copied by Instantiate: each clone is its own collider
 		public bool isTrigger { get; set; }
 		public Vector2 offset { get; set; }
 		public Rigidbody2D attachedRigidbody

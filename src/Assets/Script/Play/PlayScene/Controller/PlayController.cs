@@ -344,7 +344,7 @@ public class PlayController : MonoBehaviour
             }
 
             ShowBattlePlayer(1 - battlePlayerIdx);
-            Debug.Log($"[play] battle turn: {battlePlayerIdx + 1}P");
+            Debug.Log($"[play] battle turn: {battlePlayerIdx + 1}P, map hp {MapHP()}");
             MessageManager.Instance.Send(MessageID.Play_Ball_All_Stop, this, null);
             yield break;
         }
@@ -357,7 +357,6 @@ public class PlayController : MonoBehaviour
         {
             _turn++;
             SaveBest();
-            Debug.Log($"[play] turn {_turn} score {_score} balls {_ballCount}");
         }
         else if (null != StageSaveManager.Instance.BossData)
         {
@@ -367,6 +366,25 @@ public class PlayController : MonoBehaviour
         }
 
         MessageManager.Instance.Send(MessageID.Play_Ball_All_Stop, this, null);
+    }
+
+    /// <summary>
+    /// 남은 벽돌 : 줄.칸:체력 (공 벽돌은 B)
+    /// </summary>
+    private string Board()
+    {
+        var board = new List<string>();
+        foreach (var brick in BrickController.BrickBoard.GetComponentsInChildren<BrickBase>())
+        {
+            var gage = brick as BrickGage;
+            var move = brick as BrickBallMove;
+            if (!brick.IsRemove && (null == move || !move.IsSideRemove))
+            {
+                board.Add($"{brick.RowIndex}.{Mathf.RoundToInt(brick.transform.localPosition.x / 0.75f)}:{(null != gage ? gage.HP.ToString() : "B")}");
+            }
+        }
+        board.Sort((a, b) => float.Parse(a.Split(':')[0]).CompareTo(float.Parse(b.Split(':')[0])));
+        return string.Join(" ", board);
     }
 
     private bool FallingItemBall()
@@ -452,6 +470,7 @@ public class PlayController : MonoBehaviour
         }
         else
         {
+            Debug.Log($"[play] turn {_turn} score {_score} balls {_ballCount} bricks {Board()}");
             MessageManager.Instance.Send(MessageID.Play_Warning, this, BrickController.CheckBrickCollison(WarningLine) ? 1 : 0);
         }
     }
@@ -532,6 +551,16 @@ public class PlayController : MonoBehaviour
         Vector3 position = (0 == playerIdx) ? InputController.ShotDirection.position : InputController.ShotDirection2.position;
         MessageManager.Instance.Send(MessageID.Play_Direction_Show, this, playerIdx);
         MessageManager.Instance.Send(MessageID.Play_Ball_Set_Position, this, position);
+    }
+
+    private float MapHP()
+    {
+        float hp = 0;
+        foreach (var brick in BossBrickController.GetComponentsInChildren<BrickGage>())
+        {
+            hp += brick.IsRemove ? 0 : brick.HP;
+        }
+        return hp;
     }
 
     private void MessageBattleBallCreate(object sender, object data)

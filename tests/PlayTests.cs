@@ -1,0 +1,117 @@
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace GlowBricks.Tests
+{
+	// Normal and Item mode through the host. Each turn the game logs "[play] turn T score S balls N bricks ROW.SLOT:HP ..."
+	// (B = a ball brick) once the board has moved; the board is the same on every run (fixed random seed).
+	public class PlayTests
+	{
+		const string Start = "click /AgreeScene OnClick_Yes\n";
+		const string Shoot = "touch down 360 990\ntouch up 360 990\nwait 3\n";
+		const string Over = "/GameScene/Canvas/GameOver";
+
+		static string[] Turns(string output)
+		{
+			return output.Split('\n').Where(l => l.StartsWith("[play] turn")).ToArray();
+		}
+
+		[Fact]
+		public void ShotBreaksBricksScoresAndBringsLinesWithHpByLine()
+		{
+			using (var host = new Host())
+			{
+				// the gauge brick of line 0 (slot 5, 1 HP) is hit and breaks; the ball brick of slot 0 gives a ball
+				string output = host.Run(Start + "scene GameScene Normal\nwait 1\ntouch down 552 990\ntouch up 552 990\nwait 3\n"
+					+ "show /GameScene/Canvas/UI/NormalMode/Score\ntouch down 72 928\ntouch up 72 928\nwait 3\n" + Shoot + Shoot + Shoot
+					+ "show /GameScene/Canvas/UI/NormalMode/BallCount\n");
+				string[] turns = Turns(output);
+				Assert.Equal("[play] turn 1 score 0 balls 1 bricks 0.0:B 0.5:1", turns[0]);
+				Assert.Equal("[play] turn 2 score 10 balls 1 bricks 0.0:B 1.0:0.5", turns[1]);
+				Assert.Contains("/GameScene/Canvas/UI/NormalMode/Score = 10", output);
+				// HP = line x 0.5 (1 on line 0); a hit takes 1 HP
+				Assert.Matches(@"turn 4 .* 3\.3:1\.5 3\.4:1\.5", turns[3]);
+				Assert.Matches(@"turn 5 score 40 balls 2 .* 4\.3:2", turns[4]);
+				Assert.Contains("/GameScene/Canvas/UI/NormalMode/BallCount = x2", output);
+			}
+		}
+
+		[Fact]
+		public void WarningThenGameOverThenContinueDestroysSixLines()
+		{
+			using (var host = new Host())
+			{
+				string warn = "show /GameScene/Controllers/EffectController/BackgroundWarningEffect\n";
+				string output = host.Run(Start + "scene GameScene Normal\nwait 1\ntouch down 552 990\ntouch up 552 990\nwait 3\n"
+					+ "touch down 72 928\ntouch up 72 928\nwait 3\n" + string.Concat(Enumerable.Repeat(Shoot + warn, 14))
+					+ $"show {Over}\nshow {Over}/Score\nshow {Over}/BestScore\nshow {Over}/Turn\nshow UserManager.Instance.NormalModeBestScore\n"
+					+ $"click {Over} OnClickContinue\nwait 2\nshow {Over}\n" + Shoot);
+				Assert.Contains("BackgroundWarningEffect = inactive", output);
+				Assert.Contains("BackgroundWarningEffect = active", output);
+				Assert.Contains("[play] game over: score 180 best 180 turn 14", output);
+				Assert.Contains($"{Over} = active", output);
+				Assert.Contains($"{Over}/Score = 180", output);
+				Assert.Contains($"{Over}/BestScore = 180", output);
+				Assert.Contains($"{Over}/Turn = 14", output);
+				Assert.Contains("UserManager.Instance.NormalModeBestScore = 180", output);
+				// continue: the lowest six lines go (their item balls count), play goes on
+				string after = output.Substring(output.IndexOf("OnClickContinue"));
+				Assert.Contains($"{Over} = inactive", after);
+				string[] turns = Turns(after);
+				Assert.StartsWith("[play] turn 14 score 180 balls 5 bricks 8.5:4 ", turns[0]);
+				Assert.StartsWith("[play] turn 15 ", turns[1]);
+			}
+		}
+
+		[Fact]
+		public void BoardIsSavedAndRestoredOnReopening()
+		{
+			using (var host = new Host())
+			{
+				string output = host.Run(Start + "scene GameScene Normal\nwait 1\ntouch down 552 990\ntouch up 552 990\nwait 3\n"
+					+ "touch down 72 928\ntouch up 72 928\nwait 3\n" + Shoot
+					+ "call MessageManager.Instance.Clear\nscene GameScene Normal\nwait 1\nshow StageSaveManager.Instance.Data.CurrentLine\n");
+				string[] turns = Turns(output);
+				Assert.Equal("[play] turn 4 score 30 balls 1 bricks 1.0:0.5 2.6:1 3.3:1.5 3.4:1.5", turns[3]);
+				// same line and bricks (side-removed moving ball bricks show until their first frame); score and balls are not saved
+				Assert.Equal("[play] turn 4 score 0 balls 1 bricks 0.0:B 1.0:0.5 2.3:B 2.6:1 3.3:1.5 3.4:1.5", turns[4]);
+				Assert.Contains("StageSaveManager.Instance.Data.CurrentLine = 4", output);
+			}
+		}
+
+		[Fact]
+		public void ItemModeSlotsAndEachItem()
+		{
+			using (var host = new Host())
+			{
+				string bar = "/GameScene/Canvas/UI/ItemBar/", items = "/GameScene/Controllers/ItemController/";
+				string output = host.Run(Start + "call UserManager.Instance.AddItem ItemA 2\ncall UserManager.Instance.AddItem ItemB 2\n"
+					+ "call UserManager.Instance.AddItem ItemC 2\ncall UserManager.Instance.AddItem ItemD 1\ncall UserManager.Instance.AddItem ItemE 1\nscene GameScene Item\nwait 1\n"
+					+ $"show {bar}Slot0/Count\nshow {bar}Slot3/Count\n"
+					// A speeds the balls: the turn is over in 1.3 s
+					+ $"touch down 360 990\ntouch up 360 990\nclick {bar}Slot0 OnClickButton\nwait 1.3\nshow {bar}Slot0/Count\nwait 2\n"
+					// D: random directions, once the 2 s cool time of the shot is over
+					+ $"touch down 700 300\ntouch up 700 300\nwait 2.1\nclick {bar}Slot3 OnClickButton\nshow {items}ItemDCheck\nwait 5\n"
+					// C before the shot; B (from line 3) at the end
+					+ $"click {bar}Slot2 OnClickButton\nshow {items}ItemCCheck\n" + Shoot
+					+ $"click {bar}AddBallButton OnButtonClick\nwait 1\nshow /GameScene/Canvas/UI/ItemMode/BallCount\n"
+					// E: shoots every turn until clicked again
+					+ $"click {bar}AutoShotButton OnClickButton\n" + Shoot + $"wait 6\nclick {bar}AutoShotButton OnClickButton\nwait 8\n"
+					+ $"click {bar}Slot1 OnClickButton\nshow {items}ItemBCheck\nwait 2\n");
+				Assert.Contains($"{bar}Slot0/Count = 3", output);
+				Assert.Contains($"{bar}Slot3/Count = 1", output);
+				Assert.Matches(@"wait 1\.3\n\[play\] turn 2 ", output);
+				Assert.Contains($"{bar}Slot0/Count = 2", output);
+				Assert.Contains($"{items}ItemDCheck = active", output);
+				Assert.Contains($"{items}ItemCCheck = active", output);
+				Assert.Contains($"{items}ItemBCheck = active", output);
+				string[] turns = Turns(output);
+				Assert.Equal("[play] turn 3 score 10 balls 1 bricks 0.5:1 1.0:0.5 2.3:B 2.4:1", turns[2]);
+				Assert.Equal("[play] turn 4 score 10 balls 2 bricks 0.5:1 1.0:0.5 2.4:1 3.1:1.5", turns[3]);   // C broke the ball brick 2.3: +1 ball
+				Assert.Contains("/GameScene/Canvas/UI/ItemMode/BallCount = x32", output);
+				Assert.True(turns.Length >= 6);   // turn 6 came with no touch (auto shot)
+			}
+		}
+	}
+}
