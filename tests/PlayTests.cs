@@ -71,7 +71,7 @@ namespace GlowBricks.Tests
 			{
 				string output = host.Run(Start + "scene GameScene Normal\nwait 1\ntouch down 552 990\ntouch up 552 990\nwait 3\n"
 					+ "touch down 72 928\ntouch up 72 928\nwait 3\n" + Shoot
-					+ "call MessageManager.Instance.Clear\nscene GameScene Normal\nwait 1\nshow StageSaveManager.Instance.Data.CurrentLine\n");
+					+ "scene GameScene Normal\nwait 1\nshow StageSaveManager.Instance.Data.CurrentLine\n");
 				string[] turns = Turns(output);
 				Assert.Equal("[play] turn 4 score 30 balls 1 bricks 1.0:0.5 2.6:1 3.3:1.5 3.4:1.5", turns[3]);
 				// same line and bricks (side-removed moving ball bricks show until their first frame); score and balls are not saved
