@@ -111,18 +111,59 @@ namespace GlowBricks.Tests
 		{
 			using (var host = new Host())
 			{
-				// lines, 2x2, moving and spinning walls, triangle, item ball, control object; A-1: merged obstacles; A-3: Mega.
-				string output = host.Run(Start + Open(1002)
-					+ $"show {Boss}_brickBossGageDic.Values\nshow {Boss}brickControl.name\nshow {Boss}_bossBricks.transform.childCount\n"
-					+ "key F2\n" + Shot(360, 986) + $"show {Boss}_score\n"
-					+ "scene BossStageScene BossA\n" + Open(1003) + $"show {Boss}isMega\nshow {Boss}Meganum\n");
+				// ItemF (slot 3 once selected) brings the control object in as the paddle, which drags move.
+				const string Bar = "/GameScene/Canvas/UI/ItemBar/", Paddle = Boss + "brickControl.";
+				const string L = "/GameScene/Controllers/BossBrickController/BossA_002/";
+				string output = host.Run(Start + "call UserManager.Instance.SelectItem ItemF\ncall UserManager.Instance.AddItem ItemF 2\n" + Open(1002)
+					+ $"show {Boss}_brickBossGageDic.Values\nshow {Paddle}name\nshow {Paddle}gameObject.activeSelf\n"
+					+ $"touch down 700 300\ntouch move 700 301\ntouch up 700 301\nwait 2.04\nclick {Bar}Slot3 OnClickButton\nshow {Bar}Slot3/Count\n"
+					+ $"show {Paddle}gameObject.activeSelf\ntouch down 360 300\ntouch move 600 300\nshow {Paddle}transform.position\n"
+					+ $"touch move 200 300\nshow {Paddle}transform.position\ntouch up 200 300\nwait 8\nshow {Paddle}gameObject.activeSelf\nkey F2\n"
+					// Line bricks clear their row (|dy| <= 0.05), column (|dx| <= 0.05) or both; the 3x3 gauge boom its neighbours.
+					+ $"show {Boss}_brickCount\nclick {L}Brick_Boom_horizontal0 RemoveBrick\nwait 0.5\nshow {L}Brick_Yellow0\nshow {L}Brick_Yellow8\nshow {L}Brick_Blue1\n"
+					+ $"click {L}Brick_Boom_vertical0 RemoveBrick\nwait 0.5\nshow {L}Brick_Blue1\nshow {L}Brick_Blue0\n"
+					+ $"click {L}Brick_GageBoom3x30 RemoveBrick\nwait 0.5\nshow {L}Brick_BlueOn0\nshow {L}Brick_BlueOn1\nshow {L}Brick_Boom_cross0\n"
+					+ $"click {L}Brick_Boom_cross0 RemoveBrick\nwait 0.5\nshow {L}Brick_RedOn1\nshow {L}Brick_RedOn2\nshow {L}Brick_Blue2\nshow {Boss}_brickCount\n");
 				Assert.Contains("Brick_Boom_horizontal0 (BrickHorizontalBoom)", output);
 				Assert.Contains("Brick_Boom_vertical0 (BrickVerticalBoom)", output);
 				Assert.Contains("Brick_Boom_cross0 (BrickCrossBoom)", output);
 				Assert.Contains("Brick_GageBoom3x30 (BrickBossGageBoom)", output);
-				Assert.Contains("brickControl.name = Obstacle_Object_Wall040", output);
-				Assert.Contains("isMega = True", output);
+				Assert.Contains("brickControl.name = Obstacle_Object_Wall040\n> show BossBrickController.Instance.brickControl.gameObject.activeSelf\n"
+					+ "BossBrickController.Instance.brickControl.gameObject.activeSelf = False", output);
+				Assert.Contains("Slot3/Count = 1\n> show BossBrickController.Instance.brickControl.gameObject.activeSelf\n"
+					+ "BossBrickController.Instance.brickControl.gameObject.activeSelf = True", output);
+				Assert.Contains("transform.position = (2.7, -2.1, 0.0)", output);
+				Assert.Contains("transform.position = (-1.8, -2.1, 0.0)", output);
+				Assert.Contains("wait 8\n> show BossBrickController.Instance.brickControl.gameObject.activeSelf\n"
+					+ "BossBrickController.Instance.brickControl.gameObject.activeSelf = False", output);
+				Assert.Contains("_brickCount = 22", output);
+				Assert.Contains("Brick_Yellow0 = inactive", output);
+				Assert.Contains("Brick_Yellow8 = inactive", output);
+				Assert.Contains($"Brick_Yellow8 = inactive\n> show {L}Brick_Blue1\n{L}Brick_Blue1 = active", output);
+				Assert.Contains("Brick_Blue1 = inactive", output);
+				Assert.Contains("Brick_Blue0 = active", output);
+				Assert.Contains("Brick_BlueOn0 = inactive", output);
+				Assert.Contains("Brick_BlueOn1 = inactive", output);
+				Assert.Contains("Brick_Boom_cross0 = active", output);
+				Assert.Contains("Brick_RedOn1 = inactive", output);
+				Assert.Contains("Brick_RedOn2 = inactive", output);
+				Assert.Contains("Brick_Blue2 = active", output);
+				Assert.Contains("_brickCount = 3", output);
 				Assert.DoesNotContain("! error", output);
+
+				// the item ball adds its 10 balls; the Mega brick (HP 54) takes its second and third sprites, then breaks.
+				const string Balls = "/GameScene/Canvas/UI/NormalMode/BallCount";
+				output = host.Run("scene BossStageScene BossA\n" + Open(1003) + $"show {Boss}isMega\nshow {Balls}\n" + Shot(552, 640)
+					+ $"show {Balls}\nshow /GameScene/Controllers/BossBrickController/BossA_003/Item_Ball0\n" + Repeat(Shot(360, 986), 3)
+					+ $"show {Boss}Meganum\nshow /GameScene/Canvas/GameClearBoss\n");
+				Assert.Contains("isMega = True", output);
+				Assert.Contains("BallCount = x10", output);
+				Assert.Contains("BallCount = x20", output);
+				Assert.Contains("Item_Ball0 = inactive", output);
+				Assert.Contains("1차 파손 스프라이트", output);
+				Assert.Contains("2차 파손 스프라이트", output);
+				Assert.Contains("Meganum = 0", output);
+				Assert.Contains("GameClearBoss = active", output);
 			}
 		}
 
