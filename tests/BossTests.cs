@@ -66,7 +66,7 @@ namespace GlowBricks.Tests
 			using (var host = new Host())
 			{
 				// A-1: 9 gauge bricks (HP 10), the 3x3 boom in the middle takes its neighbours, then the top row.
-				string script = Start + Open(1001) + $"show {Boss}_moves\nshow {Boss}_brickCount\nshow /GameScene/Canvas/UI/BossMode/BossName\n"
+				string script = Start + Open(1001) + "show /GameScene/Controllers/BossBrickController/BossA_001/Obstacle_Brick10 BoxCollider2D.size\n" + $"show {Boss}_moves\nshow {Boss}_brickCount\nshow /GameScene/Canvas/UI/BossMode/BossName\n"
 					+ Shot(360, 870) + $"show {Boss}_turn\nshow {Boss}_brickCount\n";
 				foreach (int x in new[] { 322, 398, 360, 322, 398, 340, 380 })
 					script += Shot(x, 986);
@@ -80,6 +80,7 @@ namespace GlowBricks.Tests
 				Assert.Contains("_turn = 1\n> show BossBrickController.Instance._brickCount\nBossBrickController.Instance._brickCount = 3", output);
 				Assert.Contains("/GameScene/Canvas/GameClearBoss = active", output);
 				Assert.Contains("GameClearBoss/ClearTime = 00:00:52", output);
+				Assert.Contains("Obstacle_Brick10 BoxCollider2D.size = (0.9, 0.3)", output);	// three obstacle bricks side by side, one collider
 				Assert.Contains("GetBossClearShotCount 1001 = 7", output);
 				Assert.Contains("GetBossClearTime 1001 = 52", output);
 				Assert.Contains("Stage1001/ClearTime = 00:00:52", output);
@@ -115,6 +116,9 @@ namespace GlowBricks.Tests
 				const string Bar = "/GameScene/Canvas/UI/ItemBar/", Paddle = Boss + "brickControl.";
 				const string L = "/GameScene/Controllers/BossBrickController/BossA_002/";
 				string output = host.Run(Start + "call UserManager.Instance.SelectItem ItemF\ncall UserManager.Instance.AddItem ItemF 2\n" + Open(1002)
+					+ $"show {L}Obstacle_WallMove10 transform.position\nshow {L}Obstacle_WallSpin10 transform.eulerAngles\nwait 1\n"
+					+ $"show {L}Obstacle_WallMove10 transform.position\nshow {L}Obstacle_WallSpin10 transform.eulerAngles\nwait 1\n"
+					+ $"show {L}Obstacle_WallMove10 transform.position\n"
 					+ $"show {Boss}_brickBossGageDic.Values\nshow {Paddle}name\nshow {Paddle}gameObject.activeSelf\n"
 					+ $"touch down 700 300\ntouch move 700 301\ntouch up 700 301\nwait 2.04\nclick {Bar}Slot3 OnClickButton\nshow {Bar}Slot3/Count\n"
 					+ $"show {Paddle}gameObject.activeSelf\ntouch down 360 300\ntouch move 600 300\nshow {Paddle}transform.position\n"
@@ -124,6 +128,10 @@ namespace GlowBricks.Tests
 					+ $"click {L}Brick_Boom_vertical0 RemoveBrick\nwait 0.5\nshow {L}Brick_Blue1\nshow {L}Brick_Blue0\n"
 					+ $"click {L}Brick_GageBoom3x30 RemoveBrick\nwait 0.5\nshow {L}Brick_BlueOn0\nshow {L}Brick_BlueOn1\nshow {L}Brick_Boom_cross0\n"
 					+ $"click {L}Brick_Boom_cross0 RemoveBrick\nwait 0.5\nshow {L}Brick_RedOn1\nshow {L}Brick_RedOn2\nshow {L}Brick_Blue2\nshow {Boss}_brickCount\n");
+				// TweenMove in a yoyo loop, TweenRotate in a restart loop
+				Assert.Matches(@"WallMove10 transform.position = \(0.5, 0.0, 0.0\)\n.*\n.*WallSpin10 transform.eulerAngles = \(-0.0, 0.0, 102.9\)\n"
+					+ @".*\n.*\n.*WallMove10 transform.position = \(1.5, 0.0, 0.0\)\n.*\n.*WallSpin10 transform.eulerAngles = \(-0.0, 0.0, 154.3\)\n"
+					+ @".*\n.*\n.*WallMove10 transform.position = \(0.5, 0.0, 0.0\)\n", output);
 				Assert.Contains("Brick_Boom_horizontal0 (BrickHorizontalBoom)", output);
 				Assert.Contains("Brick_Boom_vertical0 (BrickVerticalBoom)", output);
 				Assert.Contains("Brick_Boom_cross0 (BrickCrossBoom)", output);
