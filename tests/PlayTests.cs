@@ -81,6 +81,40 @@ namespace GlowBricks.Tests
 		}
 
 		[Fact]
+		public void EffectsLooksResetCleanAndNewRecord()
+		{
+			using (var host = new Host())
+			{
+				string fx = "/GameScene/Controllers/EffectFactory/", line = "/GameScene/Controllers/ShotDirectionController/ShotDirection/Line/";
+				string walls = "/GameScene/Controllers/WallController/", um = "call UserManager.Instance.";
+				string output = host.Run(Start + $"{um}AddSpecialItem Guide\n{um}SelectSpecialItem Guide\n{um}AddSpecialItem Wall\n{um}SelectSpecialItem Wall\n"
+					+ $"{um}AddSpecialItem Brick\n{um}SelectSpecialItem Brick\nscene GameScene Normal\nwait 1\n"
+					+ $"show {walls}SpecialWall\nshow {walls}NormalWall\nshow TempDataManager.Instance.GetData TempDataManager.Key.BrickColorIndex\n"
+					// the aim shows the expanded line; the hit of 0.5 spawns pooled effects that go back to their pools
+					+ $"show {fx}CircleParticle(Clone)001\ntouch down 552 990\nwait 0.1\nshow {line}ExpandLine\nshow {line}NormalLine\ntouch up 552 990\nwait 3\n"
+					+ $"show {fx}CircleParticle(Clone)001\nshow {fx}BrickBreakerParticle(Clone)001\nshow {fx}StartParticle(Clone)001\n"
+					// BallResetButton calls the balls back; a cleared board ends the shot at once
+					+ "scene GameScene Normal\nwait 1\ntouch down 72 928\ntouch up 72 928\nwait 0.5\nclick /GameScene/Canvas/UI/BallResetButton OnClickButton\nshow CharaterAni.AniType\nwait 1\n"
+					+ "touch down 360 990\ntouch up 360 990\nwait 0.5\ncall MessageManager.Instance.Send Play_Brick_Clean\nwait 1\n"
+					+ "show /GameScene/Canvas/BestScoreDirection\n" + Shoot + Shoot + "show /GameScene/Canvas/BestScoreDirection\n");
+				Assert.Contains($"{line}ExpandLine = active", output);
+				Assert.Contains($"{line}NormalLine = inactive", output);
+				Assert.Contains($"{walls}SpecialWall = active", output);
+				Assert.Contains($"{walls}NormalWall = inactive", output);
+				Assert.DoesNotContain("BrickColorIndex = 0", output);
+				Assert.Contains($"{fx}CircleParticle(Clone)001 = missing", output);
+				Assert.Contains($"{fx}CircleParticle(Clone)001 = inactive", output);
+				Assert.Contains($"{fx}BrickBreakerParticle(Clone)001 = inactive", output);
+				Assert.Contains($"{fx}StartParticle(Clone)001 = inactive", output);
+				// reset after 0.5 s (the character plays RELOAD, 3 then its frames 13), the clean after 0.5 s: each next turn within a second
+				Assert.Matches(@"OnClickButton\n[^>]*> show CharaterAni.AniType\n\S+ = 1?3\n> wait 1\n\[play\] turn 3 ", output);
+				Assert.Matches(@"Play_Brick_Clean\n> wait 1\n\[play\] turn 4 ", output);
+				Assert.Contains("/GameScene/Canvas/BestScoreDirection = inactive", output);
+				Assert.Contains("/GameScene/Canvas/BestScoreDirection = active", output);   // best 10 beaten
+			}
+		}
+
+		[Fact]
 		public void ItemModeSlotsAndEachItem()
 		{
 			using (var host = new Host())
@@ -98,7 +132,8 @@ namespace GlowBricks.Tests
 					+ $"click {bar}AddBallButton OnButtonClick\nwait 1\nshow /GameScene/Canvas/UI/ItemMode/BallCount\n"
 					// E: shoots every turn until clicked again
 					+ $"click {bar}AutoShotButton OnClickButton\n" + Shoot + $"wait 6\nclick {bar}AutoShotButton OnClickButton\nwait 8\n"
-					+ $"click {bar}Slot1 OnClickButton\nshow {items}ItemBCheck\nwait 2\n");
+					// B from line 3 sweeps the lowest row away; the shot after it ends its turn (33 balls: give it time)
+					+ $"click {bar}Slot1 OnClickButton\nshow {items}ItemBCheck\nwait 2\n" + Shoot + "wait 6\n");
 				Assert.Contains($"{bar}Slot0/Count = 3", output);
 				Assert.Contains($"{bar}Slot3/Count = 1", output);
 				Assert.Matches(@"wait 1\.3\n\[play\] turn 2 ", output);
@@ -111,6 +146,9 @@ namespace GlowBricks.Tests
 				Assert.Equal("[play] turn 4 score 10 balls 2 bricks 0.5:1 1.0:0.5 2.4:1 3.1:1.5", turns[3]);   // C broke the ball brick 2.3: +1 ball
 				Assert.Contains("/GameScene/Canvas/UI/ItemMode/BallCount = x32", output);
 				Assert.True(turns.Length >= 6);   // turn 6 came with no touch (auto shot)
+				Assert.StartsWith("[play] turn 7 ", turns[6]);
+				Assert.Contains(" 3.1:1.5 ", turns[5]);
+				Assert.DoesNotContain(" 3.1:", turns[6]);
 			}
 		}
 	}

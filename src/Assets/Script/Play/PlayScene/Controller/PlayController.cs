@@ -82,6 +82,7 @@ public class PlayController : MonoBehaviour
         MessageManager.Instance.Subscribe(MessageID.Battle_Play_Ball_Bottom_Collision, MessagePlayBallBack);
         MessageManager.Instance.Subscribe(MessageID.Battle_Play_Ball_Top_Collision, MessagePlayBallBack);
         MessageManager.Instance.Subscribe(MessageID.Play_Ball_Reset, MessagePlayBallReset);
+        MessageManager.Instance.Subscribe(MessageID.Play_Brick_Clean, MessagePlayBallReset);
         MessageManager.Instance.Subscribe(MessageID.Play_Ball_Item_Get, MessagePlayBallAdd);
         MessageManager.Instance.Subscribe(MessageID.Play_Ball_ItemDestroy_Get, MessagePlayBallAdd);
         MessageManager.Instance.Subscribe(MessageID.Play_Ball_Item_Add, MessagePlayBallAdd);
