@@ -23,11 +23,15 @@ namespace GlowBricks.Tests
 			using (var host = new Host())
 			{
 				// the gauge brick of line 0 (slot 5, 1 HP) is hit and breaks; the ball brick of slot 0 gives a ball
-				string output = host.Run(Start + "scene GameScene Normal\nwait 1\ntouch down 552 990\ntouch up 552 990\nwait 3\n"
+				const string Moving = "show /GameScene/Controllers/BrickBoard/Brick1/Ball transform.localPosition\n";
+				string output = host.Run(Start + "scene GameScene Normal\nwait 1\n" + Moving + "wait 0.5\n" + Moving + "touch down 552 990\ntouch up 552 990\nwait 3\n"
 					+ "show /GameScene/Canvas/UI/NormalMode/Score\ntouch down 72 928\ntouch up 72 928\nwait 3\n" + Shoot + Shoot + Shoot
 					+ "show /GameScene/Canvas/UI/NormalMode/BallCount\n");
 				string[] turns = Turns(output);
 				Assert.Equal("[play] turn 1 score 0 balls 1 bricks 0.0:B 0.5:1", turns[0]);
+				// the moving ball brick's ball goes to and fro
+				Assert.Contains("Ball transform.localPosition = (0.0, 0.0, 0.0)\n", output);
+				Assert.Contains("Ball transform.localPosition = (-0.2, 0.0, 0.0)\n", output);
 				Assert.Equal("[play] turn 2 score 10 balls 1 bricks 0.0:B 1.0:0.5", turns[1]);
 				Assert.Contains("/GameScene/Canvas/UI/NormalMode/Score = 10", output);
 				// HP = line x 0.5 (1 on line 0); a hit takes 1 HP
