@@ -22,7 +22,7 @@ public static class GameSceneBuilder
 	public static void BuildScene(string sceneName, bool battle)
 	{
 		ModeType mode = (ModeType)TempDataManager.Instance.GetData(TempDataManager.Key.Mode);
-		float launchY = battle ? -3.48f : LaunchY;
+		float launchY = battle ? -2.9f : LaunchY;	// 배틀 : 발사대는 패들 (y -3.2 / 4.18) 안쪽
 		GameObject root = new GameObject(sceneName);
 		root.SetActive(false);
 		GameObject ctrl = Child(root, "Controllers");
@@ -247,7 +247,7 @@ public static class GameSceneBuilder
 			bo.battleBrickControlList = new List<string> { "Obstacle_Object_Wall01", "Obstacle_Object_Wall02", "Obstacle_Object_Wall03", "Obstacle_Object_Wall04", "Obstacle_Object_Wall05",
 				"Obstacle_Object_Wall06", "Obstacle_Object_Wall07", "Obstacle_Object_Wall08", "Obstacle_Object_Wall09", "Obstacle_Object_Wall10" };
 			bo.bossBrickController = boss;
-			bo.battleBallID = CharacterID.Character_000;
+			bo.battleBallID = CharacterID.Character_002;	// 파워 볼 (두 줄, RewardGetItemPopup)
 			// 아래 반 = 1P, 위 반 = 2P (캔버스 픽셀 좌표)
 			GameObject bottomInput = UI(canvas, "BottomInput", 720, 640);
 			bottomInput.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, -320);
@@ -258,7 +258,7 @@ public static class GameSceneBuilder
 			play.BattleObjectController = bo;
 
 			input.shotDirectionController.GetComponent<ShotDirectionController>().battleObjectController = bo;
-			input.shotDirectionController2 = Aim(ctrl, "ShotDirectionController2", new Vector3(0, 4.48f, 0), 180);
+			input.shotDirectionController2 = Aim(ctrl, "ShotDirectionController2", new Vector3(0, 3.9f, 0), 180);
 			input.shotDirectionController2.GetComponent<ShotDirectionController>().battleObjectController = bo;
 			input.ShotDirection2 = input.shotDirectionController2.GetComponent<ShotDirectionController>().ShotDirection1.transform;
 		}

@@ -340,7 +340,9 @@ public class PlayController : MonoBehaviour
             if (_roundOver)
             {
                 MessageManager.Instance.Send(MessageID.Play_InputLock, this, false);
+                string balls = $"balls 1P {BattleObjectController.ballCount1pText.text} 2P {BattleObjectController.ballCount2pText.text}";
                 MessageManager.Instance.Send(MessageID.Battle_Score_Update, this, null);
+                Debug.Log($"[play] battle round over: {balls}, wins 1P {BattleObjectController.battleScoreText1p.text.Split('\n')[0]} 2P {BattleObjectController.battleScoreText2p.text.Split('\n')[0]}, winner mark {(BattleObjectController.winnerList[0].activeSelf ? 1 : 2)}P, loser mark {(BattleObjectController.loserList[0].activeSelf ? 1 : 2)}P");
                 yield break;
             }
 
@@ -534,6 +536,7 @@ public class PlayController : MonoBehaviour
         int mapID = BattleObjectController.GetRandomMapID();
         TempDataManager.Instance.PushData(TempDataManager.Key.BossID, mapID);
         MessageManager.Instance.Send(MessageID.Battle_Map_Create, this, mapID);
+        Debug.Log($"[play] battle round start: map {mapID}");
 
         if (!_battleControlCreated)
         {
