@@ -85,6 +85,8 @@ click /OptionScene/Option OnClickLanguage /OptionScene/Option/Tab2/1
 click /OptionScene/Canvas/NoticePopup OnClickNo
 click /OptionScene/Option OnClickLanguage /OptionScene/Option/Tab2/3
 click /OptionScene/Canvas/NoticePopup OnClickYes
+show /OptionScene/Option/Tab2/3 Image.color
+show /OptionScene/Option/Tab2/2 Image.color
 click /OptionScene/Option OnClickFacebook
 show /OptionScene/Option/FacebookState
 click /OptionScene/Option OnClickSaveAndLoad
@@ -104,6 +106,8 @@ click /OptionScene/Option OnClickBack"));
 				Assert.Contains("MuteState = Sound ON", first);
 				Assert.Contains("Tab1 = inactive", first);
 				Assert.Contains("Notice: Change the language?", first);
+				Assert.Contains("Tab2/3 Image.color = RGBA(1.000, 1.000, 1.000, 1.000)", first);	// the chosen one highlighted
+				Assert.Contains("Tab2/2 Image.color = RGBA(0.700, 0.700, 0.700, 0.700)", first);
 				Assert.Contains("FacebookState = Logout", first);
 				Assert.Contains("Account = player@local", first);
 				Assert.Contains("GoogleSignState = Sign out", first);
@@ -181,8 +185,14 @@ show /OptionScene/Canvas/CreditPopup"));
 			using (var host = new Host())
 			{
 				string output = host.Run(Script(@"call Singleton<AdManager>.Instance.Init
+call UserManager.Instance._defaultData.set_IsSecondWeekOver true
 scene MainScene
 click /MainScene/Shop DailyReward stay
+wait 0.3
+show /MainScene/Canvas/DailyReward/DailyRewardGroup/Day1/Bg Image.color
+show /MainScene/Canvas/DailyReward/DailyRewardGroup/Day1/Bg transform.localScale
+show /MainScene/Canvas/DailyReward/DailyRewardGroup/Day2/Bg Image.color
+show /MainScene/Canvas/DailyReward/DailyRewardGroup/Day7 Image.sprite
 show /MainScene/Canvas/DailyReward/DailyAdRewardGroup/RemainTime
 click /MainScene/Canvas/DailyReward OnDailyAdRewardBtn
 show /MainScene/Canvas/DailyReward/DailyRewardGroup
@@ -196,6 +206,11 @@ click /MainScene/Canvas/DailyReward OnClickBack
 show /MainScene/Canvas/DailyReward
 click /MainScene/Shop DailyReward main
 click /MainScene/Canvas/DailyReward OnClickBack"));
+				// day 1 (today) lit and pulsing, day 2 not yet; the week-two icon after the first week
+				Assert.Contains("Day1/Bg Image.color = RGBA(1.000, 1.000, 1.000, 1.000)", output);
+				Assert.Contains("Day1/Bg transform.localScale = (1.1, 1.1, 1.1)", output);
+				Assert.Contains("Day2/Bg Image.color = RGBA(0.300, 0.300, 0.300, 1.000)", output);
+				Assert.Contains("Day7 Image.sprite = SecondWeekReward", output);
 				Assert.Matches(@"RemainTime = \d\d:\d\d:\d\d\n", output);
 				Assert.Contains("DailyRewardGroup = inactive", output);
 				Assert.Contains("AddVideoViewData() Call", output);
