@@ -26,14 +26,6 @@ namespace PathologicalGames
 			return pool;
 		}
 
-		public SpawnPool Create(string poolName)
-		{
-			return Create(poolName, new GameObject(poolName + "Pool"));
-		}
-
-		public SpawnPool this[string key] { get { return _pools[key]; } }
-		public bool ContainsKey(string poolName) { return _pools.ContainsKey(poolName); }
-		public bool TryGetValue(string poolName, out SpawnPool spawnPool) { return _pools.TryGetValue(poolName, out spawnPool); }
 		public int Count { get { return _pools.Count; } }
 
 		internal void Add(SpawnPool pool) { _pools[pool.poolName] = pool; }

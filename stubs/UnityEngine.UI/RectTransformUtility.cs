@@ -21,15 +21,5 @@ namespace UnityEngine
 			localPoint = new Vector2(s.x != 0 ? l.x / s.x : 0, s.y != 0 ? l.y / s.y : 0);
 			return true;
 		}
-
-		public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint) { return RectangleContainsScreenPoint(rect, screenPoint, null); }
-		public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam)
-		{
-			Vector2 l;
-			ScreenPointToLocalPointInRectangle(rect, screenPoint, cam, out l);
-			return rect.rect.Contains(l);
-		}
-
-		public static Vector2 WorldToScreenPoint(Camera cam, Vector3 worldPoint) { return cam != null ? (Vector2)cam.WorldToScreenPoint(worldPoint) : (Vector2)worldPoint; }
 	}
 }

@@ -9,7 +9,7 @@ namespace UnityEngine
 	public enum SystemLanguage
 	{
 		Chinese, English, French, German, Italian, Japanese, Korean, Portuguese, Russian, Spanish,
-		ChineseSimplified, ChineseTraditional, Unknown
+		ChineseSimplified, ChineseTraditional
 	}
 
 	public static class Application
@@ -39,17 +39,12 @@ namespace UnityEngine
 		}
 
 		public static int targetFrameRate { get; set; } = -1;
-		public static bool isEditor { get { return false; } }
-		public static bool isPlaying { get { return true; } }
-		public static string version { get { return "1.0"; } }
 
 		public static void Quit()
 		{
 			Engine.QuitRequested = true;
 			System.Console.Out.WriteLine("[app] Quit");
 		}
-
-		public static void OpenURL(string url) { System.Console.Out.WriteLine("[app] OpenURL " + url); }
 	}
 
 	public static class QualitySettings
@@ -61,15 +56,8 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Write("", message); }
-		public static void Log(object message, Object context) { Write("", message); }
 		public static void LogWarning(object message) { Write("[warning] ", message); }
-		public static void LogWarning(object message, Object context) { Write("[warning] ", message); }
 		public static void LogError(object message) { Write("[error] ", message); }
-		public static void LogError(object message, Object context) { Write("[error] ", message); }
-		public static void LogException(System.Exception exception) { Write("[error] ", exception); }
-		public static void LogFormat(string format, params object[] args) { Write("", string.Format(format, args)); }
-		public static void LogWarningFormat(string format, params object[] args) { Write("[warning] ", string.Format(format, args)); }
-		public static void LogErrorFormat(string format, params object[] args) { Write("[error] ", string.Format(format, args)); }
 
 		static void Write(string prefix, object message)
 		{
@@ -102,15 +90,11 @@ namespace UnityEngine
 			}
 		}
 
-		public static bool HasKey(string key) { return Data.ContainsKey(key); }
 		public static int GetInt(string key, int defaultValue = 0) { return Data.TryGetValue(key, out var v) && v is int i ? i : defaultValue; }
-		public static float GetFloat(string key, float defaultValue = 0f) { return Data.TryGetValue(key, out var v) && v is float f ? f : defaultValue; }
 		public static string GetString(string key, string defaultValue = "") { return Data.TryGetValue(key, out var v) && v is string s ? s : defaultValue; }
 		public static void SetInt(string key, int value) { Data[key] = value; Save(); }
-		public static void SetFloat(string key, float value) { Data[key] = value; Save(); }
 		public static void SetString(string key, string value) { Data[key] = value; Save(); }
 		public static void DeleteKey(string key) { Data.Remove(key); Save(); }
-		public static void DeleteAll() { Data.Clear(); Save(); }
 		public static void Save() { File.WriteAllText(FilePath(), JsonConvert.SerializeObject(Data, Formatting.Indented)); }
 
 		internal static void Unload() { data = null; loadedFrom = null; }

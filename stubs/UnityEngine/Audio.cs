@@ -12,11 +12,7 @@ namespace UnityEngine
 		bool _playing;
 		float _start, _pausedAt = -1f, _oneShotEnd = -1f;
 		public AudioClip clip { get; set; }
-		public float volume { get; set; } = 1f;
-		public float pitch { get; set; } = 1f;
 		public bool loop { get; set; }
-		public bool mute { get; set; }
-		public bool playOnAwake { get; set; } = true;
 		static float Now { get { return Time.unscaledTime; } }
 		float Elapsed { get { return (_pausedAt >= 0f ? _pausedAt : Now) - _start; } }
 		public bool isPlaying

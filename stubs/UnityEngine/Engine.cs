@@ -347,7 +347,6 @@ namespace UnityEngine
 		internal static double now, unscaledNow;
 		public static float time { get { return (float)now; } }
 		public static float unscaledTime { get { return (float)unscaledNow; } }
-		public static float realtimeSinceStartup { get { return (float)unscaledNow; } }
 		public static float timeScale { get; set; } = 1f;
 		public static float deltaTime { get { return Engine.FrameSeconds * timeScale; } }
 		public static float unscaledDeltaTime { get { return Engine.FrameSeconds; } }
@@ -366,14 +365,5 @@ namespace UnityEngine
 		public static void InitState(int seed) { rng = new System.Random(seed); }
 		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
 		public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
-		public static float value { get { return (float)rng.NextDouble(); } }
-		public static Vector2 insideUnitCircle
-		{
-			get
-			{
-				double a = rng.NextDouble() * 2 * System.Math.PI, r = System.Math.Sqrt(rng.NextDouble());
-				return new Vector2((float)(r * System.Math.Cos(a)), (float)(r * System.Math.Sin(a)));
-			}
-		}
 	}
 }

@@ -11,10 +11,6 @@ namespace UnityEngine
 
 		public GameObject() : this("New Game Object", true) { }
 		public GameObject(string name) : this(name, true) { }
-		public GameObject(string name, params System.Type[] components) : this(name, true)
-		{
-			foreach (var t in components) AddComponent(t);
-		}
 		// scene = false: a prefab template held by Resources (never updated, not found by Find).
 		internal GameObject(string name, bool scene)
 		{
@@ -107,15 +103,6 @@ namespace UnityEngine
 			foreach (var c in g.components) if (c is T t) l.Add(t);
 			foreach (var ch in g.tr.children) Collect(ch.gameObject, includeInactive, l);
 		}
-		public T GetComponentInParent<T>()
-		{
-			for (var t = tr; t != null; t = t.parentT)
-			{
-				var c = t.gameObject.GetComponent<T>();
-				if (c != null) return c;
-			}
-			return default(T);
-		}
 
 		// Calls the method on every MonoBehaviour of this object (disabled ones too); not sent to inactive objects.
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
@@ -147,13 +134,6 @@ namespace UnityEngine
 		{
 			foreach (var g in Engine.SceneObjects()) if (g.Live && g.tag == tag) return g;
 			return null;
-		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			var l = new List<GameObject>();
-			foreach (var g in Engine.SceneObjects()) if (g.Live && g.tag == tag) l.Add(g);
-			return l.ToArray();
 		}
 	}
 }

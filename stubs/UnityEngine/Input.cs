@@ -7,7 +7,6 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
 		public Vector2 deltaPosition { get; set; }
 		public TouchPhase phase { get; set; }
@@ -16,12 +15,8 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		Delete = 127, UpArrow = 273, DownArrow, RightArrow, LeftArrow,
-		F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
-		Mouse0 = 323, Mouse1, Mouse2
+		None = 0, Escape = 27, Space = 32,
+		F1 = 282, F2
 	}
 
 	// Host events are queued; each frame takes at most one mouse event and one touch event.
@@ -41,11 +36,7 @@ namespace UnityEngine
 		public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
 		public static int touchCount { get { return touchList.Count; } }
 		public static Touch GetTouch(int index) { return touchList[index]; }
-		public static Touch[] touches { get { return touchList.ToArray(); } }
-		public static bool multiTouchEnabled { get; set; } = true;
 		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
-		public static bool GetKey(KeyCode key) { return keysDown.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return keysUp.Contains(key); }
 
 		// Host: the mouse (button 0) at a screen pixel, held or not.
 		public static void HostMouse(Vector3 screenPos, bool buttonHeld) { mouseQueue.Enqueue(new KeyValuePair<Vector3, bool>(screenPos, buttonHeld)); }
@@ -124,18 +115,13 @@ namespace UnityEngine
 	{
 		public static int width { get { return 720; } }
 		public static int height { get { return 1280; } }
-		public static float dpi { get { return 320f; } }
-		public static int sleepTimeout { get; set; }
 	}
 
 	// Orthographic camera: world = camera position + (screen - centre) * 2 * orthographicSize / Screen.height.
 	public sealed class Camera : Behaviour
 	{
 		static Camera mainCamera;
-		public bool orthographic = true;
 		public float orthographicSize = 5f;
-		public float fieldOfView = 60f;
-		public float aspect { get { return (float)Screen.width / Screen.height; } }
 
 		// The enabled camera tagged "MainCamera"; if the scene has none, one is made at (0,0,-10).
 		public static Camera main

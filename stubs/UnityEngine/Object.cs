@@ -13,7 +13,6 @@ namespace UnityEngine
 		string _name = "";
 
 		public virtual string name { get { return _name; } set { _name = value; } }
-		public int GetInstanceID() { return id; }
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
 		// A destroyed Object compares equal to null, as in Unity.
@@ -28,17 +27,7 @@ namespace UnityEngine
 		public override int GetHashCode() { return id; }
 
 		public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original, null, false, null, null); }
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return Instantiate(original, parent, false); }
-		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-		{ return (T)Cloner.Clone(original, parent, worldPositionStays, null, null); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-		{ return (T)Cloner.Clone(original, null, false, position, rotation); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-		{ return (T)Cloner.Clone(original, parent, false, position, rotation); }
 		public static Object Instantiate(Object original) { return Cloner.Clone(original, null, false, null, null); }
-		public static Object Instantiate(Object original, Transform parent) { return Cloner.Clone(original, parent, false, null, null); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{ return Cloner.Clone(original, null, false, position, rotation); }
 
 		// Destroy happens at the end of the frame (or once `t` seconds of game time have passed).
 		public static void Destroy(Object obj, float t = 0f) { if (obj != null) Engine.QueueDestroy(obj, t); }
@@ -50,7 +39,6 @@ namespace UnityEngine
 		}
 
 		public static T FindObjectOfType<T>() where T : Object { var a = FindObjectsOfType<T>(); return a.Length > 0 ? a[0] : null; }
-		public static Object FindObjectOfType(System.Type type) { var a = FindObjectsOfType(type); return a.Length > 0 ? a[0] : null; }
 		public static T[] FindObjectsOfType<T>() where T : Object
 		{
 			var l = new List<T>();
@@ -197,7 +185,6 @@ namespace UnityEngine
 	}
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-	public enum Space { World, Self }
 
 	// Coroutine yield instructions.
 	public class YieldInstruction { }
@@ -214,7 +201,6 @@ namespace UnityEngine
 	}
 	public sealed class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 	public class WaitForSecondsRealtime : YieldInstruction { public float waitTime { get; set; } public WaitForSecondsRealtime(float time) { waitTime = time; } }
 	public sealed class WaitUntil : YieldInstruction { internal System.Func<bool> keepWaiting; public WaitUntil(System.Func<bool> predicate) { keepWaiting = () => !predicate(); } }
 	public sealed class WaitWhile : YieldInstruction { internal System.Func<bool> keepWaiting; public WaitWhile(System.Func<bool> predicate) { keepWaiting = predicate; } }
@@ -223,20 +209,11 @@ namespace UnityEngine
 	[System.AttributeUsage(System.AttributeTargets.Field)] public sealed class SerializeField : System.Attribute { }
 	[System.AttributeUsage(System.AttributeTargets.Field)] public sealed class HideInInspector : System.Attribute { }
 	public sealed class HeaderAttribute : System.Attribute { public readonly string header; public HeaderAttribute(string header) { this.header = header; } }
-	public sealed class RangeAttribute : System.Attribute { public readonly float min, max; public RangeAttribute(float min, float max) { this.min = min; this.max = max; } }
-	public sealed class TooltipAttribute : System.Attribute { public readonly string tooltip; public TooltipAttribute(string tooltip) { this.tooltip = tooltip; } }
-	public sealed class SpaceAttribute : System.Attribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
-	public sealed class TextAreaAttribute : System.Attribute { public TextAreaAttribute() { } public TextAreaAttribute(int minLines, int maxLines) { } }
-	public sealed class DisallowMultipleComponent : System.Attribute { }
-	public sealed class ExecuteInEditMode : System.Attribute { }
 	[System.AttributeUsage(System.AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
 	public sealed class RequireComponent : System.Attribute
 	{
 		public System.Type m_Type0, m_Type1, m_Type2;
 		public RequireComponent(System.Type requiredComponent) { m_Type0 = requiredComponent; }
-		public RequireComponent(System.Type requiredComponent, System.Type requiredComponent2) : this(requiredComponent) { m_Type1 = requiredComponent2; }
-		public RequireComponent(System.Type requiredComponent, System.Type requiredComponent2, System.Type requiredComponent3)
-			: this(requiredComponent, requiredComponent2) { m_Type2 = requiredComponent3; }
 	}
 }
 

@@ -3,19 +3,17 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum RigidbodyType2D { Dynamic, Kinematic, Static }
+	public enum RigidbodyType2D { Dynamic, Kinematic }
 
 	public sealed class Rigidbody2D : Component
 	{
 		public Vector2 velocity { get; set; }
 		public float angularVelocity { get; set; }
 		public float gravityScale { get; set; } = 1f;
-		public float mass { get; set; } = 1f;
 		public bool simulated { get; set; } = true;
 		public RigidbodyType2D bodyType { get; set; }
 		public bool isKinematic { get { return bodyType == RigidbodyType2D.Kinematic; } set { bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; } }
 		public Vector2 position { get { return transform.position; } set { transform.position = new Vector3(value.x, value.y, transform.position.z); } }
-		public void MovePosition(Vector2 p) { position = p; }
 		public void WakeUp() { }
 		public void Sleep() { }
 		internal bool Moves { get { return bodyType == RigidbodyType2D.Dynamic && simulated; } }
@@ -40,7 +38,6 @@ namespace UnityEngine
 			}
 		}
 		public Bounds bounds { get { Physics2D.Shape s = Physics2D.ShapeOf(this); return new Bounds(new Vector3(s.c.x, s.c.y, transform.position.z), s.Extents * 2f); } }
-		public bool OverlapPoint(Vector2 p) { return Physics2D.ShapeOf(this).Contains(p); }
 	}
 
 	public sealed class CircleCollider2D : Collider2D { public float radius { get; set; } = 0.5f; }
@@ -50,7 +47,6 @@ namespace UnityEngine
 	{
 		public Vector2 point { get; internal set; }
 		public Vector2 normal { get; internal set; }
-		public float separation { get; internal set; }
 		public Collider2D collider { get; internal set; }
 		public Collider2D otherCollider { get; internal set; }
 	}
@@ -63,10 +59,7 @@ namespace UnityEngine
 		public Rigidbody2D otherRigidbody { get; internal set; }
 		public Vector2 relativeVelocity { get; internal set; }
 		public ContactPoint2D[] contacts { get; internal set; }
-		public int contactCount { get { return contacts.Length; } }
-		public ContactPoint2D GetContact(int i) { return contacts[i]; }
 		public GameObject gameObject { get { return rigidbody != null ? rigidbody.gameObject : collider.gameObject; } }
-		public Transform transform { get { return gameObject.transform; } }
 	}
 
 	public struct RaycastHit2D
@@ -76,31 +69,17 @@ namespace UnityEngine
 		public Vector2 normal { get; internal set; }
 		public float distance { get; internal set; }
 		public float fraction { get; internal set; }
-		public Rigidbody2D rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
-		public static implicit operator bool(RaycastHit2D h) { return h.collider != null; }
 	}
 
 	public struct LayerMask
 	{
 		// Unity's built-in layer names; the project's own layers may be added by index.
 		public static readonly string[] LayerNames = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "" };
-		public int value { get; set; }
-		public static implicit operator int(LayerMask m) { return m.value; }
-		public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
-		public static int NameToLayer(string name) { return string.IsNullOrEmpty(name) ? -1 : System.Array.IndexOf(LayerNames, name); }
-		public static string LayerToName(int layer) { return layer >= 0 && layer < 32 ? LayerNames[layer] : ""; }
-		public static int GetMask(params string[] names)
-		{
-			int m = 0;
-			foreach (string n in names) { int l = NameToLayer(n); if (l >= 0) m |= 1 << l; }
-			return m;
-		}
 	}
 
 	public static class Physics2D
 	{
-		public const int IgnoreRaycastLayer = 4, DefaultRaycastLayers = -5, AllLayers = -1;
+		public const int DefaultRaycastLayers = -5;
 		public static bool queriesHitTriggers = true, queriesStartInColliders = true;
 		const float Skin = 0.01f, MaxMove = 0.1f;
 
@@ -200,9 +179,6 @@ namespace UnityEngine
 		{
 			if (ignore) _ignoredPairs.Add(Key(a, b)); else _ignoredPairs.Remove(Key(a, b));
 		}
-		public static bool GetIgnoreCollision(Collider2D a, Collider2D b) { return _ignoredPairs.Contains(Key(a, b)); }
-		public static void IgnoreLayerCollision(int l1, int l2, bool ignore = true) { _ignoredLayers[l1, l2] = _ignoredLayers[l2, l1] = ignore; }
-		public static bool GetIgnoreLayerCollision(int l1, int l2) { return _ignoredLayers[l1, l2]; }
 
 		// Forgets contacts and ignore rules (Engine.Reset).
 		internal static void ResetState()
@@ -330,8 +306,6 @@ namespace UnityEngine
 
 		static bool InMask(Collider2D c, int mask) { return (mask & (1 << (c.gameObject.layer & 31))) != 0 && (queriesHitTriggers || !c.isTrigger); }
 
-		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) { return Raycast(origin, direction, float.PositiveInfinity, DefaultRaycastLayers); }
-		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance) { return Raycast(origin, direction, distance, DefaultRaycastLayers); }
 		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
 		{
 			RaycastHit2D[] all = RaycastAll(origin, direction, distance, layerMask);
@@ -398,19 +372,6 @@ namespace UnityEngine
 			List<Collider2D> list = LiveColliders().FindAll(c => InMask(c, layerMask) && ShapeOf(c).Contains(point));
 			list.Sort((x, y) => x.transform.position.z.CompareTo(y.transform.position.z));
 			return list.ToArray();
-		}
-
-		public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask = DefaultRaycastLayers)
-		{
-			Collider2D[] all = OverlapCircleAll(point, radius, layerMask);
-			return all.Length > 0 ? all[0] : null;
-		}
-
-		public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask = DefaultRaycastLayers)
-		{
-			Shape c = new Shape { circle = true, c = point, r = radius };
-			Vector2 nrm, p; float depth;
-			return LiveColliders().FindAll(col => InMask(col, layerMask) && Touch(c, ShapeOf(col), 0f, out nrm, out depth, out p)).ToArray();
 		}
 	}
 }

@@ -12,7 +12,6 @@ namespace UnityEngine
 		public TextAsset() : this("") { }
 		public TextAsset(string text) { this.text = text; }
 		public string text { get; private set; }
-		public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(text); } }
 		public override string ToString() { return text; }
 	}
 
@@ -77,8 +76,6 @@ namespace UnityEngine
 			}
 			return l.ToArray();
 		}
-
-		public static void UnloadAsset(Object assetToUnload) { }
 
 		internal static void ClearCache() { cache.Clear(); }
 
@@ -159,7 +156,7 @@ namespace UnityEngine
 			(c.prefabMembers ?? (c.prefabMembers = new List<MemberInfo>())).Add(member);
 		}
 
-		// {"ref": "Child/Path"} → object of the prefab; {"asset": "Path"} → Resources.Load; arrays of numbers → Vector2/3/4, Color, Rect...
+		// {"ref": "Child/Path"} → object of the prefab; {"asset": "Path"} → Resources.Load; arrays of numbers → Vector2/3, Color, Rect...
 		static object Value(JToken token, System.Type type, GameObject root)
 		{
 			if (token.Type == JTokenType.Null) return null;

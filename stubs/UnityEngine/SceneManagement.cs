@@ -1,14 +1,12 @@
 // Stand-in for UnityEngine.SceneManagement (no Unity here): scenes are built by the host's Engine.SceneBuilder.
 namespace UnityEngine.SceneManagement
 {
-	public enum LoadSceneMode { Single, Additive }
+	public enum LoadSceneMode { Single }
 
 	public struct Scene
 	{
 		internal Scene(string name) { this.name = name; }
 		public string name { get; private set; }
-		public bool isLoaded { get { return name != null; } }
-		public bool IsValid() { return name != null; }
 	}
 
 	public static class SceneManager
