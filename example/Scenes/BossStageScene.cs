@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using static SceneBuilders;
 
 // BossStageScene: the boss stage map. BossStageButtonController (on Map) lays the stage buttons into
 // Map/Content, each named Stage<BossID>, so a script does
@@ -34,12 +35,5 @@ public static class BossStageSceneBuilder
 		controller.BossD50StageBuyButton = buy;
 		controller.scrollRect = scrollRect;
 		root.SetActive(true);
-	}
-
-	static GameObject Child(GameObject parent, string name)
-	{
-		GameObject child = new GameObject(name);
-		child.transform.SetParent(parent.transform, false);
-		return child;
 	}
 }

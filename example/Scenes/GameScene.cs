@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using PathologicalGames;
 using UnityEngine;
 using UnityEngine.UI;
+using static SceneBuilders;
 
 // GameScene (Normal, Item and boss modes; TempDataManager Key.Mode decides what the scripts keep active) and,
 // through BuildScene(.., true), BattleGameScene. Board: 7 slots of 0.75 from x -2.625 to 2.625, top wall at y 3,
@@ -323,13 +324,6 @@ public static class GameSceneBuilder
 		go.name = prefab;
 		go.transform.SetParent(parent.transform, true);
 		return go;
-	}
-
-	static GameObject Child(GameObject parent, string name)
-	{
-		GameObject child = new GameObject(name);
-		child.transform.SetParent(parent.transform, false);
-		return child;
 	}
 
 	static GameObject UI(GameObject parent, string name, float w, float h)

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using static SceneBuilders;
 
 // MainScene: popups and the tutorial go under /MainScene/Canvas (MainCanvas); `click /MainScene/NormalModeButton OnClickButton`,
 // `show /MainScene/NormalModeButton/BestScore`, `show /MainScene/MainSceneUI/Diamond`; /MainScene/Shop (MainShop) opens the
@@ -21,13 +22,6 @@ public static class MainSceneBuilder
 		ui.AddComponent<MainSceneUI>().DiamondText = Child(ui, "Diamond").AddComponent<Text>();
 		Child(root, "Shop").AddComponent<MainShop>();
 		root.SetActive(true);
-	}
-
-	static GameObject Child(GameObject parent, string name)
-	{
-		GameObject go = new GameObject(name);
-		go.transform.SetParent(parent.transform, false);
-		return go;
 	}
 }
 

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using static SceneBuilders;
 
 // OptionScene: popups go under /OptionScene/Canvas (MainCanvas); the option screen is /OptionScene/Option
 // (OptionController), e.g. `click /OptionScene/Option OnClickSound`, `click /OptionScene/Option OnClickLanguage /OptionScene/Option/Tab2/2`.
@@ -30,12 +31,5 @@ public static class OptionSceneBuilder
 			Child(c.Tab2, i.ToString()).AddComponent<Image>();
 		c.Tab2.SetActive(false);
 		root.SetActive(true);
-	}
-
-	static GameObject Child(GameObject parent, string name)
-	{
-		GameObject go = new GameObject(name);
-		go.transform.SetParent(parent.transform, false);
-		return go;
 	}
 }

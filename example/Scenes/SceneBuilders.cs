@@ -20,4 +20,12 @@ public static class SceneBuilders
 			break;
 		}
 	}
+
+	// A new object under parent (the builders' common step).
+	public static GameObject Child(GameObject parent, string name)
+	{
+		GameObject child = new GameObject(name);
+		child.transform.SetParent(parent.transform, false);
+		return child;
+	}
 }

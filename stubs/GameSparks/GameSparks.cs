@@ -36,7 +36,6 @@ namespace GameSparks.Core
 
 		internal static void Save(Dictionary<string, User> users)
 		{
-			Directory.CreateDirectory(Application.persistentDataPath);
 			File.WriteAllText(FilePath, JsonConvert.SerializeObject(users, Formatting.Indented));
 		}
 	}

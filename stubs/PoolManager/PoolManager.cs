@@ -26,8 +26,6 @@ namespace PathologicalGames
 			return pool;
 		}
 
-		public int Count { get { return _pools.Count; } }
-
 		internal void Add(SpawnPool pool) { _pools[pool.poolName] = pool; }
 
 		internal void Remove(SpawnPool pool)

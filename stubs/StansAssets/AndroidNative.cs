@@ -47,9 +47,6 @@ public static class UM_AdManager
 		if (_banners.Remove(id)) Debug.Log("[ads] banner " + id + " destroyed");
 	}
 
-	// Host side: whether banner id exists and is showing.
-	public static bool IsBannerVisible(int id) { bool v; return _banners.TryGetValue(id, out v) && v; }
-
 	private static void SetBanner(int id, bool visible, string what)
 	{
 		if (!_banners.ContainsKey(id)) return;

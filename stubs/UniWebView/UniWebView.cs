@@ -41,9 +41,6 @@ public class UniWebView : MonoBehaviour
 	public string url;
 	public UniWebViewEdgeInsets insets = new UniWebViewEdgeInsets(0, 0, 0, 0);
 
-	// Host side: whether the view is showing.
-	public bool HostVisible { get; private set; }
-
 	public void Load(string aUrl)
 	{
 		url = aUrl;
@@ -59,13 +56,11 @@ public class UniWebView : MonoBehaviour
 
 	public void Show()
 	{
-		HostVisible = true;
 		Debug.Log("[webview] shown " + url);
 	}
 
 	public void Hide()
 	{
-		HostVisible = false;
 		Debug.Log("[webview] hidden");
 	}
 
@@ -81,7 +76,6 @@ public class UniWebView : MonoBehaviour
 	{
 		bool close = OnWebViewShouldClose == null || OnWebViewShouldClose(this);
 		if (!close) return;
-		HostVisible = false;
 		Debug.Log("[webview] closed");
 		Destroy(this);
 	}

@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.UI (Graphic, Text, Image, Button, InputField, ScrollRect): value holders, nothing is drawn (no Unity here).
 using UnityEngine.EventSystems;
-using UnityEngine.Events;
 
 namespace UnityEngine.UI
 {
@@ -36,25 +35,8 @@ namespace UnityEngine.UI
 
 	public class InputField : Selectable
 	{
-		public class OnChangeEvent : UnityEvent<string> { }
 		string _text = "";
-		public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
-		public Text textComponent { get; set; }
-		public int characterLimit { get; set; }
-		// Setting the text raises onValueChanged, as in Unity.
-		public string text
-		{
-			get { return _text; }
-			set
-			{
-				string v = value ?? "";
-				if (characterLimit > 0 && v.Length > characterLimit) v = v.Substring(0, characterLimit);
-				if (v == _text) return;
-				_text = v;
-				if (textComponent != null) textComponent.text = v;
-				onValueChanged.Invoke(v);
-			}
-		}
+		public string text { get { return _text; } set { _text = value ?? ""; } }
 	}
 
 	public class ScrollRect : UIBehaviour

@@ -14,8 +14,7 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		static string dataPath = System.Environment.GetEnvironmentVariable("GLOWBRICKS_DATA")
-			?? Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.UserProfile), ".glowbricks");
+		static string dataPath = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.UserProfile), ".glowbricks");
 
 		// The save folder (created on use). The host sets it before any game code runs.
 		public static string persistentDataPath
@@ -70,7 +69,6 @@ namespace UnityEngine
 	public static class PlayerPrefs
 	{
 		static Dictionary<string, object> data;
-		static string loadedFrom;
 
 		static string FilePath() { return Path.Combine(Application.persistentDataPath, "prefs.json"); }
 
@@ -78,10 +76,9 @@ namespace UnityEngine
 		{
 			get
 			{
-				var f = FilePath();
-				if (data != null && loadedFrom == f) return data;
+				if (data != null) return data;
 				data = new Dictionary<string, object>();
-				loadedFrom = f;
+				var f = FilePath();
 				if (File.Exists(f))
 					foreach (var p in JObject.Parse(File.ReadAllText(f)).Properties())
 						data[p.Name] = p.Value.Type == JTokenType.Integer ? (int)p.Value
@@ -96,7 +93,5 @@ namespace UnityEngine
 		public static void SetString(string key, string value) { Data[key] = value; Save(); }
 		public static void DeleteKey(string key) { Data.Remove(key); Save(); }
 		public static void Save() { File.WriteAllText(FilePath(), JsonConvert.SerializeObject(Data, Formatting.Indented)); }
-
-		internal static void Unload() { data = null; loadedFrom = null; }
 	}
 }

@@ -35,7 +35,7 @@ namespace UnityEngine
 	{
 		internal bool awoken, started, enableCalled;
 
-		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
+		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
 		public void StopAllCoroutines() { foreach (var c in Engine.coroutines) if ((object)c.owner == this) c.done = true; }
 

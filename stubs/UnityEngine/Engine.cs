@@ -62,32 +62,6 @@ namespace UnityEngine
 			}
 		}
 
-		// Destroys every object (DontDestroyOnLoad ones too; OnDisable/OnDestroy run, as when the app quits)
-		// and clears time, input, caches and logged exceptions.
-		public static void Reset()
-		{
-			foreach (var g in objects.ToArray()) if (!g.destroyed && g.transform.parentT == null) DestroyNow(g, true);
-			foreach (var g in objects)
-			{
-				g.destroyed = true;
-				foreach (var c in g.components) c.destroyed = true;
-			}
-			objects.Clear();
-			destroyQueue.Clear();
-			coroutines.Clear();
-			invokes.Clear();
-			Exceptions.Clear();
-			pendingScene = null;
-			QuitRequested = false;
-			Time.Reset();
-			Input.Reset();
-			Random.InitState(Random.DefaultSeed);
-			Resources.ClearCache();
-			Physics2D.ResetState();
-			PlayerPrefs.Unload();
-			SceneManager.Reset();
-		}
-
 		// Sends OnApplicationPause(paused) to the live behaviours, as the phone does when the app goes to the background.
 		public static void ApplicationPause(bool paused)
 		{
@@ -152,7 +126,7 @@ namespace UnityEngine
 			try
 			{
 				var r = m.Info.Invoke(b, m.Arity == 0 ? null : new[] { arg });
-				if (r is IEnumerator e) StartCoroutine(b, e, name);
+				if (r is IEnumerator e) StartCoroutine(b, e);
 			}
 			catch (System.Exception e) { Report(e, b.GetType().Name + "." + name); }
 			return true;
@@ -162,9 +136,13 @@ namespace UnityEngine
 
 		internal static void Added(Component c)
 		{
-			if (!(c is MonoBehaviour b) || !c.gameObject.Live) return;
-			b.awoken = true;
-			Send(b, "Awake", null);
+			if (c is MonoBehaviour b && c.gameObject.Live) Wake(b);
+		}
+
+		// Awake once, then OnEnable if still enabled and live.
+		static void Wake(MonoBehaviour b)
+		{
+			if (!b.awoken) { b.awoken = true; Send(b, "Awake", null); }
 			if (b._enabled && !b.enableCalled && !b.destroyed && b.gameObject.Live) { b.enableCalled = true; Send(b, "OnEnable", null); }
 		}
 
@@ -179,9 +157,7 @@ namespace UnityEngine
 		{
 			foreach (var c in g.components.ToArray())
 			{
-				if (!(c is MonoBehaviour b) || b.destroyed || !g.Live) continue;
-				if (!b.awoken) { b.awoken = true; Send(b, "Awake", null); }
-				if (b._enabled && !b.enableCalled && !b.destroyed && g.Live) { b.enableCalled = true; Send(b, "OnEnable", null); }
+				if (c is MonoBehaviour b && !b.destroyed && g.Live) Wake(b);
 			}
 			foreach (var t in g.transform.children.ToArray())
 				if (t.gameObject.active && g.Live) Activate(t.gameObject);
@@ -266,7 +242,7 @@ namespace UnityEngine
 
 		// ---- coroutines ----
 
-		internal static Coroutine StartCoroutine(MonoBehaviour b, IEnumerator e, string method)
+		internal static Coroutine StartCoroutine(MonoBehaviour b, IEnumerator e)
 		{
 			if (e == null) return null;
 			if (!b.gameObject.Live)
@@ -274,7 +250,7 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + b.name + "' is inactive!");
 				return null;
 			}
-			var co = new Coroutine { owner = b, method = method };
+			var co = new Coroutine { owner = b };
 			co.stack.Push(e);
 			coroutines.Add(co);
 			Advance(co);
@@ -284,7 +260,7 @@ namespace UnityEngine
 		// Runs the coroutine to its next wait; a nested IEnumerator runs inside it.
 		static void Advance(Coroutine co)
 		{
-			co.eof = false; co.wait = null; co.waiting = null; co.until = co.untilReal = double.MinValue;
+			co.eof = false; co.wait = null; co.until = double.MinValue;
 			while (co.stack.Count > 0 && !co.done)
 			{
 				var e = co.stack.Peek();
@@ -297,11 +273,8 @@ namespace UnityEngine
 				{
 					case IEnumerator n: co.stack.Push(n); continue;
 					case WaitForSeconds w: co.until = Time.now + w.seconds; return;
-					case WaitForSecondsRealtime w: co.untilReal = Time.unscaledNow + w.waitTime; return;
 					case WaitForEndOfFrame _: co.eof = true; return;
 					case Coroutine c: co.wait = c; return;
-					case WaitUntil w: co.waiting = w.keepWaiting; return;
-					case WaitWhile w: co.waiting = w.keepWaiting; return;
 					default: return;
 				}
 			}
@@ -315,14 +288,7 @@ namespace UnityEngine
 				if (co.done) continue;
 				if (co.owner.destroyed) { co.done = true; continue; }
 				if (endOfFrame != co.eof) continue;
-				if (!endOfFrame && (Time.frameCount < co.frame || Time.now + 1e-6 < co.until || Time.unscaledNow + 1e-6 < co.untilReal
-					|| (co.wait != null && !co.wait.done))) continue;
-				if (co.waiting != null)
-				{
-					bool wait = true;
-					Guard(() => wait = co.waiting(), co.owner.GetType().Name + " coroutine");
-					if (wait) continue;
-				}
+				if (!endOfFrame && (Time.frameCount < co.frame || Time.now + 1e-6 < co.until || (co.wait != null && !co.wait.done))) continue;
 				Advance(co);
 			}
 			coroutines.RemoveAll(c => c.done);
@@ -355,14 +321,11 @@ namespace UnityEngine
 		public static int frameCount { get; private set; }
 
 		internal static void BeginFrame() { frameCount++; now += deltaTime; unscaledNow += Engine.FrameSeconds; }
-		internal static void Reset() { now = unscaledNow = 0; frameCount = 0; timeScale = 1f; }
 	}
 
 	public static class Random
 	{
-		internal const int DefaultSeed = 12345;
-		static System.Random rng = new System.Random(DefaultSeed);
-		public static void InitState(int seed) { rng = new System.Random(seed); }
+		static readonly System.Random rng = new System.Random(12345);
 		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
 		public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
 	}

@@ -8,9 +8,7 @@ namespace UnityEngine
 	public struct Touch
 	{
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
 		public TouchPhase phase { get; set; }
-		public int tapCount { get; set; }
 	}
 
 	public enum KeyCode
@@ -27,7 +25,7 @@ namespace UnityEngine
 		static Vector3 mouse;
 		static bool held, down, up;
 		static readonly List<Touch> touchList = new List<Touch>();
-		static HashSet<KeyCode> pendingKeys = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
+		static HashSet<KeyCode> pendingKeys = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>();
 		static GameObject hover, pressed;
 
 		public static Vector3 mousePosition { get { return mouse; } }
@@ -51,9 +49,8 @@ namespace UnityEngine
 			if (touchQueue.Count > 0)
 			{
 				var e = touchQueue.Dequeue();
-				var last = touchList.Count > 0 ? touchList[0].position : e.Value;
 				touchList.Clear();
-				touchList.Add(new Touch { phase = e.Key, position = e.Value, deltaPosition = e.Value - last, tapCount = 1 });
+				touchList.Add(new Touch { phase = e.Key, position = e.Value });
 			}
 			bool moved = mouseQueue.Count > 0;
 			if (moved)
@@ -92,23 +89,16 @@ namespace UnityEngine
 
 		internal static void EndFrame()
 		{
-			var t = keysUp; keysUp = keysDown; keysDown = t; keysDown.Clear();
+			keysDown.Clear();
 			down = up = false;
 			if (touchList.Count > 0)
 			{
 				var touch = touchList[0];
 				if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) touchList.Clear();
-				else { touch.phase = TouchPhase.Stationary; touch.deltaPosition = Vector2.zero; touchList[0] = touch; }
+				else { touch.phase = TouchPhase.Stationary; touchList[0] = touch; }
 			}
 		}
 
-		internal static void Reset()
-		{
-			mouseQueue.Clear(); touchQueue.Clear(); touchList.Clear();
-			pendingKeys.Clear(); keysDown.Clear(); keysUp.Clear();
-			mouse = Vector3.zero; held = down = up = false;
-			hover = pressed = null;
-		}
 	}
 
 	public static class Screen

@@ -191,19 +191,14 @@ namespace UnityEngine
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour owner;
-		internal string method;
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal bool done, eof;
 		internal int frame;
-		internal double until, untilReal;
+		internal double until;
 		internal Coroutine wait;
-		internal System.Func<bool> waiting;
 	}
 	public sealed class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public class WaitForSecondsRealtime : YieldInstruction { public float waitTime { get; set; } public WaitForSecondsRealtime(float time) { waitTime = time; } }
-	public sealed class WaitUntil : YieldInstruction { internal System.Func<bool> keepWaiting; public WaitUntil(System.Func<bool> predicate) { keepWaiting = () => !predicate(); } }
-	public sealed class WaitWhile : YieldInstruction { internal System.Func<bool> keepWaiting; public WaitWhile(System.Func<bool> predicate) { keepWaiting = predicate; } }
 
 	// Inspector attributes (no effect here, except RequireComponent, which AddComponent honours).
 	[System.AttributeUsage(System.AttributeTargets.Field)] public sealed class SerializeField : System.Attribute { }

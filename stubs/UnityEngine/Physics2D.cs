@@ -10,13 +10,12 @@ namespace UnityEngine
 		public Vector2 velocity { get; set; }
 		public float angularVelocity { get; set; }
 		public float gravityScale { get; set; } = 1f;
-		public bool simulated { get; set; } = true;
 		public RigidbodyType2D bodyType { get; set; }
 		public bool isKinematic { get { return bodyType == RigidbodyType2D.Kinematic; } set { bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; } }
 		public Vector2 position { get { return transform.position; } set { transform.position = new Vector3(value.x, value.y, transform.position.z); } }
 		public void WakeUp() { }
 		public void Sleep() { }
-		internal bool Moves { get { return bodyType == RigidbodyType2D.Dynamic && simulated; } }
+		internal bool Moves { get { return bodyType == RigidbodyType2D.Dynamic; } }
 	}
 
 	public class Collider2D : Behaviour
@@ -57,7 +56,6 @@ namespace UnityEngine
 		public Collider2D otherCollider { get; internal set; }
 		public Rigidbody2D rigidbody { get; internal set; }
 		public Rigidbody2D otherRigidbody { get; internal set; }
-		public Vector2 relativeVelocity { get; internal set; }
 		public ContactPoint2D[] contacts { get; internal set; }
 		public GameObject gameObject { get { return rigidbody != null ? rigidbody.gameObject : collider.gameObject; } }
 	}
@@ -68,23 +66,14 @@ namespace UnityEngine
 		public Vector2 point { get; internal set; }
 		public Vector2 normal { get; internal set; }
 		public float distance { get; internal set; }
-		public float fraction { get; internal set; }
-	}
-
-	public struct LayerMask
-	{
-		// Unity's built-in layer names; the project's own layers may be added by index.
-		public static readonly string[] LayerNames = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "" };
 	}
 
 	public static class Physics2D
 	{
 		public const int DefaultRaycastLayers = -5;
-		public static bool queriesHitTriggers = true, queriesStartInColliders = true;
 		const float Skin = 0.01f, MaxMove = 0.1f;
 
 		static readonly HashSet<long> _ignoredPairs = new HashSet<long>();
-		static readonly bool[,] _ignoredLayers = new bool[32, 32];
 		static Dictionary<long, Contact> _contacts = new Dictionary<long, Contact>();
 
 		class Contact { public Collider2D a, b; public bool trigger; public Vector2 n, p; }
@@ -172,19 +161,12 @@ namespace UnityEngine
 
 		static bool Ignored(Collider2D a, Collider2D b)
 		{
-			return _ignoredLayers[a.gameObject.layer & 31, b.gameObject.layer & 31] || _ignoredPairs.Contains(Key(a, b));
+			return _ignoredPairs.Contains(Key(a, b));
 		}
 
 		public static void IgnoreCollision(Collider2D a, Collider2D b, bool ignore = true)
 		{
 			if (ignore) _ignoredPairs.Add(Key(a, b)); else _ignoredPairs.Remove(Key(a, b));
-		}
-
-		// Forgets contacts and ignore rules (Engine.Reset).
-		internal static void ResetState()
-		{
-			_ignoredPairs.Clear(); _contacts.Clear();
-			System.Array.Clear(_ignoredLayers, 0, _ignoredLayers.Length);
 		}
 
 		static List<Collider2D> LiveColliders()
@@ -294,7 +276,6 @@ namespace UnityEngine
 					arg = new Collision2D
 					{
 						collider = other, otherCollider = self, rigidbody = orb, otherRigidbody = rb,
-						relativeVelocity = (orb != null ? orb.velocity : Vector2.zero) - (rb != null ? rb.velocity : Vector2.zero),
 						contacts = new[] { new ContactPoint2D { point = c.p, normal = nrm, collider = self, otherCollider = other } }
 					};
 				}
@@ -304,7 +285,7 @@ namespace UnityEngine
 			}
 		}
 
-		static bool InMask(Collider2D c, int mask) { return (mask & (1 << (c.gameObject.layer & 31))) != 0 && (queriesHitTriggers || !c.isTrigger); }
+		static bool InMask(Collider2D c, int mask) { return (mask & (1 << (c.gameObject.layer & 31))) != 0; }
 
 		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
 		{
@@ -321,9 +302,9 @@ namespace UnityEngine
 				if (!InMask(col, layerMask)) continue;
 				Shape s = ShapeOf(col);
 				float t; Vector2 nrm;
-				if (s.Contains(origin)) { if (!queriesStartInColliders) continue; t = 0f; nrm = -dir; }
+				if (s.Contains(origin)) { t = 0f; nrm = -dir; }
 				else if (!RayShape(s, origin, dir, out t, out nrm) || t > distance) continue;
-				hits.Add(new RaycastHit2D { collider = col, point = origin + dir * t, normal = nrm, distance = t, fraction = float.IsInfinity(distance) ? 0f : t / distance });
+				hits.Add(new RaycastHit2D { collider = col, point = origin + dir * t, normal = nrm, distance = t });
 			}
 			hits.Sort((x, y) => x.distance.CompareTo(y.distance));
 			return hits.ToArray();

@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine's rendering and art types (renderers, particles, materials, sprites, textures): value holders, nothing is drawn (no Unity here).
-using System.Collections.Generic;
-
 namespace UnityEngine
 {
 	public enum TextureFormat { RGB24 = 3 }
@@ -30,10 +28,9 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		readonly Dictionary<string, object> _props = new Dictionary<string, object>();
 		public Material() { }
 		public Color color { get; set; } = Color.white;
-		public void SetTextureOffset(string name, Vector2 offset) { _props[name + "_ST"] = offset; }
+		public void SetTextureOffset(string name, Vector2 offset) { }
 	}
 
 	public class Renderer : Component

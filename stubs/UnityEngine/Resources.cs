@@ -77,8 +77,6 @@ namespace UnityEngine
 			return l.ToArray();
 		}
 
-		internal static void ClearCache() { cache.Clear(); }
-
 		// Component types by simple class name (game types win over stand-ins of the same name).
 		internal static System.Type ComponentType(string name)
 		{

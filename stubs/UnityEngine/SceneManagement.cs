@@ -39,7 +39,5 @@ namespace UnityEngine.SceneManagement
 			}
 			finally { Engine.loadingScene = false; }
 		}
-
-		internal static void Reset() { active = new Scene(""); sceneLoaded = null; }
 	}
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using JsonFx.Json;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 
 // 마지막으로 플레이한 스테이지(이어하기) 저장. 한 슬롯: 노멀/아이템 판 또는 보스 스테이지 하나.
 // 파일: Application.persistentDataPath/data_stage (JSON). 배틀 모드는 저장/복원하지 않음.
@@ -89,7 +88,7 @@ public class StageSaveManager
 			if (!this.IsCurrent(this._data) || !(this._data is StageSaveManager.NormalSaveData))
 			{
 				this._data = new StageSaveManager.NormalSaveData() { ModeType = this.CurrentMode };
-				this._createdSceneRoot = GameObject.Find("/" + SceneManager.GetActiveScene().name);
+				this._createdSceneRoot = GameSceneManager.Instance.GetCurrentRootScene();
 			}
 			return (StageSaveManager.NormalSaveData)this._data;
 		}
@@ -102,7 +101,7 @@ public class StageSaveManager
 			if (!this.IsCurrent(this._data) || !(this._data is StageSaveManager.BossSaveData))
 			{
 				this._data = new StageSaveManager.BossSaveData() { ModeType = this.CurrentMode, BossID = this.CurrentBossID, Moves = BossDataManager.Instance.GetBossData(this.CurrentBossID).Turn };
-				this._createdSceneRoot = GameObject.Find("/" + SceneManager.GetActiveScene().name);
+				this._createdSceneRoot = GameSceneManager.Instance.GetCurrentRootScene();
 			}
 			return (StageSaveManager.BossSaveData)this._data;
 		}

@@ -17,11 +17,6 @@ public class ItemSlot : MonoBehaviour
     private bool _shot;
     private float _shotTime;
 
-    public ItemData ItemData
-    {
-        get { return _itemData; }
-    }
-
     void Awake()
     {
         MessageManager.Instance.Subscribe(MessageID.Play_Brick_Ready, MessagePlayBrickReady);

@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -68,10 +69,6 @@ public class PlayController : MonoBehaviour
     private float _playTime;
     private bool _roundOver;
     private bool _battleControlCreated;
-
-    public int BallCount { get { return _ballCount; } }
-    public int Score { get { return _score; } }
-    public int Turn { get { return _turn; } }
 
     private void Awake()
     {
@@ -187,8 +184,7 @@ public class PlayController : MonoBehaviour
     {
         if (pause)
         {
-            MessageManager.Instance.Send(MessageID.Play_Save_BrickInfo, this, null);
-            MessageManager.Instance.Send(MessageID.Play_Pause, this, null);
+            OnClickPause();
         }
     }
 
@@ -238,7 +234,8 @@ public class PlayController : MonoBehaviour
             position = (0 == battlePlayerIdx) ? InputController.ShotDirection.position : InputController.ShotDirection2.position;
         }
 
-        CreateBalls(position, Mathf.Max(_ballCount, angles.Length));
+        int count = Mathf.Max(_ballCount, angles.Length);
+        CreateBalls(position, count);
 
         _shooting = true;
         _firstBack = false;
@@ -246,15 +243,14 @@ public class PlayController : MonoBehaviour
         _returnedBalls.Clear();
         _nextPosition = position;
 
-        _fireCoroutine = StartCoroutine(Fire(angles, position));
+        _fireCoroutine = StartCoroutine(Fire(angles, position, count));
     }
 
-    private IEnumerator Fire(object[] angles, Vector3 position)
+    private IEnumerator Fire(object[] angles, Vector3 position, int count)
     {
         _firing = true;
         yield return null;
 
-        int count = Mathf.Max(_ballCount, angles.Length);
         for (int i = 0; i < count; i++)
         {
             var ball = _balls[i];
@@ -377,7 +373,7 @@ public class PlayController : MonoBehaviour
     private string Board()
     {
         var board = new List<string>();
-        foreach (var brick in BrickController.BrickBoard.GetComponentsInChildren<BrickBase>())
+        foreach (var brick in BrickController.BrickBoard.GetComponentsInChildren<BrickBase>().OrderBy(b => b.RowIndex).ThenBy(b => b.transform.localPosition.x))
         {
             var gage = brick as BrickGage;
             var move = brick as BrickBallMove;
@@ -386,7 +382,6 @@ public class PlayController : MonoBehaviour
                 board.Add($"{brick.RowIndex}.{Mathf.RoundToInt(brick.transform.localPosition.x / 0.75f)}:{(null != gage ? gage.HP.ToString() : "B")}");
             }
         }
-        board.Sort((a, b) => float.Parse(a.Split(':')[0]).CompareTo(float.Parse(b.Split(':')[0])));
         return string.Join(" ", board);
     }
 

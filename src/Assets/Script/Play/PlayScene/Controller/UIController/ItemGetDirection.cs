@@ -11,11 +11,8 @@ public class ItemGetDirection : MonoBehaviour
 
     public Image Icon;
 
-    public ItemID ItemID { get; private set; }
-
     public void Play(ItemID itemID, Sprite icon)
     {
-        ItemID = itemID;
         Icon.sprite = icon;
         gameObject.SetActive(true);
 

@@ -10,12 +10,6 @@ public class Wall : MonoBehaviour
 
     private SpriteRenderer _renderer;
     private Color _color;
-    private bool _blink;
-
-    public bool IsBlink
-    {
-        get { return _blink; }
-    }
 
     void Awake()
     {
@@ -29,14 +23,11 @@ public class Wall : MonoBehaviour
     public void PlayBlink(float duration, bool loop = false)
     {
         StopBlink();
-
-        _blink = true;
-        _renderer.DOFade(BLINK_ALPHA, duration * 0.5f).SetLoops(loop ? -1 : 2, LoopType.Yoyo).OnComplete(() => _blink = false);
+        _renderer.DOFade(BLINK_ALPHA, duration * 0.5f).SetLoops(loop ? -1 : 2, LoopType.Yoyo);
     }
 
     public void StopBlink()
     {
-        _blink = false;
         _renderer.DOKill();
         _renderer.color = _color;
     }
