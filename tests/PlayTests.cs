@@ -38,6 +38,12 @@ namespace GlowBricks.Tests
 				Assert.Matches(@"turn 4 .* 3\.3:1\.5 3\.4:1\.5", turns[3]);
 				Assert.Matches(@"turn 5 score 40 balls 2 .* 4\.3:2", turns[4]);
 				Assert.Contains("/GameScene/Canvas/UI/NormalMode/BallCount = x2", output);
+
+				// a brick hit down to 9 HP shows its hp text
+				using var fresh = new Host();
+				output = fresh.Run("scene GameScene Normal\nwait 1\nshow /GameScene/Controllers/BrickBoard/Brick2 BrickGage.SetHP 10\n"
+					+ "touch down 552 990\ntouch up 552 990\nwait 4\nshow /GameScene/Controllers/BrickBoard/Brick2/HpText(Clone)\n");
+				Assert.Contains("Brick2/HpText(Clone) = 9", output);
 			}
 		}
 
