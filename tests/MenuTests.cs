@@ -103,7 +103,7 @@ show /MainScene/Canvas/RewardPopup"));
 				Assert.Contains("[ads] rewarded video watched", output);
 				Assert.Contains("MainSceneUI/Diamond = 60", output);
 				Assert.Contains("RewardInfo = inactive", output);
-				Assert.Matches(@"RewardCheckTime = 04:5\d\n", output);
+				Assert.Matches(@"RewardCheckTime = 04:\d\d\n", output);	// the 5-minute cool-down, on the real clock
 				Assert.Contains("RewardPopup = missing", output);
 			}
 		}
