@@ -21,6 +21,20 @@ namespace GlowBricks.Tests
 			return string.Concat(bricks.Select(b => $"show {Map}BossA_001/{b} {(b.StartsWith("Brick_Boom") ? "BrickBossBoom" : "BrickBossGage")}.UpdateHP 0\n")) + "wait 0.5\n";
 		}
 
+		// From MainScene the Battle button starts a match: the battle panel and both paddles.
+		[Fact]
+		public void BattleModeButtonStartsAMatch()
+		{
+			using (var host = new Host())
+			{
+				string output = host.Run("click /AgreeScene OnClick_Yes\nscene MainScene\nclick /MainScene/BattleModeButton OnClickButton\nwait 1\n"
+					+ $"show /BattleGameScene/Canvas/UI/BattleMode\nshow {Map}1P_Obstacle_Object\nshow {Map}2P_Obstacle_Object\n");
+				Assert.Contains("/BattleGameScene/Canvas/UI/BattleMode = active", output);
+				Assert.Contains($"{Map}1P_Obstacle_Object = active", output);
+				Assert.Contains($"{Map}2P_Obstacle_Object = active", output);
+			}
+		}
+
 		[Fact]
 		public void StartBuildsMapAndPaddles()
 		{

@@ -28,6 +28,24 @@ namespace GlowBricks.Tests
 			return string.Concat(System.Linq.Enumerable.Repeat(s, n));
 		}
 
+		// From MainScene the boss button opens the BossA map; the C tab lays C's stages, which play as BossC; the D tab offers the purchase.
+		[Fact]
+		public void BossTabsLayEachBossMap()
+		{
+			using (var host = new Host())
+			{
+				string output = host.Run("click /AgreeScene OnClick_Yes\nscene MainScene\nclick /MainScene/BossModeButton OnClickButton\nwait 1\n"
+					+ $"show {Map}Stage1001/Name\nclick /BossStageScene/Canvas/Tabs/BossC OnClickButton\nwait 0.1\nshow {Map}Stage1001\nshow {Map}Stage3001/Name\n"
+					+ "show /BossStageScene/Canvas/BossDBuyButton\nclick /BossStageScene/Canvas/Tabs/BossD OnClickButton\nshow /BossStageScene/Canvas/BossDBuyButton\n"
+					+ $"click /BossStageScene/Canvas/Tabs/BossC OnClickButton\nwait 0.1\n{Open(3001)}show /GameScene/Canvas/UI/BossMode/BossName\n");
+				Assert.Contains("Stage1001/Name = A-1", output);
+				Assert.Contains("Stage1001 = missing", output);
+				Assert.Contains("Stage3001/Name = C-1", output);
+				Assert.Contains("BossDBuyButton = inactive\n> click /BossStageScene/Canvas/Tabs/BossD OnClickButton\n> show /BossStageScene/Canvas/BossDBuyButton\n/BossStageScene/Canvas/BossDBuyButton = active", output);
+				Assert.Contains("BossMode/BossName = Laser Octopus 1", output);
+			}
+		}
+
 		[Fact]
 		public void MapStarsByTurnsBestKeptAndBossDBuy()
 		{

@@ -17,7 +17,8 @@ namespace GlowBricks.Tests
 			using (var host = new Host())
 			{
 				string output = host.Run(PopupTests.Script(@"scene MainScene
-click /MainScene/Shop BuyItem ItemD
+click /MainScene/ItemShopButton OnClickButton
+click /MainScene/Canvas/ItemShopPopup/Items/ItemD OnClickButton
 show /MainScene/Canvas/BuyPopup/Name
 click /MainScene/Canvas/BuyPopup OnClickMinus
 show /MainScene/Canvas/BuyPopup/Count
@@ -48,15 +49,16 @@ show /MainScene/Canvas/BuyPopup"));
 			using (var host = new Host())
 			{
 				string output = host.Run(PopupTests.Script(@"scene MainScene
-click /MainScene/Shop BuyBall Character_012
+click /MainScene/ItemShopButton OnClickButton
+click /MainScene/Canvas/ItemShopPopup/Balls/Character_012 OnClickButton
 click /MainScene/Canvas/BuyPopup OnClickBuy
 click /MainScene/Canvas/NoticePopup OnClickYes
 click /MainScene/Canvas/BuyPopup OnClickClose
-click /MainScene/Shop BuyBall Character_010
+click /MainScene/Canvas/ItemShopPopup/Balls/Character_010 OnClickButton
 click /MainScene/Canvas/BuyPopup OnClickBuy
 click /MainScene/Canvas/NoticePopup OnClickOK
 click /MainScene/Canvas/BuyPopup OnClickClose
-click /MainScene/Shop BuyBall Character_009
+click /MainScene/Canvas/ItemShopPopup/Balls/Character_009 OnClickButton
 show /MainScene/Canvas/BuyPopup/Badge
 click /MainScene/Canvas/BuyPopup OnClickBuy
 click /MainScene/Canvas/NoticePopup OnClickOK
@@ -64,7 +66,7 @@ call UserManager.Instance.AddBadge 12
 click /MainScene/Canvas/BuyPopup OnClickBuy
 show UserManager.Instance.CurrentBallID
 call UserManager.Instance.CheckBadge 3
-click /MainScene/Shop BuySpecialItem ItemPack1
+click /MainScene/Canvas/ItemShopPopup/SpecialItems/ItemPack1 OnClickButton
 click /MainScene/Canvas/BuyPopup OnClickBuy
 show UserManager.Instance.HasBall Character_011
 show UserManager.Instance.Diamond"));
@@ -88,7 +90,8 @@ show UserManager.Instance.Diamond"));
 			{
 				string output = host.Run(PopupTests.Script(@"call Singleton<AdManager>.Instance.Init
 scene MainScene
-click /MainScene/Shop BuyItem ItemRandomBox
+click /MainScene/ItemShopButton OnClickButton
+click /MainScene/Canvas/ItemShopPopup/Items/ItemRandomBox OnClickButton
 show /MainScene/Canvas/BuyPopup/CountController
 click /MainScene/Canvas/BuyPopup OnClickVideoReward
 click /MainScene/Canvas/RewardPopup OnClickYes
@@ -128,6 +131,73 @@ show Singleton<JYSaveFile>.Instance.GamePlayClickCount"));
 				Assert.Equal(2, Count(output, "[ads] interstitial closed"));
 				Assert.Contains("GetData Mode = Normal", output);
 				Assert.Contains("GamePlayClickCount = 5", output);
+			}
+		}
+
+		// The shop button lists the balls; one bought through BuyPopup is paid, selected and marked owned in the list.
+		[Fact]
+		public void ShopSellsABall()
+		{
+			using (var host = new Host())
+			{
+				const string Ball = "/MainScene/Canvas/ItemShopPopup/Balls/Character_001";
+				string output = host.Run(PopupTests.Script($@"scene MainScene
+click /MainScene/ItemShopButton OnClickButton
+show {Ball}/Name
+show {Ball}/Owned
+click {Ball} OnClickButton
+click /MainScene/Canvas/BuyPopup OnClickBuy
+show {Ball}/Owned
+show /MainScene/MainSceneUI/Diamond
+show UserManager.Instance.CurrentBallID"));
+				Assert.Contains("Character_001/Name = Glow Ball", output);
+				Assert.Contains("Character_001/Owned = inactive", output);
+				Assert.Contains("Character_001/Owned = active", output);
+				Assert.Contains("MainSceneUI/Diamond = 40", output);
+				Assert.Contains("CurrentBallID = Character_001", output);
+			}
+		}
+
+		// The Item mode button plays Item mode: its score panel and the item bar.
+		[Fact]
+		public void ItemModeButtonPlaysItemMode()
+		{
+			using (var host = new Host())
+			{
+				string output = host.Run(PopupTests.Script(@"scene MainScene
+click /MainScene/ItemModeButton OnClickButton
+wait 1
+show /GameScene/Canvas/UI/ItemMode/BallCount
+show /GameScene/Canvas/UI/ItemBar
+show /GameScene/Canvas/UI/NormalMode"));
+				Assert.Contains("google view: 게임 플레이(아이템)\n[scene] GameScene loaded", output);
+				Assert.Contains("ItemMode/BallCount = x1", output);
+				Assert.Contains("ItemBar = active", output);
+				Assert.Contains("NormalMode = inactive", output);
+			}
+		}
+
+		// Closing the first tutorial goes on into Normal play (no item bar); opened from the options, it only closes.
+		[Fact]
+		public void TutorialClosesIntoTheGame()
+		{
+			using (var host = new Host())
+			{
+				string output = host.Run(PopupTests.Script(@"scene MainScene
+click /MainScene/NormalModeButton OnClickButton
+click /MainScene/Canvas/Tutorial(Clone) OnClickClose
+wait 1
+show /GameScene/Canvas/UI/NormalMode/BallCount
+show /GameScene/Canvas/UI/ItemBar
+scene OptionScene
+click /OptionScene/Option OnClickTutorial
+click /OptionScene/Canvas/Tutorial(Clone) OnClickClose
+wait 1
+show /OptionScene/Canvas/Tutorial(Clone)"));
+				Assert.Contains("NormalMode/BallCount = x1", output);
+				Assert.Contains("ItemBar = inactive", output);
+				Assert.Contains("Tutorial(Clone) = missing", output);
+				Assert.Equal(1, Count(output, "[scene] GameScene loaded"));
 			}
 		}
 
@@ -177,7 +247,7 @@ show /MainScene/Canvas/Loading(Clone)
 wait 0.1
 show /MainScene/Canvas/Loading(Clone)
 call Singleton<AdManager>.Instance.SetViewCount 3
-click /MainScene/Shop DailyReward stay
+click /MainScene/Buttons DailyReward stay
 click /MainScene/Canvas/DailyReward OnRewardVideoBtn
 wait 0.2
 click /MainScene/Canvas/DailyReward OnRewardVideoBtn"));

@@ -129,7 +129,7 @@ namespace GlowBricks.Tests
 		{
 			using (var host = new Host())
 			{
-				string bar = "/GameScene/Canvas/UI/ItemBar/", items = "/GameScene/Controllers/ItemController/";
+				string bar = "/GameScene/Canvas/UI/ItemBar/", items = "/GameScene/Controllers/";
 				string output = host.Run(Start + "call UserManager.Instance.AddItem ItemA 2\ncall UserManager.Instance.AddItem ItemB 2\n"
 					+ "call UserManager.Instance.AddItem ItemC 2\ncall UserManager.Instance.AddItem ItemD 1\ncall UserManager.Instance.AddItem ItemE 1\nscene GameScene Item\nwait 1\n"
 					+ $"show {bar}Slot0/Count\nshow {bar}Slot3/Count\n"

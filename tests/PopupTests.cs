@@ -26,7 +26,7 @@ wait 5.8
 show /MainScene/Canvas/Loading(Clone)
 wait 0.3
 show /MainScene/Canvas/Loading(Clone)
-click /MainScene/Shop UrlBanner
+click /MainScene/Buttons UrlBanner
 wait 0.1
 click /WebView HostSendMessage uniwebview://close"));
 				Assert.Contains("IsOpenedPopup CreditPopup\n= True", output);
@@ -187,7 +187,7 @@ show /OptionScene/Canvas/CreditPopup"));
 				string output = host.Run(Script(@"call Singleton<AdManager>.Instance.Init
 call UserManager.Instance._defaultData.set_IsSecondWeekOver true
 scene MainScene
-click /MainScene/Shop DailyReward stay
+click /MainScene/Buttons DailyReward stay
 wait 0.3
 show /MainScene/Canvas/DailyReward/DailyRewardGroup/Day1/Bg Image.color
 show /MainScene/Canvas/DailyReward/DailyRewardGroup/Day1/Bg transform.localScale
@@ -204,7 +204,7 @@ show UserManager.Instance.IsRewardAdItem 1
 show Singleton<AdManager>.Instance.GetRewardVideoLeftCount
 click /MainScene/Canvas/DailyReward OnClickBack
 show /MainScene/Canvas/DailyReward
-click /MainScene/Shop DailyReward main
+click /MainScene/Buttons DailyReward main
 click /MainScene/Canvas/DailyReward OnClickBack"));
 				// day 1 (today) lit and pulsing, day 2 not yet; the week-two icon after the first week
 				Assert.Contains("Day1/Bg Image.color = RGBA(1.000, 1.000, 1.000, 1.000)", output);

@@ -5,7 +5,8 @@ using static SceneBuilders;
 // BossStageScene: the boss stage map. BossStageButtonController (on Map) lays the stage buttons into
 // Map/Content, each named Stage<BossID>, so a script does
 // `click /BossStageScene/Canvas/Map/Content/Stage1001 OnClickButton`,
-// `click /BossStageScene/Canvas/BackButton OnClickButton` or `click /BossStageScene/Canvas/BossDBuyButton OnClick`.
+// `click /BossStageScene/Canvas/BackButton OnClickButton` or `click /BossStageScene/Canvas/BossDBuyButton OnClick`;
+// the boss tabs (BossStageTabButton) are /BossStageScene/Canvas/Tabs/BossA..BossE, e.g. `click /BossStageScene/Canvas/Tabs/BossC OnClickButton`.
 public static class BossStageSceneBuilder
 {
 	public static void Build()
@@ -26,6 +27,13 @@ public static class BossStageSceneBuilder
 		GameObject buy = Child(canvas, "BossDBuyButton");
 		buy.AddComponent<Button>();
 		buy.AddComponent<BossStageBossDBuyButton>();
+		GameObject tabs = Child(canvas, "Tabs");
+		foreach (ModeType mode in new[] { ModeType.BossA, ModeType.BossB, ModeType.BossC, ModeType.BossD, ModeType.BossE })
+		{
+			GameObject tab = Child(tabs, mode.ToString());
+			tab.AddComponent<Button>();
+			tab.AddComponent<BossStageTabButton>().Mode = mode;
+		}
 
 		BossStageButtonController controller = map.AddComponent<BossStageButtonController>();
 		controller.StageButton = Resources.Load<GameObject>("Prefabs/BossStage/StageButton");

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using static SceneBuilders;
 
-// GameScene (Normal, Item and boss modes; TempDataManager Key.Mode decides what the scripts keep active) and,
+// GameScene (Normal, Item and boss modes; TempDataManager Key.Mode decides what the scripts show and use) and,
 // through BuildScene(.., true), BattleGameScene. Board: 7 slots of 0.75 from x -2.625 to 2.625, top wall at y 3,
 // bottom wall (Wall_Bottom) at y -3, launch line y -2.88; screen (sx,sy) = world ((sx-360)/128, (sy-640)/128).
 // Paths a script uses: /<root>/Canvas/UI/ItemBar/Slot0..3 OnClickButton, /<root>/Canvas/UI/BallResetButton OnClickButton,
@@ -22,7 +22,6 @@ public static class GameSceneBuilder
 
 	public static void BuildScene(string sceneName, bool battle)
 	{
-		ModeType mode = (ModeType)TempDataManager.Instance.GetData(TempDataManager.Key.Mode);
 		float launchY = battle ? -2.9f : LaunchY;	// 배틀 : 발사대는 패들 (y -3.2 / 4.18) 안쪽
 		GameObject root = new GameObject(sceneName);
 		root.SetActive(false);
@@ -70,15 +69,6 @@ public static class GameSceneBuilder
 		playUI.GameClearBoss = clear;
 
 		// 모드별 UI
-		Text score = Label(playUI.NormalMode, "Score");
-		Text best = Label(playUI.NormalMode, "BestScore");
-		Text balls = Label(playUI.NormalMode, "BallCount");
-		if (ModeType.Item == mode)
-		{
-			score = Label(playUI.ItemMode, "Score");
-			best = Label(playUI.ItemMode, "BestScore");
-			balls = Label(playUI.ItemMode, "BallCount");
-		}
 		BossInfo bossInfo = playUI.BossMode.AddComponent<BossInfo>();
 		bossInfo.BossName = Label(playUI.BossMode, "BossName");
 		bossInfo.Time = Label(playUI.BossMode, "Time");
@@ -94,9 +84,8 @@ public static class GameSceneBuilder
 		reset.AddComponent<Button>();
 		reset.AddComponent<BallResetButton>();
 
-		// 아이템 바 (노멀 모드 외)
+		// 아이템 바 (ItemController 가 노멀 모드에서 숨김)
 		GameObject itemBar = UI(ui, "ItemBar", 720, 120);
-		itemBar.SetActive(ModeType.Normal != mode);
 		ItemSlot[] slots = new ItemSlot[4];
 		for (int i = 0; i < slots.Length; i++)
 		{
@@ -140,9 +129,12 @@ public static class GameSceneBuilder
 
 		// 게임 진행
 		PlayController play = Child(ctrl, "PlayController").AddComponent<PlayController>();
-		play.ScoreText = score;
-		play.BestScoreText = best;
-		play.BallCountText = balls;
+		play.ScoreText = Label(playUI.NormalMode, "Score");
+		play.BestScoreText = Label(playUI.NormalMode, "BestScore");
+		play.BallCountText = Label(playUI.NormalMode, "BallCount");
+		play.ItemScoreText = Label(playUI.ItemMode, "Score");
+		play.ItemBestScoreText = Label(playUI.ItemMode, "BestScore");
+		play.ItemBallCountText = Label(playUI.ItemMode, "BallCount");
 		play.WarningLine = Zone(ctrl, "WarningLine", -2.25f);
 		play.BottomLine = Zone(ctrl, "BottomLine", -2.75f);
 
@@ -169,11 +161,11 @@ public static class GameSceneBuilder
 		play.CharacterFactory = Child(ctrl, "CharacterFactory").AddComponent<CharacterFactory>();
 
 		// 아이템
-		ItemController items = Child(ctrl, "ItemController").AddComponent<ItemController>();
+		ItemController items = itemBar.AddComponent<ItemController>();
 		items.ItemSlotList = slots;
-		items.ItemBCheck = Spawn(items.gameObject, "ItemBCheck").GetComponent<ItemBCheck>();
-		items.ItemCCheck = Spawn(items.gameObject, "ItemCCheck").GetComponent<ItemCCheck>();
-		items.ItemDCheck = Spawn(items.gameObject, "ItemDCheck").GetComponent<ItemDCheck>();
+		items.ItemBCheck = Spawn(ctrl, "ItemBCheck").GetComponent<ItemBCheck>();
+		items.ItemCCheck = Spawn(ctrl, "ItemCCheck").GetComponent<ItemCCheck>();
+		items.ItemDCheck = Spawn(ctrl, "ItemDCheck").GetComponent<ItemDCheck>();
 		items.bossBrickController = boss;
 
 		// 연출

@@ -3,8 +3,10 @@ using UnityEngine.UI;
 using static SceneBuilders;
 
 // MainScene: popups and the tutorial go under /MainScene/Canvas (MainCanvas); `click /MainScene/NormalModeButton OnClickButton`,
-// `show /MainScene/NormalModeButton/BestScore`, `show /MainScene/MainSceneUI/Diamond`; /MainScene/Shop (MainShop) opens the
-// popups that MainScene's shop and daily reward buttons (no script in the code) open, e.g. `click /MainScene/Shop BuyBall Character_009`.
+// `show /MainScene/NormalModeButton/BestScore`, `show /MainScene/MainSceneUI/Diamond`; the mode buttons (ModeButton)
+// /MainScene/ItemModeButton, /MainScene/BossModeButton, /MainScene/BattleModeButton and the shop /MainScene/ItemShopButton
+// (OnClickButton); /MainScene/Buttons (MainButtons) opens what MainScene's daily reward and banner buttons (no script in the code) open,
+// e.g. `click /MainScene/Buttons DailyReward stay`.
 public static class MainSceneBuilder
 {
 	public static void Build()
@@ -20,37 +22,30 @@ public static class MainSceneBuilder
 
 		GameObject ui = Child(root, "MainSceneUI");
 		ui.AddComponent<MainSceneUI>().DiamondText = Child(ui, "Diamond").AddComponent<Text>();
-		Child(root, "Shop").AddComponent<MainShop>();
+		Mode(root, "ItemModeButton", ModeType.Item, "GameScene", AnalyticsManager.SceneName.GamePlay_Item);
+		Mode(root, "BossModeButton", ModeType.BossA, "BossStageScene", AnalyticsManager.SceneName.BossStage + ModeType.BossA);
+		Mode(root, "BattleModeButton", ModeType.Battle, "BattleGameScene", AnalyticsManager.SceneName.GamePlay_Battle);
+		GameObject shop = Child(root, "ItemShopButton");
+		shop.AddComponent<Button>();
+		shop.AddComponent<ItemShopButton>();
+		Child(root, "Buttons").AddComponent<MainButtons>();
 		root.SetActive(true);
+	}
+
+	static void Mode(GameObject root, string name, ModeType mode, string sceneName, string viewName)
+	{
+		GameObject go = Child(root, name);
+		go.AddComponent<Button>();
+		ModeButton button = go.AddComponent<ModeButton>();
+		button.Mode = mode;
+		button.SceneName = sceneName;
+		button.ViewName = viewName;
 	}
 }
 
-// The shop, daily reward and URL banner buttons: BuyPopup with the game's item or ball data (special items have no data in the code:
-// a pack of the given id at 30 diamonds); DailyReward, which goes to MainScene when closed unless "stay"; the web view.
-public class MainShop : MonoBehaviour
+// The daily reward and URL banner buttons: DailyReward, which goes to MainScene when closed unless "stay"; the web view.
+public class MainButtons : MonoBehaviour
 {
-	BuyPopup Buy()
-	{
-		return Singleton<PopupManager>.Instance.ShowPopup(PopupManager.Popup.BuyPopup).GetComponent<BuyPopup>();
-	}
-
-	public void BuyItem(ItemID id)
-	{
-		ItemData data = ItemDataManager.Instance.GetData(id);
-		Buy().BuyItem(data, ResourceManager.Instance.GetIcon(data.IconName));
-	}
-
-	public void BuyBall(CharacterID id)
-	{
-		CharacterData data = CharacterDataManager.Instance.GetData(id);
-		Buy().BuyBall(data, ResourceManager.Instance.GetIcon(data.IconName));
-	}
-
-	public void BuySpecialItem(SpecialItemID id)
-	{
-		Buy().BuySpecialItem(new SpecialItemData { SpecialItemID = id, Name = id.ToString(), Content = string.Empty, Price = 30 }, null);
-	}
-
 	public void UrlBanner()
 	{
 		Singleton<PopupManager>.Instance.ShowWebView(delegate { Debug.Log("[host] web view closed"); });
