@@ -67,7 +67,7 @@ namespace GlowBricks.Tests
 			{
 				// 9 gauge bricks (HP 10), the 3x3 boom in the middle takes its neighbours, then the top row.
 				string script = Start + Open(1001) + "show /GameScene/Controllers/BossBrickController/BossA_001/Obstacle_Brick10 BoxCollider2D.size\n" + $"show {Boss}_moves\nshow {Boss}_brickCount\nshow /GameScene/Canvas/UI/BossMode/BossName\n"
-					+ Shot(360, 870) + $"show {Boss}_turn\nshow {Boss}_brickCount\n";
+					+ Shot(360, 870) + $"show {Boss}_turn\nshow {Boss}_brickCount\nshow /GameScene/Controllers/BossBrickController/BossA_001/Brick_Yellow1/HpText(Clone)\n";
 				foreach (int x in new[] { 322, 398, 360, 322, 398, 340, 380 })
 					script += Shot(x, 986);
 				script += "show /GameScene/Canvas/GameClearBoss\nshow /GameScene/Canvas/GameClearBoss/ClearTime\nshow /GameScene/Canvas/GameClearBoss/Score\n"
@@ -78,6 +78,7 @@ namespace GlowBricks.Tests
 				Assert.Contains("_brickCount = 9", output);
 				Assert.Contains("BossName = Neon Golem 1", output);
 				Assert.Contains("_turn = 1\n> show BossBrickController.Instance._brickCount\nBossBrickController.Instance._brickCount = 3", output);
+				Assert.Contains("Brick_Yellow1/HpText(Clone) = 3", output);	// the hp text on a fresh stage
 				Assert.Contains("/GameScene/Canvas/GameClearBoss = active", output);
 				Assert.Contains("GameClearBoss/ClearTime = 00:00:52", output);
 				Assert.Contains("Obstacle_Brick10 BoxCollider2D.size = (0.9, 0.3)", output);	// three obstacle bricks side by side, one collider
@@ -190,6 +191,27 @@ namespace GlowBricks.Tests
 				Assert.Contains("_moves = 14", second);
 				Assert.Contains("_turn = 13", second);
 				Assert.Contains("/GameScene/Canvas/GameOverBoss = active", second);
+			}
+		}
+
+		[Fact]
+		public void SavedStageKeepsBallsScoreAndBricksBrokenByABoom()
+		{
+			using (var host = new Host())
+			{
+				// the 3x3 boom takes its neighbours (Brick_Red0 among them), then the item ball adds 5 balls.
+				const string L = "/GameScene/Controllers/BossBrickController/BossA_001/";
+				string show = $"show /GameScene/Canvas/UI/NormalMode/BallCount\nshow /GameScene/Canvas/UI/BossMode/Score\nshow {L}Brick_Red0\nshow {L}Item_Ball0\nshow {Boss}_brickCount\n";
+				string first = host.Run(Start + Open(1001) + Shot(360, 870) + Shot(206, 755) + show);
+				string second = host.Run("scene BossStageScene BossA\n" + Open(1001) + show);
+				foreach (string output in new[] { first, second })
+				{
+					Assert.Contains("BallCount = x15\n", output);
+					Assert.Contains("BossMode/Score = 110\n", output);
+					Assert.Contains("Brick_Red0 = inactive", output);
+					Assert.Contains("Item_Ball0 = inactive", output);
+					Assert.Contains("_brickCount = 3\n", output);
+				}
 			}
 		}
 	}

@@ -75,18 +75,18 @@ namespace GlowBricks.Tests
 		}
 
 		[Fact]
-		public void BoardIsSavedAndRestoredOnReopening()
+		public void BoardScoreAndBallsAreRestoredAfterARestart()
 		{
 			using (var host = new Host())
 			{
 				string output = host.Run(Start + "scene GameScene Normal\nwait 1\ntouch down 552 990\ntouch up 552 990\nwait 3\n"
-					+ "touch down 72 928\ntouch up 72 928\nwait 3\n" + Shoot
-					+ "scene GameScene Normal\nwait 1\nshow StageSaveManager.Instance.Data.CurrentLine\n");
-				string[] turns = Turns(output);
-				Assert.Equal("[play] turn 4 score 30 balls 1 bricks 1.0:0.5 2.6:1 3.3:1.5 3.4:1.5", turns[3]);
-				// same line and bricks (side-removed moving ball bricks show until their first frame); score and balls are not saved
-				Assert.Equal("[play] turn 4 score 0 balls 1 bricks 0.0:B 1.0:0.5 2.3:B 2.6:1 3.3:1.5 3.4:1.5", turns[4]);
-				Assert.Contains("StageSaveManager.Instance.Data.CurrentLine = 4", output);
+					+ "touch down 72 928\ntouch up 72 928\nwait 3\n" + Shoot + Shoot + "wait 1\n");
+				Assert.Equal("[play] turn 5 score 40 balls 2 bricks 2.6:1 3.3:1.5 3.4:1.5 4.1:B 4.3:2", Turns(output)[4]);
+				output = host.Run("scene GameScene Normal\nwait 1\nshow /GameScene/Canvas/UI/NormalMode/Score\nshow /GameScene/Canvas/UI/NormalMode/BallCount\n");
+				// same line, score, balls and bricks (side-removed moving ball bricks show until their first frame)
+				Assert.Equal("[play] turn 5 score 40 balls 2 bricks 0.0:B 2.6:1 3.3:1.5 3.4:1.5 4.1:B 4.3:2", Turns(output)[0]);
+				Assert.Contains("NormalMode/Score = 40\n", output);
+				Assert.Contains("NormalMode/BallCount = x2\n", output);
 			}
 		}
 

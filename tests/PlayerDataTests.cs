@@ -53,6 +53,45 @@ namespace GlowBricks.Tests
 			}
 		}
 
+		// Issue 13: each job saves what it gives and takes; the next start reads it back.
+		[Fact]
+		public void PurchaseCouponAndBossDBuyKeptAfterARestart()
+		{
+			using (var host = new Host()) {
+				const string Item = "scene GameScene Item\nwait 1\n", Slot1 = "/GameScene/Canvas/UI/ItemBar/Slot1";
+				Play(host, @"click /AgreeScene OnClick_Yes
+					wait 1
+					scene BossStageScene BossD
+					click /BossStageScene/Canvas/BossDBuyButton OnClick
+					click /BossStageScene/Canvas/NoticePopup OnClickYes
+					scene OptionScene
+					click /OptionScene/Option OnClickCoupon
+					type /OptionScene/Canvas/CouponInputPopup/CouponInput GalaxyRush
+					click /OptionScene/Canvas/CouponInputPopup OnClickOK");
+				Play(host, $@"wait 1
+					show /MainScene/MainSceneUI/Diamond => 50
+					show {U}_defaultData.AcquiredStarCount => 5
+					show {U}_defaultData.AcquiredBadgeCount => 5
+					scene BossStageScene BossD
+					call MessageManager.Instance.Send BossStage_Reload
+					show /BossStageScene/Canvas/Map/Content/Stage4004/Stars/Star1 => active
+					{Item}click {Slot1} OnClickButton
+					click /GameScene/Canvas/BuyPopup OnClickPlus
+					click /GameScene/Canvas/BuyPopup OnClickBuy");
+				Play(host, $"wait 1\nshow /MainScene/MainSceneUI/Diamond => 42\n{Item}show {Slot1}/Count => 2");
+			}
+		}
+
+		// Dates written under one language are read back under another.
+		[Fact]
+		public void DailyRewardDateReadBackAfterTheLanguageChanges()
+		{
+			using (var host = new Host()) {
+				Play(host, "click /AgreeScene OnClick_Yes\nwait 1\nshow /LogoScene/Canvas/DailyReward => active", "ko_KR.UTF-8");
+				Play(host, $"wait 1\nshow /MainScene/NormalModeButton => active\nshow /MainScene/Canvas/DailyReward => missing\ncall {U}GetPlayDay => 1");
+			}
+		}
+
 		[Fact]
 		public void RemoveDataAndADamagedFileGiveTheFirstRunState()
 		{

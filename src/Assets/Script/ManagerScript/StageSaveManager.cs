@@ -207,6 +207,7 @@ public class StageSaveManager
 	public class SaveData
 	{
 		public ModeType ModeType;
+		public int BallCount;
 	}
 
 	public class NormalBrickInfo
@@ -225,6 +226,7 @@ public class StageSaveManager
 	public class NormalSaveData : StageSaveManager.SaveData
 	{
 		public int CurrentLine;
+		public int Score;
 		public List<StageSaveManager.NormalBrickInfo> NormalBrickInfoList = new List<StageSaveManager.NormalBrickInfo>();
 	}
 

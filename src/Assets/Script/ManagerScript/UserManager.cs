@@ -353,11 +353,13 @@ public class UserManager
 	public void AddStar(int star)
 	{
 		this._defaultData.AcquiredStarCount = this._defaultData.AcquiredStarCount + star;
+		this.SaveDefaultData();
 	}
 
 	public void AddBadge(int badge)
 	{
 		this._defaultData.AcquiredBadgeCount = this._defaultData.AcquiredBadgeCount + badge;
+		this.SaveDefaultData();
 	}
 
 	public void AddVideoViewData()
@@ -432,7 +434,7 @@ public class UserManager
 		DateTime dateTime = now;
 		if (!string.IsNullOrEmpty(this._defaultData.CheckDailyRewardTime))
 		{
-			dateTime = Convert.ToDateTime(this._defaultData.CheckDailyRewardTime);
+			dateTime = Convert.ToDateTime(this._defaultData.CheckDailyRewardTime, System.Globalization.CultureInfo.InvariantCulture);
 			if (now.Year != dateTime.Year || now.Month != dateTime.Month || now.Day != dateTime.Day)
 			{
 				flag = true;
@@ -459,7 +461,7 @@ public class UserManager
 			{
 				playDay = 8;
 			}
-			this._defaultData.CheckDailyRewardTime = DateTime.Now.ToString();
+			this._defaultData.CheckDailyRewardTime = DateTime.Now.ToString(System.Globalization.CultureInfo.InvariantCulture);
 			DailyRewardData.Reward reward = null;
 			if (this._dailyRewardData.DayReward.TryGetValue(playDay, out reward))
 			{
@@ -484,7 +486,7 @@ public class UserManager
 		DateTime dateTime = now;
 		if (!string.IsNullOrEmpty(this._defaultData.CheckDailyAdRewardTime))
 		{
-			dateTime = Convert.ToDateTime(this._defaultData.CheckDailyAdRewardTime);
+			dateTime = Convert.ToDateTime(this._defaultData.CheckDailyAdRewardTime, System.Globalization.CultureInfo.InvariantCulture);
 			if (now.Year != dateTime.Year || now.Month != dateTime.Month || now.Day != dateTime.Day)
 			{
 				this.InitViewRewardDataData();
@@ -642,6 +644,7 @@ public class UserManager
 				Score = score
 			});
 		}
+		this.SaveStageClearData();
 	}
 
 	public bool CheckFacebookReward()
@@ -836,7 +839,7 @@ public class UserManager
 		DateTime nowDate = DateTime.Now;
 
 		DateTime dateTime = new DateTime(nowDate.Year, nowDate.Month, nowDate.Day, 0, 0, 0);
-		this._defaultData.CheckDailyAdRewardTime = dateTime.ToString();
+		this._defaultData.CheckDailyAdRewardTime = dateTime.ToString(System.Globalization.CultureInfo.InvariantCulture);
 		SaveDefaultData();
 
 		Debug.Log("InitViewRewardDataData() Call");
@@ -1221,6 +1224,7 @@ public class UserManager
 		if (this.CheckDiamond(diamond))
 		{
 			this._defaultData.Diamond = this._defaultData.Diamond - diamond;
+			this.SaveDefaultData();
 			flag = true;
 			if (MainSceneUI.Instance != null)
 			{

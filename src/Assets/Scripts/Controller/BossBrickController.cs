@@ -284,7 +284,7 @@ public class BossBrickController : Singleton<BossBrickController>
 
             if (null != gage)
             {
-                StageSaveManager.Instance.SetBossBrickInfo(gage.Number, gage.HP);
+                StageSaveManager.Instance.SetBossBrickInfo(gage.Number, gage.IsRemove ? 0 : gage.HP);
             }
             else
             {

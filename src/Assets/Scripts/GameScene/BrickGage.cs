@@ -114,10 +114,7 @@ public class BrickGage : BrickBase {
 
 	void Start()
 	{
-		if (StageSaveManager.Instance.Data != null)
-		{
-			_currentModeType = StageSaveManager.Instance.Data.ModeType;
-		}
+		_currentModeType = (ModeType)TempDataManager.Instance.GetData(TempDataManager.Key.Mode);
 	}
 	protected virtual void AwakeImpl()
 	{

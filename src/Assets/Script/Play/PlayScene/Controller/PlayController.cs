@@ -107,6 +107,8 @@ public class PlayController : MonoBehaviour
                 if (null != normalData)
                 {
                     _turn = Mathf.Max(1, normalData.CurrentLine);
+                    _score = normalData.Score;
+                    _ballCount = Mathf.Max(_ballCount, normalData.BallCount);
                 }
                 MessageManager.Instance.Send(MessageID.Play_Start, this, null);
                 break;
@@ -119,6 +121,7 @@ public class PlayController : MonoBehaviour
                 if (StageSaveManager.Instance.HasLastPlayedData() && null != StageSaveManager.Instance.BossData)
                 {
                     _bossScore = StageSaveManager.Instance.BossData.Score;
+                    _ballCount = Mathf.Max(_ballCount, StageSaveManager.Instance.BossData.BallCount);
                 }
                 MessageManager.Instance.Send(MessageID.Play_Boss_Data, this, bossData);
                 break;
@@ -356,10 +359,13 @@ public class PlayController : MonoBehaviour
         {
             _turn++;
             SaveBest();
+            ((StageSaveManager.NormalSaveData)StageSaveManager.Instance.Data).Score = _score;
+            StageSaveManager.Instance.Data.BallCount = _ballCount;
         }
         else if (null != StageSaveManager.Instance.BossData)
         {
             StageSaveManager.Instance.BossData.Score = _bossScore;
+            StageSaveManager.Instance.BossData.BallCount = _ballCount;
             StageSaveManager.Instance.BossData.StartPositionX = _shotPosition.x;
             StageSaveManager.Instance.BossData.StartPositionY = _shotPosition.y;
         }
