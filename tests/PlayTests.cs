@@ -74,6 +74,23 @@ namespace GlowBricks.Tests
 			}
 		}
 
+		// Pause (button or Escape) holds the board; Resume or Escape on the open Pause gives it back for the next shot.
+		[Fact]
+		public void PauseHoldsTheBoardUntilResumed()
+		{
+			using (var host = new Host())
+			{
+				const string Pause = "/GameScene/Canvas/Pause";
+				string output = host.Run(Start + "scene GameScene Normal\nwait 1\nclick /GameScene/Controllers/PlayController OnClickPause\n"
+					+ $"show {Pause}\n" + Shoot + $"click {Pause} OnClickResume\nshow {Pause}\n" + Shoot + $"key Escape\nshow {Pause}\nkey Escape\n" + Shoot);
+				string paused = output.Substring(0, output.IndexOf("OnClickResume"));
+				Assert.Contains($"{Pause} = active", paused);
+				Assert.Single(Turns(paused));
+				Assert.Contains($"{Pause} = missing", output);
+				Assert.Matches(@"ShowPopup:Pause\n> show /GameScene/Canvas/Pause\n/GameScene/Canvas/Pause = active\n> key Escape\n(> .*\n)+\[play\] turn 3 ", output);
+			}
+		}
+
 		[Fact]
 		public void BoardIsSavedAndRestoredOnReopening()
 		{
