@@ -18,7 +18,7 @@ namespace GlowBricks.Tests
 				string output = host.Run(Script(@"scene MainScene
 call Singleton<PopupManager>.Instance.ShowPopup CreditPopup
 call Singleton<PopupManager>.Instance.IsOpenedPopup CreditPopup
-call Singleton<PopupManager>.Instance.ShowPopup Pause
+call Singleton<PopupManager>.Instance.ShowPopup GameExit
 click /MainScene/Canvas/CreditPopup OnClickClose
 call Singleton<PopupManager>.Instance.IsOpenedPopup CreditPopup
 call Singleton<PopupManager>.Instance.ShowLoading
@@ -30,7 +30,7 @@ click /MainScene/Shop UrlBanner
 wait 0.1
 click /WebView HostSendMessage uniwebview://close"));
 				Assert.Contains("IsOpenedPopup CreditPopup\n= True", output);
-				Assert.Contains("ShowPopup:Pause\n= null", output);
+				Assert.Contains("ShowPopup:GameExit\n= null", output);
 				Assert.Contains("IsOpenedPopup CreditPopup\n= False", output);
 				Assert.Contains("Loading(Clone) = active\n> wait 0.3", output);
 				Assert.Contains("Loading(Clone) = missing", output);
@@ -160,6 +160,55 @@ show UserManager.Instance.Diamond"));
 
 				string second = host.Run("scene OptionScene" + string.Format(use, "glowcircle") + "\n");
 				Assert.Contains("Notice: This coupon has already been used.", second);
+			}
+		}
+
+		// Escape on MainScene asks to quit: No closes the question, Yes quits.
+		[Fact]
+		public void PowerMenuNoStaysYesQuits()
+		{
+			using (var host = new Host())
+			{
+				string output = host.Run(Script(@"scene MainScene
+key Escape
+show /MainScene/Canvas/PowerMenu/Message
+click /MainScene/Canvas/PowerMenu OnClickNo
+show /MainScene/Canvas/PowerMenu
+key Escape
+click /MainScene/Canvas/PowerMenu OnClickYes"));
+				Assert.Contains("PowerMenu/Message = Quit the game?", output);
+				Assert.Contains("PowerMenu = missing", output);
+				Assert.EndsWith("OnClickYes\n[app] Quit\n", output);
+			}
+		}
+
+		// Short of diamonds, the notice's Yes opens the diamond shop; the store refuses (nothing given) until the test pays.
+		[Fact]
+		public void DiamondShopFromLackOfDiamondsPaysOnlyWhenTheStorePays()
+		{
+			using (var host = new Host())
+			{
+				const string Shop = "/BossStageScene/Canvas/DiamondShopPopup";
+				string output = host.Run(Script($@"scene BossStageScene BossD
+call UserManager.Instance.UseDiamond 40
+click /BossStageScene/Canvas/BossDBuyButton OnClick
+click /BossStageScene/Canvas/NoticePopup OnClickYes
+show {Shop}/Pack0/Text
+click {Shop} OnClickBuy 0
+show /BossStageScene/Canvas/NoticePopup/Message
+click /BossStageScene/Canvas/NoticePopup OnClickOK
+show UserManager.Instance.Diamond
+call Billing.set_Paid true
+click {Shop} OnClickBuy 0
+show UserManager.Instance.Diamond
+click {Shop} OnClickClose
+show {Shop}"));
+				Assert.Contains("Pack0/Text = 100 / 1100", output);
+				Assert.Contains("NoticePopup/Message = The purchase was not completed.", output);
+				Assert.Contains("Diamond = 10\n", output);
+				Assert.Contains("[analytics] toast purchase: diamond_100 1100 KRW", output);
+				Assert.Contains("Diamond = 110\n", output);
+				Assert.Contains($"{Shop} = missing", output);
 			}
 		}
 
