@@ -72,8 +72,9 @@ namespace GlowBricks.Tests
 					show /MainScene/MainSceneUI/Diamond => 50
 					show {U}_defaultData.AcquiredStarCount => 5
 					show {U}_defaultData.AcquiredBadgeCount => 5
-					scene BossStageScene BossD
-					call MessageManager.Instance.Send BossStage_Reload
+					click /MainScene/BossModeButton OnClickButton
+					wait 1
+					click /BossStageScene/Canvas/Tabs/BossD OnClickButton
 					show /BossStageScene/Canvas/Map/Content/Stage4004/Stars/Star1 => active
 					{Item}click {Slot1} OnClickButton
 					click /GameScene/Canvas/BuyPopup OnClickPlus
