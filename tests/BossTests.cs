@@ -179,7 +179,7 @@ namespace GlowBricks.Tests
 				Assert.DoesNotContain("! error", output);
 
 				// the item ball adds its 10 balls; the Mega brick (HP 54) takes its second and third sprites, then breaks.
-				const string Balls = "/GameScene/Canvas/UI/NormalMode/BallCount";
+				const string Balls = "/GameScene/Canvas/UI/BallCount";
 				output = host.Run("scene BossStageScene BossA\n" + Open(1003) + $"show {Boss}isMega\nshow {Balls}\n" + Shot(552, 640)
 					+ $"show {Balls}\nshow /GameScene/Controllers/BossBrickController/BossA_003/Item_Ball0\n" + Repeat(Shot(360, 986), 3)
 					+ $"show {Boss}Meganum\nshow /GameScene/Canvas/GameClearBoss\n");
@@ -219,7 +219,7 @@ namespace GlowBricks.Tests
 			{
 				// the 3x3 boom takes its neighbours (Brick_Red0 among them), then the item ball adds 5 balls.
 				const string L = "/GameScene/Controllers/BossBrickController/BossA_001/";
-				string show = $"show /GameScene/Canvas/UI/NormalMode/BallCount\nshow /GameScene/Canvas/UI/BossMode/Score\nshow {L}Brick_Red0\nshow {L}Item_Ball0\nshow {Boss}_brickCount\n";
+				string show = $"show /GameScene/Canvas/UI/BallCount\nshow /GameScene/Canvas/UI/BossMode/Score\nshow {L}Brick_Red0\nshow {L}Item_Ball0\nshow {Boss}_brickCount\n";
 				string first = host.Run(Start + Open(1001) + Shot(360, 870) + Shot(206, 755) + show);
 				string second = host.Run("scene BossStageScene BossA\n" + Open(1001) + show);
 				foreach (string output in new[] { first, second })

@@ -167,13 +167,13 @@ show UserManager.Instance.CurrentBallID"));
 				string output = host.Run(PopupTests.Script(@"scene MainScene
 click /MainScene/ItemModeButton OnClickButton
 wait 1
-show /GameScene/Canvas/UI/ItemMode/BallCount
+show /GameScene/Canvas/UI/BallCount
 show /GameScene/Canvas/UI/ItemBar
-show /GameScene/Canvas/UI/NormalMode"));
+show /GameScene/Canvas/UI/ItemMode"));
 				Assert.Contains("google view: 게임 플레이(아이템)\n[scene] GameScene loaded", output);
-				Assert.Contains("ItemMode/BallCount = x1", output);
+				Assert.Contains("BallCount = x1", output);
 				Assert.Contains("ItemBar = active", output);
-				Assert.Contains("NormalMode = inactive", output);
+				Assert.Contains("ItemMode = active", output);
 			}
 		}
 
@@ -187,14 +187,14 @@ show /GameScene/Canvas/UI/NormalMode"));
 click /MainScene/NormalModeButton OnClickButton
 click /MainScene/Canvas/Tutorial(Clone) OnClickClose
 wait 1
-show /GameScene/Canvas/UI/NormalMode/BallCount
+show /GameScene/Canvas/UI/BallCount
 show /GameScene/Canvas/UI/ItemBar
 scene OptionScene
 click /OptionScene/Option OnClickTutorial
 click /OptionScene/Canvas/Tutorial(Clone) OnClickClose
 wait 1
 show /OptionScene/Canvas/Tutorial(Clone)"));
-				Assert.Contains("NormalMode/BallCount = x1", output);
+				Assert.Contains("BallCount = x1", output);
 				Assert.Contains("ItemBar = inactive", output);
 				Assert.Contains("Tutorial(Clone) = missing", output);
 				Assert.Equal(1, Count(output, "[scene] GameScene loaded"));

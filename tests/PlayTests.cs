@@ -25,19 +25,19 @@ namespace GlowBricks.Tests
 				// the gauge brick of line 0 (slot 5, 1 HP) is hit and breaks; the ball brick of slot 0 gives a ball
 				const string Moving = "show /GameScene/Controllers/BrickBoard/Brick1/Ball transform.localPosition\n";
 				string output = host.Run(Start + "scene GameScene Normal\nwait 1\n" + Moving + "wait 0.5\n" + Moving + "touch down 552 990\ntouch up 552 990\nwait 3\n"
-					+ "show /GameScene/Canvas/UI/NormalMode/Score\ntouch down 72 928\ntouch up 72 928\nwait 3\n" + Shoot + Shoot + Shoot
-					+ "show /GameScene/Canvas/UI/NormalMode/BallCount\n");
+					+ "show /GameScene/Canvas/UI/Score\ntouch down 72 928\ntouch up 72 928\nwait 3\n" + Shoot + Shoot + Shoot
+					+ "show /GameScene/Canvas/UI/BallCount\n");
 				string[] turns = Turns(output);
 				Assert.Equal("[play] turn 1 score 0 balls 1 bricks 0.0:B 0.5:1", turns[0]);
 				// the moving ball brick's ball goes to and fro
 				Assert.Contains("Ball transform.localPosition = (0.0, 0.0, 0.0)\n", output);
 				Assert.Contains("Ball transform.localPosition = (-0.2, 0.0, 0.0)\n", output);
 				Assert.Equal("[play] turn 2 score 10 balls 1 bricks 0.0:B 1.0:0.5", turns[1]);
-				Assert.Contains("/GameScene/Canvas/UI/NormalMode/Score = 10", output);
+				Assert.Contains("/GameScene/Canvas/UI/Score = 10", output);
 				// HP = line x 0.5 (1 on line 0); a hit takes 1 HP
 				Assert.Matches(@"turn 4 .* 3\.3:1\.5 3\.4:1\.5", turns[3]);
 				Assert.Matches(@"turn 5 score 40 balls 2 .* 4\.3:2", turns[4]);
-				Assert.Contains("/GameScene/Canvas/UI/NormalMode/BallCount = x2", output);
+				Assert.Contains("/GameScene/Canvas/UI/BallCount = x2", output);
 
 				// a brick hit down to 9 HP shows its hp text
 				using var fresh = new Host();
@@ -99,11 +99,11 @@ namespace GlowBricks.Tests
 				string output = host.Run(Start + "scene GameScene Normal\nwait 1\ntouch down 552 990\ntouch up 552 990\nwait 3\n"
 					+ "touch down 72 928\ntouch up 72 928\nwait 3\n" + Shoot + Shoot + "wait 1\n");
 				Assert.Equal("[play] turn 5 score 40 balls 2 bricks 2.6:1 3.3:1.5 3.4:1.5 4.1:B 4.3:2", Turns(output)[4]);
-				output = host.Run("scene GameScene Normal\nwait 1\nshow /GameScene/Canvas/UI/NormalMode/Score\nshow /GameScene/Canvas/UI/NormalMode/BallCount\n");
+				output = host.Run("scene GameScene Normal\nwait 1\nshow /GameScene/Canvas/UI/Score\nshow /GameScene/Canvas/UI/BallCount\n");
 				// same line, score, balls and bricks (side-removed moving ball bricks show until their first frame)
 				Assert.Equal("[play] turn 5 score 40 balls 2 bricks 0.0:B 2.6:1 3.3:1.5 3.4:1.5 4.1:B 4.3:2", Turns(output)[0]);
-				Assert.Contains("NormalMode/Score = 40\n", output);
-				Assert.Contains("NormalMode/BallCount = x2\n", output);
+				Assert.Contains("Score = 40\n", output);
+				Assert.Contains("BallCount = x2\n", output);
 			}
 		}
 
@@ -156,7 +156,7 @@ namespace GlowBricks.Tests
 					+ $"touch down 700 300\ntouch up 700 300\nwait 2.1\nclick {bar}Slot3 OnClickButton\nshow {items}ItemDCheck\nwait 5\n"
 					// C before the shot; B (from line 3) at the end
 					+ $"click {bar}Slot2 OnClickButton\nshow {items}ItemCCheck\n" + Shoot
-					+ $"click {bar}AddBallButton OnButtonClick\nwait 1\nshow /GameScene/Canvas/UI/ItemMode/BallCount\n"
+					+ $"click {bar}AddBallButton OnButtonClick\nwait 1\nshow /GameScene/Canvas/UI/BallCount\n"
 					// E: shoots every turn until clicked again
 					+ $"click {bar}AutoShotButton OnClickButton\n" + Shoot + $"wait 6\nclick {bar}AutoShotButton OnClickButton\nwait 8\n"
 					// B from line 3 sweeps the lowest row away; the shot after it ends its turn (33 balls: give it time)
@@ -171,7 +171,7 @@ namespace GlowBricks.Tests
 				string[] turns = Turns(output);
 				Assert.Equal("[play] turn 3 score 10 balls 1 bricks 0.5:1 1.0:0.5 2.3:B 2.4:1", turns[2]);
 				Assert.Equal("[play] turn 4 score 10 balls 2 bricks 0.5:1 1.0:0.5 2.4:1 3.1:1.5", turns[3]);   // C broke the ball brick 2.3: +1 ball
-				Assert.Contains("/GameScene/Canvas/UI/ItemMode/BallCount = x32", output);
+				Assert.Contains("/GameScene/Canvas/UI/BallCount = x32", output);
 				Assert.True(turns.Length >= 6);   // turn 6 came with no touch (auto shot)
 				Assert.StartsWith("[play] turn 7 ", turns[6]);
 				Assert.Contains(" 3.1:1.5 ", turns[5]);

@@ -9,7 +9,7 @@ using static SceneBuilders;
 // bottom wall (Wall_Bottom) at y -3, launch line y -2.88; screen (sx,sy) = world ((sx-360)/128, (sy-640)/128).
 // Paths a script uses: /<root>/Canvas/UI/ItemBar/Slot0..3 OnClickButton, /<root>/Canvas/UI/BallResetButton OnClickButton,
 // /<root>/Canvas/UI/ItemBar/AutoShotButton OnClickButton, /<root>/Canvas/GameOver OnClickContinue,
-// /<root>/Canvas/UI/NormalMode/Score (Text), /<root>/Controllers/PlayController OnClickPause.
+// /<root>/Canvas/UI/Score, BallCount (Text), /<root>/Controllers/PlayController OnClickPause.
 public static class GameSceneBuilder
 {
 	const string P = "Prefabs/Play/";
@@ -129,12 +129,9 @@ public static class GameSceneBuilder
 
 		// 게임 진행
 		PlayController play = Child(ctrl, "PlayController").AddComponent<PlayController>();
-		play.ScoreText = Label(playUI.NormalMode, "Score");
-		play.BestScoreText = Label(playUI.NormalMode, "BestScore");
-		play.BallCountText = Label(playUI.NormalMode, "BallCount");
-		play.ItemScoreText = Label(playUI.ItemMode, "Score");
-		play.ItemBestScoreText = Label(playUI.ItemMode, "BestScore");
-		play.ItemBallCountText = Label(playUI.ItemMode, "BallCount");
+		play.ScoreText = Label(ui, "Score");	// 노멀, 아이템 모드가 같이 씀
+		play.BestScoreText = Label(ui, "BestScore");
+		play.BallCountText = Label(ui, "BallCount");
 		play.WarningLine = Zone(ctrl, "WarningLine", -2.25f);
 		play.BottomLine = Zone(ctrl, "BottomLine", -2.75f);
 

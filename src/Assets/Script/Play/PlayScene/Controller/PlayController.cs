@@ -41,9 +41,6 @@ public class PlayController : MonoBehaviour
     public Text ScoreText;
     public Text BestScoreText;
     public Text BallCountText;
-    public Text ItemScoreText;
-    public Text ItemBestScoreText;
-    public Text ItemBallCountText;
 
     /// <summary>
     /// 배틀 : 0 = 1P(아래) 발사, 1 = 2P(위) 발사
@@ -76,12 +73,6 @@ public class PlayController : MonoBehaviour
     private void Awake()
     {
         _mode = (ModeType)TempDataManager.Instance.GetData(TempDataManager.Key.Mode);
-        if (ModeType.Item == _mode)
-        {
-            ScoreText = ItemScoreText;
-            BestScoreText = ItemBestScoreText;
-            BallCountText = ItemBallCountText;
-        }
 
         MessageManager.Instance.Subscribe(MessageID.Play_Ball_Shot, MessagePlayBallShot);
         MessageManager.Instance.Subscribe(MessageID.Play_Ball_Bottom_Collision, MessagePlayBallBack);
