@@ -152,6 +152,12 @@ public class PlayController : MonoBehaviour
 
     private void Update()
     {
+        // 벽돌이 바닥에 닿음 : 벽돌 준비 (Play_Brick_Ready) 전에 게임오버
+        if ((ModeType.Normal == _mode || ModeType.Item == _mode) && !_gameOver && BrickController.CheckBrickCollison(BottomLine))
+        {
+            GameOver();
+        }
+
         if (ModeType.Normal != _mode && ModeType.Item != _mode && ModeType.Battle != _mode && !_gameOver)
         {
             int second = (int)_playTime;
@@ -234,7 +240,7 @@ public class PlayController : MonoBehaviour
             position = (0 == battlePlayerIdx) ? InputController.ShotDirection.position : InputController.ShotDirection2.position;
         }
 
-        int count = Mathf.Max(_ballCount, angles.Length);
+        int count = _ballCount;
         CreateBalls(position, count);
 
         _shooting = true;
@@ -445,7 +451,7 @@ public class PlayController : MonoBehaviour
     }
 
     /// <summary>
-    /// 벽돌 이동 완료 : 바닥 도착 / 위험 체크
+    /// 벽돌 이동 완료 : 위험 체크
     /// </summary>
     private void MessagePlayBrickReady(object sender, object data)
     {
@@ -454,23 +460,24 @@ public class PlayController : MonoBehaviour
             return;
         }
 
-        if (BrickController.CheckBrickCollison(BottomLine))
-        {
-            _gameOver = true;
-            SaveBest();
-            StageSaveManager.Instance.Clear();
-            int best = Mathf.Max(_score, _bestScore);
+        Debug.Log($"[play] turn {_turn} score {_score} balls {_ballCount} bricks {Board()}");
+        MessageManager.Instance.Send(MessageID.Play_Warning, this, BrickController.CheckBrickCollison(WarningLine) ? 1 : 0);
+    }
 
-            Singleton<SoundManager>.Instance.PlayFX(SoundManager.FX.FX_GameOver);
-            MessageManager.Instance.Send(MessageID.Play_Brick_Bottom_Arrival, this, null);
-            Debug.Log($"[play] game over: score {_score} best {best} turn {_turn}");
-            MessageManager.Instance.Send(MessageID.Play_GameOver, this, new object[] { _score, best, _turn });
-        }
-        else
-        {
-            Debug.Log($"[play] turn {_turn} score {_score} balls {_ballCount} bricks {Board()}");
-            MessageManager.Instance.Send(MessageID.Play_Warning, this, BrickController.CheckBrickCollison(WarningLine) ? 1 : 0);
-        }
+    /// <summary>
+    /// 바닥 도착 : 게임오버 (BrickController 는 이후 Play_Brick_Ready 를 보내지 않음)
+    /// </summary>
+    private void GameOver()
+    {
+        _gameOver = true;
+        SaveBest();
+        StageSaveManager.Instance.Clear();
+        int best = Mathf.Max(_score, _bestScore);
+
+        Singleton<SoundManager>.Instance.PlayFX(SoundManager.FX.FX_GameOver);
+        MessageManager.Instance.Send(MessageID.Play_Brick_Bottom_Arrival, this, null);
+        Debug.Log($"[play] game over: score {_score} best {best} turn {_turn}");
+        MessageManager.Instance.Send(MessageID.Play_GameOver, this, new object[] { _score, best, _turn });
     }
 
     private void MessagePlayContinue(object sender, object data)
