@@ -3,8 +3,8 @@ using Xunit;
 
 namespace GlowBricks.Tests
 {
-	// Battle mode: 1P shoots from the bottom half, 2P from the top half, in turn, two balls a shot (the Power Ball,
-	// Character_002); each ball spent counts "-N"; when the map's bricks are all broken the player who spent fewer
+	// Battle mode: 1P shoots from the bottom half, 2P from the top half, in turn, one ball a shot (the Power Ball,
+	// Character_002, aims two lines); each ball spent counts "-N"; when the map's bricks are all broken the player who spent fewer
 	// balls wins the round; the first to three wins the match.
 	public class BattleTests
 	{
@@ -52,12 +52,12 @@ namespace GlowBricks.Tests
 				Assert.StartsWith("[play] battle turn: 2P", turns[0]);
 				Assert.StartsWith("[play] battle turn: 1P", turns[1]);
 				Assert.Contains($"{Ui}BallCount2P = \n", output);
-				Assert.Contains($"{Ui}BallCount1P = -2", output);
-				Assert.Contains($"{Ui}BallCount2P = -2", output);
+				Assert.Contains($"{Ui}BallCount1P = -1", output);
+				Assert.Contains($"{Ui}BallCount2P = -1", output);
 			}
 		}
 
-		// 1P spent 4 balls, 2P 2 when the map is broken: 2P wins the round; a new round starts on a new map with 1P.
+		// 1P spent 2 balls, 2P 1 when the map is broken: 2P wins the round; a new round starts on a new map with 1P.
 		[Fact]
 		public void RoundGoesToFewerBallsAndANewMapStarts()
 		{
@@ -66,7 +66,7 @@ namespace GlowBricks.Tests
 				string output = host.Run(Start + Shot1P + Shot2P + Shot1P + BreakFirstMap() + "wait 8\n"
 					+ $"show {Ui}Winner2P\nshow {Ui}BallCount1P\n");
 				string[] lines = output.Split('\n');
-				Assert.Contains("[play] battle round over: balls 1P -4 2P 00, wins 1P <color=yellow>0</color> 2P <color=yellow>1</color>, winner mark 2P, loser mark 1P", lines);
+				Assert.Contains("[play] battle round over: balls 1P -2 2P 00, wins 1P <color=yellow>0</color> 2P <color=yellow>1</color>, winner mark 2P, loser mark 1P", lines);
 				Assert.Contains($"{Ui}Winner2P = inactive", output);	// hidden again for the new round
 				Assert.Contains($"{Ui}BallCount1P = 00", output);
 				Assert.Equal(2, lines.Count(l => l.StartsWith("[play] battle round start")));
@@ -85,7 +85,7 @@ namespace GlowBricks.Tests
 				string output = host.Run(Start + Shot1P + moreFor2P + moreFor2P + moreFor2P + $"show {Ui}BallCount2P\n"
 					+ BreakFirstMap() + $"show {Ui}Winner1P\nwait 3\n" + round + round + round + $"show {Ui}Winner2P\n");
 				Assert.Contains($"{Ui}BallCount2P = -3", output);
-				Assert.Contains("[play] battle round over: balls 1P -2 2P -3, wins 1P <color=yellow>1</color> 2P <color=yellow>0</color>, winner mark 1P, loser mark 2P", output);
+				Assert.Contains("[play] battle round over: balls 1P -1 2P -3, wins 1P <color=yellow>1</color> 2P <color=yellow>0</color>, winner mark 1P, loser mark 2P", output);
 				Assert.Contains($"{Ui}Winner1P = active", output);
 				Assert.Contains("ShowPopup:BattleGameOverPopup", output);
 				Assert.Contains($"{Ui}Winner2P = active", output);
