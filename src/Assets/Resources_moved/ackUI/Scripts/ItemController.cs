@@ -51,6 +51,12 @@ public class ItemController : MonoBehaviour
         while (iter.MoveNext())
         {
             var itemID = (ItemID)iter.Current;
+            // 아이템F (바닥 막대) 는 보스 스테이지 전용 : 남는 마지막 슬롯은 숨김
+            if (ItemID.ItemF == itemID && ModeType.Item == (ModeType)TempDataManager.Instance.GetData(TempDataManager.Key.Mode))
+            {
+                ItemSlotList[ItemSlotList.Length - 1].gameObject.SetActive(false);
+                continue;
+            }
             var itemData = ItemDataManager.Instance.GetData(itemID);
             ItemSlotList[count].SetInfo(itemData, ResourceManager.Instance.GetIcon(itemData.IconName), UserManager.Instance.GetItemCount(itemData.ItemID), currentLine);
 
