@@ -269,10 +269,10 @@ namespace GlowBricks.Tests
 				const string B = "BossDataManager.Instance.";
 				Play(host, $@"call {B}GetBossCount BossA => 4
 					call {B}GetBossCount BossE => 4
-					show {B}_bossDataDic.Keys => 1001, 1002, 1003, 1004, 2001, 2002, 2003, 2004, 3001, 3002, 3003, 3004, 4001, 4002, 4003, 4004, 5001, 5002, 5003, 5004
+					show {B}_bossDataDic.Keys => 1001, 1002, 1003, 1004, 2001, 2002, 2003, 2004, 3001, 3002, 3003, 3004, 4001, 4002, 4003, 4004, 4005, 4006, 4007, 4008, 4009, 4010, 4011, 4012, 4013, 4014, 4015, 4016, 4017, 4018, 4019, 4020, 4021, 5001, 5002, 5003, 5004
 					call BossDataManager.GetBossID BossC 3 => 3003
 					call BossDataManager.GetBaseID D => 4000
-					call {B}GetBossData 4009 => null
+					call {B}GetBossData 4022 => null
 					call {B}GetBossStageData BossB_002 => BossStageData
 					call {B}GetBossStageData BossB_002 => BossStageData
 					call {B}GetBossStageData BossC_001 => BossStageData
