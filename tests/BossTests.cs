@@ -60,6 +60,21 @@ namespace GlowBricks.Tests
 			}
 		}
 
+		// After the Boss D purchase D-21 opens and plays; D-20 has the Mega button.
+		[Fact]
+		public void BossD21PlayableAfterThePurchase()
+		{
+			using (var host = new Host())
+			{
+				string output = host.Run(Start + "scene BossStageScene BossD\ncall UserManager.Instance.AddDiamond 20\nclick /BossStageScene/Canvas/BossDBuyButton OnClick\n"
+					+ $"click /BossStageScene/Canvas/NoticePopup OnClickYes\nwait 1\nshow {Map}Stage4020 RectTransform.sizeDelta\n" + Open(4021)
+					+ "show /GameScene/Canvas/UI/BossMode/BossName\n" + Shot(360, 870) + $"show {Boss}_turn\n");
+				Assert.Contains("Stage4020 RectTransform.sizeDelta = (180.0, 220.0)", output);
+				Assert.Contains("BossName = Plasma Dragon 21", output);
+				Assert.Contains("_turn = 1", output);
+			}
+		}
+
 		[Fact]
 		public void BossPlayFromDataThenClearStoredAndShownOnTheMap()
 		{

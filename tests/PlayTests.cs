@@ -74,6 +74,36 @@ namespace GlowBricks.Tests
 			}
 		}
 
+		// The board reaching the bottom ends the game before it is ready again: no item, no shot after it.
+		[Fact]
+		public void ItemGameOverRefusesItemsAndTouches()
+		{
+			using (var host = new Host())
+			{
+				const string Slot = "/GameScene/Canvas/UI/ItemBar/Slot0";
+				string output = host.Run(Start + "call UserManager.Instance.AddItem ItemA 2\nscene GameScene Item\nwait 1\ntouch down 552 990\ntouch up 552 990\nwait 3\n"
+					+ "touch down 72 928\ntouch up 72 928\nwait 3\n" + string.Concat(Enumerable.Repeat(Shoot, 14)) + $"show {Over}\nclick {Slot} OnClickButton\nshow {Slot}/Count\n"
+					+ Shoot + "show /GameScene/Canvas/UI/BallResetButton Button.interactable\n");
+				Assert.Contains($"{Over} = active", output);
+				Assert.Contains($"{Slot}/Count = 3", output);
+				Assert.Contains("BallResetButton Button.interactable = False", output);
+			}
+		}
+
+		// Item F (the bottom bar) belongs to boss stages: Item mode lays the other selected items and hides the slot left over.
+		[Fact]
+		public void ItemModeLeavesOutItemF()
+		{
+			using (var host = new Host())
+			{
+				const string Bar = "/GameScene/Canvas/UI/ItemBar/";
+				string output = host.Run(Start + "call UserManager.Instance.SelectItem ItemF\ncall UserManager.Instance.AddItem ItemF 2\ncall UserManager.Instance.AddItem ItemD 1\n"
+					+ $"scene GameScene Item\nwait 1\nshow {Bar}Slot2/Count\nshow {Bar}Slot3\n");
+				Assert.Contains($"{Bar}Slot2/Count = 1", output);
+				Assert.Contains($"{Bar}Slot3 = inactive", output);
+			}
+		}
+
 		[Fact]
 		public void BoardIsSavedAndRestoredOnReopening()
 		{
