@@ -28,6 +28,7 @@ namespace GlowBricks.Tests
 				Assert.Contains("[AgreeScene] Used to store game data.", output);
 				Assert.Contains("[app] Quit", output);
 				Assert.DoesNotContain("LogoScene", output);
+				Assert.Contains("[AgreeScene] 它是用來存儲遊戲數據。", host.Run("", "zh_TW.UTF-8"));	// not agreed: asked again, in Traditional Chinese
 			}
 		}
 	}

@@ -9,7 +9,7 @@ namespace UnityEngine
 	public enum SystemLanguage
 	{
 		Chinese, English, French, German, Italian, Japanese, Korean, Portuguese, Russian, Spanish,
-		ChineseSimplified, ChineseTraditional
+		ChineseSimplified, ChineseTraditional, Indonesian, Thai, Turkish, Vietnamese
 	}
 
 	public static class Application
@@ -23,15 +23,17 @@ namespace UnityEngine
 			set { dataPath = value; }
 		}
 
-		// From LANG: ko* → Korean, ja* → Japanese, ..., anything else → English.
+		// From LANG: ko* → Korean, ja* → Japanese, zh_TW/zh_HK → ChineseTraditional, other zh* → ChineseSimplified, ...,
+		// anything else → English.
 		public static SystemLanguage systemLanguage
 		{
 			get
 			{
 				var lang = (System.Environment.GetEnvironmentVariable("LANG") ?? "").ToLowerInvariant();
-				string[] codes = { "ko", "ja", "zh", "fr", "de", "it", "pt", "ru", "es" };
-				SystemLanguage[] langs = { SystemLanguage.Korean, SystemLanguage.Japanese, SystemLanguage.Chinese, SystemLanguage.French,
-					SystemLanguage.German, SystemLanguage.Italian, SystemLanguage.Portuguese, SystemLanguage.Russian, SystemLanguage.Spanish };
+				string[] codes = { "ko", "ja", "zh_tw", "zh_hk", "zh", "fr", "de", "it", "pt", "ru", "es", "id", "th", "tr", "vi" };
+				SystemLanguage[] langs = { SystemLanguage.Korean, SystemLanguage.Japanese, SystemLanguage.ChineseTraditional, SystemLanguage.ChineseTraditional,
+					SystemLanguage.ChineseSimplified, SystemLanguage.French, SystemLanguage.German, SystemLanguage.Italian, SystemLanguage.Portuguese,
+					SystemLanguage.Russian, SystemLanguage.Spanish, SystemLanguage.Indonesian, SystemLanguage.Thai, SystemLanguage.Turkish, SystemLanguage.Vietnamese };
 				for (int i = 0; i < codes.Length; i++) if (lang.StartsWith(codes[i])) return langs[i];
 				return SystemLanguage.English;
 			}

@@ -15,6 +15,7 @@ public class LogoController : MonoBehaviour {
 
 	private void ResultGameSpark(bool succeed) {
 		AnalyticsManager.Instance.Init (UserManager.Instance.UserID, GameVersion.ToString ());
+		AnalyticsManager.Instance.GoogleAnalyticsStartTracking ();
 		Singleton<AdManager>.Instance.Init ();
 		Singleton<SNSManager>.Instance.Init ();
 		UserManager.Instance.CheckDailyAdReward ();
