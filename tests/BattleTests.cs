@@ -4,8 +4,8 @@ using Xunit;
 namespace GlowBricks.Tests
 {
 	// Battle mode: 1P shoots from the bottom half, 2P from the top half, in turn, two balls a shot (the Power Ball,
-	// Character_002); each ball spent counts "-N"; when the map's bricks are all broken the player who spent fewer
-	// balls wins the round; the first to three wins the match.
+	// Character_002); each ball that reaches a player's wall (1P bottom, 2P top) counts "-N" for that player; when the
+	// map's bricks are all broken the player with fewer wins the round; the first to three wins the match.
 	public class BattleTests
 	{
 		const string Ui = "/BattleGameScene/Canvas/UI/BattleMode/";
@@ -13,13 +13,6 @@ namespace GlowBricks.Tests
 		const string Start = "click /AgreeScene OnClick_Yes\nscene BattleGameScene Battle\nwait 1\n";
 		const string Shot1P = "touch down 200 420\ntouch move 210 440\ntouch up 210 440\nwait 10\n";
 		const string Shot2P = "touch down 520 860\ntouch move 510 840\ntouch up 510 840\nwait 10\n";
-
-		// The first map (deterministic: BossA_001) broken through the game's bricks, as balls would.
-		static string BreakFirstMap()
-		{
-			string[] bricks = { "Brick_Red0", "Brick_Red1", "Brick_Red2", "Brick_Red3", "Brick_Red4", "Brick_Boom3x30", "Brick_Yellow0", "Brick_Yellow1", "Brick_Yellow2" };
-			return string.Concat(bricks.Select(b => $"show {Map}BossA_001/{b} {(b.StartsWith("Brick_Boom") ? "BrickBossBoom" : "BrickBossGage")}.UpdateHP 0\n")) + "wait 0.5\n";
-		}
 
 		[Fact]
 		public void StartBuildsMapAndPaddles()
@@ -44,52 +37,65 @@ namespace GlowBricks.Tests
 			{
 				string output = host.Run(Start
 					+ "touch down 360 900\ntouch up 360 900\nwait 3\n"      // 2P's half: not 2P's turn yet
-					+ $"show {Ui}BallCount2P\n" + Shot1P + $"show {Ui}BallCount1P\n"
+					+ $"show {Ui}BallCount1P\n" + Shot1P + $"show {Ui}BallCount2P\n"
 					+ "touch down 360 400\ntouch up 360 400\nwait 3\n"      // 1P again: not 1P's turn
-					+ Shot2P + $"show {Ui}BallCount2P\n");
+					+ Shot2P + $"show {Ui}BallCount1P\n");
 				string[] turns = output.Split('\n').Where(l => l.StartsWith("[play] battle turn")).ToArray();
 				Assert.Equal(2, turns.Length);
 				Assert.StartsWith("[play] battle turn: 2P", turns[0]);
 				Assert.StartsWith("[play] battle turn: 1P", turns[1]);
-				Assert.Contains($"{Ui}BallCount2P = \n", output);
-				Assert.Contains($"{Ui}BallCount1P = -2", output);
-				Assert.Contains($"{Ui}BallCount2P = -2", output);
+				Assert.Contains($"{Ui}BallCount1P = 00\n", output);	// shown from the first round's start
+				Assert.Contains($"{Ui}BallCount2P = -2", output);		// 1P's two balls reached the top wall
+				Assert.Contains($"{Ui}BallCount1P = -2", output);		// 2P's two reached the bottom wall
 			}
 		}
 
-		// 1P spent 4 balls, 2P 2 when the map is broken: 2P wins the round; a new round starts on a new map with 1P.
-		[Fact]
-		public void RoundGoesToFewerBallsAndANewMapStarts()
+		// A match played by touches: each turn the player aims from a touch in their own half at x (which moves their
+		// paddle there too) and shoots; the same aims every turn, 91 turns each.
+		static string Play(int x1, int x2)
 		{
-			using (var host = new Host())
-			{
-				string output = host.Run(Start + Shot1P + Shot2P + Shot1P + BreakFirstMap() + "wait 8\n"
-					+ $"show {Ui}Winner2P\nshow {Ui}BallCount1P\n");
-				string[] lines = output.Split('\n');
-				Assert.Contains("[play] battle round over: balls 1P -4 2P 00, wins 1P <color=yellow>0</color> 2P <color=yellow>1</color>, winner mark 2P, loser mark 1P", lines);
-				Assert.Contains($"{Ui}Winner2P = inactive", output);	// hidden again for the new round
-				Assert.Contains($"{Ui}BallCount1P = 00", output);
-				Assert.Equal(2, lines.Count(l => l.StartsWith("[play] battle round start")));
-			}
+			return string.Concat(Enumerable.Repeat($"touch down {x1} 500\ntouch move {x1} 501\ntouch up {x1} 501\nwait 4\n"
+				+ $"touch down {x2} 780\ntouch move {x2} 779\ntouch up {x2} 779\nwait 4\n", 91));
 		}
 
-		// The rule itself: 2P spent more balls than 1P, so 1P wins. Then three rounds scored at once (no ball spent: 2P
-		// wins a tie) give 2P its third win: the match ends and BattleGameOverPopup is asked for.
+		const string Popup = "/BattleGameScene/Canvas/BattleGameOverPopup";
+
+		// Fewer balls reach 2P's wall than 1P's in every round: 1P wins 3-0, the popup ends the match, Rematch starts anew.
 		[Fact]
-		public void FewerBallsWinsAndThreeRoundsEndTheMatch()
+		public void OnePWinsTheMatchThenRematch()
 		{
 			using (var host = new Host())
 			{
-				string moreFor2P = "call MessageManager.Instance.Send Battle_Ball_Count_Update null 1\n";
-				string round = "call MessageManager.Instance.Send Battle_Score_Update null null\nwait 3\n";
-				string output = host.Run(Start + Shot1P + moreFor2P + moreFor2P + moreFor2P + $"show {Ui}BallCount2P\n"
-					+ BreakFirstMap() + $"show {Ui}Winner1P\nwait 3\n" + round + round + round + $"show {Ui}Winner2P\n");
-				Assert.Contains($"{Ui}BallCount2P = -3", output);
-				Assert.Contains("[play] battle round over: balls 1P -2 2P -3, wins 1P <color=yellow>1</color> 2P <color=yellow>0</color>, winner mark 1P, loser mark 2P", output);
+				string output = host.Run(Start + Play(420, 220) + $"show {Ui}Winner1P\nshow {Ui}Score1P\nshow {Popup}/RematchButton\n"
+					+ $"click {Popup} OnClickRematch\nwait 1\nshow {Popup}\nshow {Ui}Score1P\nshow {Ui}BallCount1P\n");
+				string[] rounds = output.Split('\n').Where(l => l.StartsWith("[play] battle round over")).ToArray();
+				Assert.Equal(3, rounds.Length);
+				Assert.All(rounds, l => Assert.EndsWith("winner mark 1P, loser mark 2P", l));
 				Assert.Contains($"{Ui}Winner1P = active", output);
-				Assert.Contains("ShowPopup:BattleGameOverPopup", output);
+				Assert.Contains($"{Ui}Score1P = <color=yellow>3</color>\n0", output);
+				Assert.Contains($"{Popup}/RematchButton = active", output);
+				Assert.Equal(2, output.Split('\n').Count(l => l == "[scene] BattleGameScene loaded"));
+				Assert.Contains($"{Popup} = missing", output);
+				Assert.Contains($"{Ui}Score1P = \n", output);
+				Assert.Contains($"{Ui}BallCount1P = 00", output);
+			}
+		}
+
+		// The other way round: more balls reach 1P's wall, 2P wins 3-0; Home leaves for MainScene.
+		[Fact]
+		public void TwoPWinsTheMatchThenHome()
+		{
+			using (var host = new Host())
+			{
+				string output = host.Run(Start + Play(320, 320) + $"show {Ui}Winner2P\nshow {Ui}Score2P\nshow {Popup}/HomeButton\n"
+					+ $"click {Popup} OnClickHome\nwait 1\n");
+				string[] rounds = output.Split('\n').Where(l => l.StartsWith("[play] battle round over")).ToArray();
+				Assert.Equal(3, rounds.Length);
+				Assert.All(rounds, l => Assert.EndsWith("winner mark 2P, loser mark 1P", l));
 				Assert.Contains($"{Ui}Winner2P = active", output);
-				Assert.Equal(1, output.Split('\n').Count(l => l == "ShowPopup:BattleGameOverPopup"));
+				Assert.Contains($"{Ui}Score2P = <color=yellow>3</color>\n0", output);
+				Assert.Contains($"{Popup}/HomeButton = active", output);
+				Assert.Contains("[scene] MainScene loaded", output);
 			}
 		}
 	}

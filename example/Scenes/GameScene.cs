@@ -10,6 +10,7 @@ using static SceneBuilders;
 // Paths a script uses: /<root>/Canvas/UI/ItemBar/Slot0..3 OnClickButton, /<root>/Canvas/UI/BallResetButton OnClickButton,
 // /<root>/Canvas/UI/ItemBar/AutoShotButton OnClickButton, /<root>/Canvas/GameOver OnClickContinue,
 // /<root>/Canvas/UI/NormalMode/Score (Text), /<root>/Controllers/PlayController OnClickPause.
+// Battle, once the match is over: /BattleGameScene/Canvas/BattleGameOverPopup OnClickRematch, OnClickHome.
 public static class GameSceneBuilder
 {
 	const string P = "Prefabs/Play/";

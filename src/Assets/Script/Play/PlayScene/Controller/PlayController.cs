@@ -76,8 +76,8 @@ public class PlayController : MonoBehaviour
 
         MessageManager.Instance.Subscribe(MessageID.Play_Ball_Shot, MessagePlayBallShot);
         MessageManager.Instance.Subscribe(MessageID.Play_Ball_Bottom_Collision, MessagePlayBallBack);
-        MessageManager.Instance.Subscribe(MessageID.Battle_Play_Ball_Bottom_Collision, MessagePlayBallBack);
-        MessageManager.Instance.Subscribe(MessageID.Battle_Play_Ball_Top_Collision, MessagePlayBallBack);
+        MessageManager.Instance.Subscribe(MessageID.Battle_Play_Ball_Bottom_Collision, (sender, data) => MessageBattleBallBack(sender, data, 0));
+        MessageManager.Instance.Subscribe(MessageID.Battle_Play_Ball_Top_Collision, (sender, data) => MessageBattleBallBack(sender, data, 1));
         MessageManager.Instance.Subscribe(MessageID.Play_Ball_Reset, MessagePlayBallReset);
         MessageManager.Instance.Subscribe(MessageID.Play_Brick_Clean, MessagePlayBallReset);
         MessageManager.Instance.Subscribe(MessageID.Play_Ball_Item_Get, MessagePlayBallAdd);
@@ -258,10 +258,6 @@ public class PlayController : MonoBehaviour
             ball.Fire((float)angles[i % angles.Length], i);
             _firedCount = i + 1;
 
-            if (ModeType.Battle == _mode)
-            {
-                MessageManager.Instance.Send(MessageID.Battle_Ball_Count_Update, this, battlePlayerIdx);
-            }
             Singleton<SoundManager>.Instance.PlayFX(SoundManager.FX.FX_Fire_Ball);
 
             yield return new WaitForSeconds(SHOT_INTERVAL);
@@ -273,6 +269,15 @@ public class PlayController : MonoBehaviour
     private void MessagePlayBallBack(object sender, object data)
     {
         BallBack(sender as CharacterBase, (Vector3)data);
+    }
+
+    /// <summary>
+    /// 배틀 : 아래 벽에 닿은 공은 1P, 위 벽에 닿은 공은 2P 의 회수
+    /// </summary>
+    private void MessageBattleBallBack(object sender, object data, int playerIdx)
+    {
+        MessageManager.Instance.Send(MessageID.Battle_Ball_Count_Update, this, playerIdx);
+        MessagePlayBallBack(sender, data);
     }
 
     private void BallBack(CharacterBase ball, Vector3 position)

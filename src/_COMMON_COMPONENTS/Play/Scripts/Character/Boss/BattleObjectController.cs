@@ -41,6 +41,7 @@ public class BattleObjectController : MonoBehaviour
     }
 
     void Start(){
+        InitBattleBallCount();
         CheckRewardItem();
     }
 
