@@ -189,7 +189,8 @@ click /MainScene/Canvas/Tutorial(Clone) OnClickClose
 wait 1
 show /GameScene/Canvas/UI/BallCount
 show /GameScene/Canvas/UI/ItemBar
-scene OptionScene
+scene MainScene
+click /MainScene/OptionButton OnClickButton
 click /OptionScene/Option OnClickTutorial
 click /OptionScene/Canvas/Tutorial(Clone) OnClickClose
 wait 1
@@ -247,7 +248,7 @@ show /MainScene/Canvas/Loading(Clone)
 wait 0.1
 show /MainScene/Canvas/Loading(Clone)
 call Singleton<AdManager>.Instance.SetViewCount 3
-click /MainScene/Buttons DailyReward stay
+click /MainScene/DailyRewardButton OnClickButton
 click /MainScene/Canvas/DailyReward OnRewardVideoBtn
 wait 0.2
 click /MainScene/Canvas/DailyReward OnRewardVideoBtn"));

@@ -64,7 +64,8 @@ namespace GlowBricks.Tests
 					scene BossStageScene BossD
 					click /BossStageScene/Canvas/BossDBuyButton OnClick
 					click /BossStageScene/Canvas/NoticePopup OnClickYes
-					scene OptionScene
+					scene MainScene
+					click /MainScene/OptionButton OnClickButton
 					click /OptionScene/Option OnClickCoupon
 					type /OptionScene/Canvas/CouponInputPopup/CouponInput GalaxyRush
 					click /OptionScene/Canvas/CouponInputPopup OnClickOK");

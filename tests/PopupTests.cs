@@ -5,6 +5,8 @@ namespace GlowBricks.Tests
 	// Popups and the option screen (issue 4, jobs 1-6), played through the host after agreeing to the tips.
 	public class PopupTests
 	{
+		internal const string Options = "scene MainScene\nclick /MainScene/OptionButton OnClickButton";
+
 		internal static string Script(string lines)
 		{
 			return "click /AgreeScene OnClick_Yes\n" + lines + "\n";
@@ -26,7 +28,7 @@ wait 5.8
 show /MainScene/Canvas/Loading(Clone)
 wait 0.3
 show /MainScene/Canvas/Loading(Clone)
-click /MainScene/Buttons UrlBanner
+click /MainScene/UrlBannerButton OnClickButton
 wait 0.1
 click /WebView HostSendMessage uniwebview://close"));
 				Assert.Contains("IsOpenedPopup CreditPopup\n= True", output);
@@ -35,7 +37,7 @@ click /WebView HostSendMessage uniwebview://close"));
 				Assert.Contains("Loading(Clone) = active\n> wait 0.3", output);
 				Assert.Contains("Loading(Clone) = missing", output);
 				Assert.Contains("[webview] shown http://www.banner-host.example/Full_Banner.htm", output);
-				Assert.Contains("OnReceivedMessage:close\n[host] web view closed", output);
+				Assert.Contains("OnReceivedMessage:close\nUrlBanner closed", output);
 			}
 		}
 
@@ -52,7 +54,7 @@ call Singleton<PopupManager>.Instance.ShowPopup NoticePopup
 key Escape
 show /MainScene/Canvas/NoticePopup
 show /MainScene/Canvas/CreditPopup
-scene OptionScene
+click /MainScene/OptionButton OnClickButton
 key Escape
 scene GameScene Normal
 key Escape
@@ -74,7 +76,7 @@ key Escape"));
 		{
 			using (var host = new Host())
 			{
-				string first = host.Run(Script(@"scene OptionScene
+				string first = host.Run(Script(Options + @"
 show /OptionScene/Option/MuteState
 click /OptionScene/Option OnClickSound
 click /OptionScene/Option OnClickPush
@@ -115,7 +117,7 @@ click /OptionScene/Option OnClickBack"));
 				Assert.Contains("Tutorial(Clone) = active", first);
 				Assert.Contains("[scene] MainScene loaded", first);
 
-				string second = host.Run(@"scene OptionScene
+				string second = host.Run(Options + @"
 show /OptionScene/Option/MuteState
 show /OptionScene/Option/PushState
 show /OptionScene/Option/EffectState
@@ -139,7 +141,7 @@ click /OptionScene/Option OnClickCoupon
 type /OptionScene/Canvas/CouponInputPopup/CouponInput {0}
 click /OptionScene/Canvas/CouponInputPopup OnClickOK
 click /OptionScene/Canvas/NoticePopup OnClickOK";
-				string first = host.Run(Script(@"scene OptionScene
+				string first = host.Run(Script(Options + @"
 click /OptionScene/Option OnClickCoupon
 click /OptionScene/Canvas/CouponInputPopup OnClickOK
 show /OptionScene/Canvas/CouponInputPopup
@@ -158,7 +160,7 @@ show UserManager.Instance.Diamond"));
 				Assert.Contains("Notice: This coupon code is not valid.", first);
 				Assert.Equal(2, first.Split("UserManager.Instance.Diamond = 70\n").Length - 1);
 
-				string second = host.Run("scene OptionScene" + string.Format(use, "glowcircle") + "\n");
+				string second = host.Run(Options + string.Format(use, "glowcircle") + "\n");
 				Assert.Contains("Notice: This coupon has already been used.", second);
 			}
 		}
@@ -179,6 +181,19 @@ click /MainScene/Canvas/PowerMenu OnClickYes"));
 				Assert.Contains("PowerMenu/Message = Quit the game?", output);
 				Assert.Contains("PowerMenu = missing", output);
 				Assert.EndsWith("OnClickYes\n[app] Quit\n", output);
+			}
+		}
+
+		// A second start on the same day shows no reward: the back key still answers on MainScene.
+		[Fact]
+		public void BackKeyAnswersOnAStartWithoutReward()
+		{
+			using (var host = new Host())
+			{
+				host.Run(Script("wait 1"));
+				string second = host.Run("wait 1\nkey Escape\nshow /MainScene/Canvas/PowerMenu\n");
+				Assert.DoesNotContain("ShowPopup:DailyReward", second);
+				Assert.Contains("PowerMenu = active", second);
 			}
 		}
 
@@ -212,12 +227,25 @@ show {Shop}"));
 			}
 		}
 
+		// MainScene's option button opens OptionScene; its back button returns.
+		[Fact]
+		public void OptionButtonOpensOptionsAndBackReturns()
+		{
+			using (var host = new Host())
+			{
+				string output = host.Run(Script(Options + "\nshow /OptionScene/Option\nclick /OptionScene/Option OnClickBack\nshow /MainScene/OptionButton"));
+				Assert.Matches(@"google view: 옵션\n.*\n\[scene\] OptionScene loaded", output);
+				Assert.Contains("/OptionScene/Option = active", output);
+				Assert.Contains("/MainScene/OptionButton = active", output);
+			}
+		}
+
 		[Fact]
 		public void CreditCloses()
 		{
 			using (var host = new Host())
 			{
-				string output = host.Run(Script(@"scene OptionScene
+				string output = host.Run(Script(Options + @"
 click /OptionScene/Option OnClickCredit
 show /OptionScene/Canvas/CreditPopup
 click /OptionScene/Canvas/CreditPopup OnClickClose
@@ -227,7 +255,7 @@ show /OptionScene/Canvas/CreditPopup"));
 			}
 		}
 
-		// The video tab's ad adds a view; each view reward is taken once; Back closes (and stays when told to).
+		// The video tab's ad adds a view; each view reward is taken once; Back closes (to MainScene from LogoScene, staying on MainScene).
 		[Fact]
 		public void DailyRewardVideoViewsAndBack()
 		{
@@ -235,8 +263,9 @@ show /OptionScene/Canvas/CreditPopup"));
 			{
 				string output = host.Run(Script(@"call Singleton<AdManager>.Instance.Init
 call UserManager.Instance._defaultData.set_IsSecondWeekOver true
-scene MainScene
-click /MainScene/Buttons DailyReward stay
+wait 1
+click /LogoScene/Canvas/DailyReward OnClickBack
+click /MainScene/DailyRewardButton OnClickButton
 wait 0.3
 show /MainScene/Canvas/DailyReward/DailyRewardGroup/Day1/Bg Image.color
 show /MainScene/Canvas/DailyReward/DailyRewardGroup/Day1/Bg transform.localScale
@@ -252,9 +281,7 @@ click /MainScene/Canvas/DailyReward OnViewRewardBtn1
 show UserManager.Instance.IsRewardAdItem 1
 show Singleton<AdManager>.Instance.GetRewardVideoLeftCount
 click /MainScene/Canvas/DailyReward OnClickBack
-show /MainScene/Canvas/DailyReward
-click /MainScene/Buttons DailyReward main
-click /MainScene/Canvas/DailyReward OnClickBack"));
+show /MainScene/Canvas/DailyReward"));
 				// day 1 (today) lit and pulsing, day 2 not yet; the week-two icon after the first week
 				Assert.Contains("Day1/Bg Image.color = RGBA(1.000, 1.000, 1.000, 1.000)", output);
 				Assert.Contains("Day1/Bg transform.localScale = (1.1, 1.1, 1.1)", output);
@@ -266,8 +293,8 @@ click /MainScene/Canvas/DailyReward OnClickBack"));
 				Assert.Contains("IsRewardAdItem 1 = True", output);
 				Assert.Contains("IsRewardAdItem 1 = False", output);
 				Assert.Contains("GetRewardVideoLeftCount = 9", output);
-				Assert.Contains("/MainScene/Canvas/DailyReward = missing\n> click", output);
-				Assert.EndsWith("OnClickBack\n[scene] MainScene loaded\n", output);
+				Assert.Contains("OnClickBack\n[scene] MainScene loaded\n", output);	// from LogoScene to MainScene
+				Assert.EndsWith("/MainScene/Canvas/DailyReward = missing\n", output);	// from MainScene it stays
 			}
 		}
 	}

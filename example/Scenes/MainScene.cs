@@ -5,8 +5,8 @@ using static SceneBuilders;
 // MainScene: popups and the tutorial go under /MainScene/Canvas (MainCanvas); `click /MainScene/NormalModeButton OnClickButton`,
 // `show /MainScene/NormalModeButton/BestScore`, `show /MainScene/MainSceneUI/Diamond`; the mode buttons (ModeButton)
 // /MainScene/ItemModeButton, /MainScene/BossModeButton, /MainScene/BattleModeButton and the shop /MainScene/ItemShopButton
-// (OnClickButton); /MainScene/Buttons (MainButtons) opens what MainScene's daily reward and banner buttons (no script in the code) open,
-// e.g. `click /MainScene/Buttons DailyReward stay`.
+// (OnClickButton); the option, daily reward and banner buttons /MainScene/OptionButton, /MainScene/DailyRewardButton,
+// /MainScene/UrlBannerButton (OnClickButton).
 public static class MainSceneBuilder
 {
 	public static void Build()
@@ -25,34 +25,25 @@ public static class MainSceneBuilder
 		Mode(root, "ItemModeButton", ModeType.Item, "GameScene", AnalyticsManager.SceneName.GamePlay_Item);
 		Mode(root, "BossModeButton", ModeType.BossA, "BossStageScene", AnalyticsManager.SceneName.BossStage + ModeType.BossA);
 		Mode(root, "BattleModeButton", ModeType.Battle, "BattleGameScene", AnalyticsManager.SceneName.GamePlay_Battle);
-		GameObject shop = Child(root, "ItemShopButton");
-		shop.AddComponent<Button>();
-		shop.AddComponent<ItemShopButton>();
-		Child(root, "Buttons").AddComponent<MainButtons>();
+		AddButton<ItemShopButton>(root, "ItemShopButton");
+		AddButton<OptionButton>(root, "OptionButton");
+		AddButton<DailyRewardButton>(root, "DailyRewardButton");
+		AddButton<UrlBannerButton>(root, "UrlBannerButton");
 		root.SetActive(true);
+	}
+
+	static T AddButton<T>(GameObject root, string name) where T : MonoBehaviour
+	{
+		GameObject go = Child(root, name);
+		go.AddComponent<Button>();
+		return go.AddComponent<T>();
 	}
 
 	static void Mode(GameObject root, string name, ModeType mode, string sceneName, string viewName)
 	{
-		GameObject go = Child(root, name);
-		go.AddComponent<Button>();
-		ModeButton button = go.AddComponent<ModeButton>();
+		ModeButton button = AddButton<ModeButton>(root, name);
 		button.Mode = mode;
 		button.SceneName = sceneName;
 		button.ViewName = viewName;
-	}
-}
-
-// The daily reward and URL banner buttons: DailyReward, which goes to MainScene when closed unless "stay"; the web view.
-public class MainButtons : MonoBehaviour
-{
-	public void UrlBanner()
-	{
-		Singleton<PopupManager>.Instance.ShowWebView(delegate { Debug.Log("[host] web view closed"); });
-	}
-
-	public void DailyReward(string move)
-	{
-		Singleton<PopupManager>.Instance.ShowPopup(PopupManager.Popup.DailyReward).GetComponent<DailyRewardUI>().MoveMainScene = move != "stay";
 	}
 }

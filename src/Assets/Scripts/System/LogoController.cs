@@ -18,6 +18,7 @@ public class LogoController : MonoBehaviour {
 		AnalyticsManager.Instance.GoogleAnalyticsStartTracking ();
 		Singleton<AdManager>.Instance.Init ();
 		Singleton<SNSManager>.Instance.Init ();
+		Singleton<PopupManager>.Instance.Init ();
 		UserManager.Instance.CheckDailyAdReward ();
 		if (UserManager.Instance.CheckDailyReward ()) {
 			Singleton<PopupManager>.Instance.ShowPopup (PopupManager.Popup.DailyReward);
