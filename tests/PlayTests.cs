@@ -137,6 +137,27 @@ namespace GlowBricks.Tests
 			}
 		}
 
+		// The back key's Pause, Home 1.5 s into a shot (line 1's brick broken, the ball brick's ball still falling):
+		// the Normal button brings that moment back, the shot's points and ball counted, then play goes on with one new line.
+		[Fact]
+		public void PauseHomeMidShotComesBackAsThatGame()
+		{
+			using (var host = new Host())
+			{
+				string output = host.Run(Start + "scene GameScene Normal\nwait 1\ntouch down 552 990\ntouch up 552 990\nwait 3\n"
+					+ "touch down 72 928\ntouch up 72 928\nwait 3\n" + Shoot + "touch down 360 990\ntouch up 360 990\nwait 1.5\n"
+					+ "key Escape\nclick /GameScene/Canvas/Pause OnClickHome\nclick /MainScene/NormalModeButton OnClickButton\n"
+					+ "click /MainScene/Canvas/Tutorial(Clone) OnClickClose\nwait 1\nshow /GameScene/Canvas/UI/Score\nshow /GameScene/Canvas/UI/BallCount\n" + Shoot);
+				string[] turns = Turns(output.Substring(output.IndexOf("OnClickHome")));
+				Assert.Equal("[play] turn 4 score 30 balls 1 bricks 1.0:0.5 2.6:1 3.3:1.5 3.4:1.5", Turns(output)[3]);
+				Assert.Equal("[play] turn 4 score 40 balls 2 bricks 0.0:B 2.6:1 3.3:1.5 3.4:1.5", turns[0]);
+				Assert.Contains("Score = 40\n", output);
+				Assert.Contains("BallCount = x2\n", output);
+				Assert.Equal(2, turns.Length);
+				Assert.StartsWith("[play] turn 5 ", turns[1]);
+			}
+		}
+
 		[Fact]
 		public void EffectsLooksResetCleanAndNewRecord()
 		{

@@ -84,6 +84,20 @@ namespace GlowBricks.Tests
 			}
 		}
 
+		// Clearing D-21 (played before: a game over records it) unlocks the Boss D stages; the next start keeps them.
+		[Fact]
+		public void BossDUnlockedByD21KeptAfterARestart()
+		{
+			using (var host = new Host()) {
+				Play(host, $"click /AgreeScene OnClick_Yes\nwait 1\ncall {U}ClearBoss 4021 0 0 100\ncall {U}ClearBoss 4021 60 5 900");
+				Play(host, @"wait 1
+					click /MainScene/BossModeButton OnClickButton
+					wait 1
+					click /BossStageScene/Canvas/Tabs/BossD OnClickButton
+					show /BossStageScene/Canvas/BossDBuyButton => inactive");
+			}
+		}
+
 		// Dates written under one language are read back under another.
 		[Fact]
 		public void DailyRewardDateReadBackAfterTheLanguageChanges()

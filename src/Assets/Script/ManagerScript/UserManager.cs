@@ -580,6 +580,7 @@ public class UserManager
 	public void GotBossD50Stage()
 	{
 		this._defaultData.BossDStage50Check = true;
+		this.SaveDefaultData();
 	}
 
 	public bool HasBossD50Stage()

@@ -92,6 +92,7 @@ public class PlayController : MonoBehaviour
         MessageManager.Instance.Subscribe(MessageID.Play_Boss_GameOver, MessagePlayBossGameOver);
         MessageManager.Instance.Subscribe(MessageID.Play_Brick_Remove, MessagePlayBrickRemove);
         MessageManager.Instance.Subscribe(MessageID.Battle_Ball_Create, MessageBattleBallCreate);
+        MessageManager.Instance.Subscribe(MessageID.Popup_Open, MessagePopupOpen);
     }
 
     private void Start()
@@ -202,7 +203,6 @@ public class PlayController : MonoBehaviour
     /// </summary>
     public void OnClickPause()
     {
-        MessageManager.Instance.Send(MessageID.Play_Save_BrickInfo, this, null);
         MessageManager.Instance.Send(MessageID.Play_Pause, this, null);
     }
 
@@ -340,7 +340,7 @@ public class PlayController : MonoBehaviour
         _shooting = false;
 
         // 떨어지는 아이템 공을 기다림
-        while (FallingItemBall())
+        while (FallingItemBalls().Any())
         {
             yield return null;
         }
@@ -370,6 +370,19 @@ public class PlayController : MonoBehaviour
         {
             _turn++;
             SaveBest();
+        }
+        SaveStage();
+
+        MessageManager.Instance.Send(MessageID.Play_Ball_All_Stop, this, null);
+    }
+
+    /// <summary>
+    /// 이어하기 데이터 : 점수, 공 개수 (보스는 발사 위치까지)
+    /// </summary>
+    private void SaveStage()
+    {
+        if (ModeType.Normal == _mode || ModeType.Item == _mode)
+        {
             ((StageSaveManager.NormalSaveData)StageSaveManager.Instance.Data).Score = _score;
             StageSaveManager.Instance.Data.BallCount = _ballCount;
         }
@@ -380,8 +393,26 @@ public class PlayController : MonoBehaviour
             StageSaveManager.Instance.BossData.StartPositionX = _shotPosition.x;
             StageSaveManager.Instance.BossData.StartPositionY = _shotPosition.y;
         }
+    }
 
-        MessageManager.Instance.Send(MessageID.Play_Ball_All_Stop, this, null);
+    /// <summary>
+    /// 일시정지 팝업 (버튼, Escape, 앱 일시정지) : 지금 이 순간의 판 저장 (Play_Save_BrickInfo).
+    /// 떨어지는 중인 아이템 공은 바로 획득, 날아가는 공은 다시 열면 발사 위치에
+    /// </summary>
+    private void MessagePopupOpen(object sender, object data)
+    {
+        if (PopupManager.Popup.Pause != (PopupManager.Popup)data || _gameOver || ModeType.Battle == _mode)
+        {
+            return;
+        }
+
+        foreach (var item in FallingItemBalls())
+        {
+            item.DestroyBallItem();
+        }
+        MessageManager.Instance.Send(MessageID.Play_Save_BrickInfo, this, null);
+        SaveStage();
+        StageSaveManager.Instance.Save();
     }
 
     /// <summary>
@@ -402,16 +433,9 @@ public class PlayController : MonoBehaviour
         return string.Join(" ", board);
     }
 
-    private bool FallingItemBall()
+    private List<CharacterItem> FallingItemBalls()
     {
-        foreach (var item in FindObjectsOfType<CharacterItem>())
-        {
-            if (!item.IsRemove && null == item.transform.parent && item.CompareTag("Ball_Item"))
-            {
-                return true;
-            }
-        }
-        return false;
+        return FindObjectsOfType<CharacterItem>().Where(item => !item.IsRemove && null == item.transform.parent && item.CompareTag("Ball_Item")).ToList();
     }
 
     private void MessagePlayBallAdd(object sender, object data)
