@@ -103,8 +103,9 @@ namespace GlowBricks.Tests
 		public void DailyRewardDateReadBackAfterTheLanguageChanges()
 		{
 			using (var host = new Host()) {
-				Play(host, "click /AgreeScene OnClick_Yes\nwait 1\nshow /LogoScene/Canvas/DailyReward => active", "ko_KR.UTF-8");
-				Play(host, $"wait 1\nshow /MainScene/NormalModeButton => active\nshow /MainScene/Canvas/DailyReward => missing\ncall {U}GetPlayDay => 1");
+				// one reward video watched on the first start is still counted under the Thai (Buddhist year) calendar
+				Play(host, "click /AgreeScene OnClick_Yes\nwait 1\nshow /LogoScene/Canvas/DailyReward => active\nclick /LogoScene/Canvas/DailyReward OnRewardVideoBtn\nwait 0.2", "ko_KR.UTF-8");
+				Play(host, $"wait 1\nshow /MainScene/NormalModeButton => active\nshow /MainScene/Canvas/DailyReward => missing\ncall {U}GetPlayDay => 1\nclick /MainScene/DailyRewardButton OnClickButton\nshow Singleton<AdManager>.Instance.GetRewardVideoLeftCount => 9", "th_TH.UTF-8");
 			}
 		}
 

@@ -15,7 +15,7 @@ public class RewardVideoBase
     public virtual void Init()
     {
         // 날짜가 바뀌면 횟수를 채운다
-        string today = System.DateTime.Now.ToString("yyyyMMdd");
+        string today = System.DateTime.Now.ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture);
         if (PlayerPrefs.GetString(_key + "_Day", string.Empty) != today)
         {
             PlayerPrefs.SetString(_key + "_Day", today);
