@@ -32,7 +32,7 @@ public class ItemDataManager
             EquipEnable = true,
             RandomRate = 0,
             NameTextIndex = TextManager.Text.ItemFName,
-            ContentTextIndex = TextManager.Text.BottomBarItemBuy
+            ContentTextIndex = TextManager.Text.ItemFContent
         });
 
         //ItemRandomBox
@@ -45,8 +45,8 @@ public class ItemDataManager
             ButtonName = "Item_007",
             EquipEnable = false,
             RandomRate = 0,
-            NameTextIndex = TextManager.Text.ItemFName,
-            ContentTextIndex = TextManager.Text.ItemFContent
+            NameTextIndex = TextManager.Text.ItemRandomBoxName,
+            ContentTextIndex = TextManager.Text.ItemRandomBoxContent
         });
 
         AddData(new ItemData()

@@ -129,12 +129,13 @@ namespace GlowBricks.Tests
 			using (var host = new Host())
 			{
 				string output = host.Run(Start + Open(1002) + Repeat(Wasted, 13) + $"show {Boss}_turn\n" + Wasted
-					+ "show /GameScene/Canvas/GameOverBoss\nwait 2.5\nshow /GameScene/Canvas/GameOverBoss\nshow /GameScene/Canvas/GameOverBoss/BossName\n"
+					+ "show /GameScene/Canvas/GameOverBoss\nwait 2.5\nshow /GameScene/Canvas/GameOverBoss\nshow /GameScene/Canvas/GameOverBoss/BossName\nshow UserManager.Instance.IsClearBoss 1002\n"
 					+ $"show /GameScene/Canvas/GameOverBoss/ContinueTurn\nclick /GameScene/Canvas/GameOverBoss OnClickContinue\nwait 1\nshow {Boss}_moves\n"
 					+ Wasted + $"show {Boss}_turn\n");
 				Assert.Contains("_turn = 13", output);
 				Assert.Contains("GameOverBoss = inactive\n> wait 2.5\n> show /GameScene/Canvas/GameOverBoss\n/GameScene/Canvas/GameOverBoss = active", output);
 				Assert.Contains("GameOverBoss/BossName = Neon Golem 2", output);
+				Assert.Contains("IsClearBoss 1002 = False", output);	// the game over's record is no clear
 				Assert.Contains("ContinueTurn = +3", output);
 				Assert.Contains("_moves = 17", output);
 				Assert.Contains("_turn = 15", output);

@@ -283,6 +283,7 @@ namespace GlowBricks.Tests
 					call {U}GetBossScore 1001 => 700
 					call {U}IsClearBoss 1001 => True
 					call {U}IsClearBoss 3001 => False
+					call {U}IsClearBoss 2001 => False
 					call {U}GetBossClearStageCount BossA => 1
 					call {U}GetBossClearStageCount BossB => 0
 					show {U}BossModeBestScore => 3780
@@ -348,6 +349,10 @@ namespace GlowBricks.Tests
 			using (var host = new Host()) {
 				const string Popup = "/GameScene/Canvas/BuyPopup/";
 				const string Buy = "scene GameScene Item\nclick /GameScene/Canvas/UI/ItemBar/Slot3 OnClickButton\n";
+				// the shop's bottom bar (ItemF) and random box each show their own name and content
+				const string Shop = "scene MainScene\nclick /MainScene/ItemShopButton OnClickButton\nclick /MainScene/Canvas/ItemShopPopup/Items/", Main = "/MainScene/Canvas/BuyPopup";
+				Play(host, $"{Shop}ItemF OnClickButton\nshow {Main}/Content => A bar appears at the bottom and bounces your last ball back up.\nclick {Main} OnClickClose\n"
+					+ $"{Shop}ItemRandomBox OnClickButton\nshow {Main}/Name => Random Box\nshow {Main}/Content => Opens into a random item.");
 				Play(host, $"{Buy}show {Popup}Name => Scatter\nshow {Popup}Content => Sends every ball off in a random direction.\ncall TextManager.Instance.ChangeLanguage KOR");
 				Play(host, $"{Buy}show {Popup}Name => 랜덤 방향\nshow {Popup}Content => 모든 공을 무작위 방향으로 날려 보냅니다.");
 			}
@@ -362,6 +367,7 @@ namespace GlowBricks.Tests
 				string id = output.Split('\n').First(l => l.StartsWith("OnAndroidIdLoaded() => UserID: "))[31..];
 				Assert.Contains("[gamesparks] registration " + id + ": ok", output);
 				Assert.Contains("[gamesparks] authentication " + id + ": ok", output);
+				Assert.DoesNotContain(id + "pw", File.ReadAllText(Path.Combine(host.DataDir, "gamesparks_users.json")));	// the password is not made from the id
 				output = Play(host, $"show UnityEngine.PlayerPrefs.GetString checkName => {id}\nshow {U}IsAgree => False\ncall {U}set_IsAgree true\ncall UnityEngine.PlayerPrefs.DeleteKey checkName", "ko_KR.UTF-8");
 				Assert.DoesNotContain("registration", output);
 				Assert.Contains("authentication " + id + ": ok", output);

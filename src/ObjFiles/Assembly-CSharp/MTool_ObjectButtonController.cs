@@ -373,7 +373,7 @@ public class MTool_ObjectButtonController : MonoBehaviour
     {
         _buttonInfoDic.Add("Remove", new ButtonInfo() { Position = new Vector2(0, 0), Scale = 1.0f });
         _buttonInfoDic.Add("Item_Ball", new ButtonInfo() { Position = new Vector2(0, 0), Scale = 50 });
-        _buttonInfoDic.Add("Brick_Blue", new ButtonInfo() { Position = new Vector2(-13.93f, 0), Scale = 25 });
+        _buttonInfoDic.Add("Brick_Blue", new ButtonInfo() { Position = new Vector2(-13.93f, 0), Scale = 35 });
         _buttonInfoDic.Add("Brick_Blue_NG", new ButtonInfo() { Position = new Vector2(-13.93f, 0), Scale = 35 });
         _buttonInfoDic.Add("Brick_BlueOn", new ButtonInfo() { Position = new Vector2(-13.93f, 0), Scale = 35 });
         _buttonInfoDic.Add("Brick_BlueOn_NG", new ButtonInfo() { Position = new Vector2(-13.93f, 0), Scale = 35 });

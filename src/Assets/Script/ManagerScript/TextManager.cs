@@ -34,6 +34,8 @@ public class TextManager
 		ItemEContent,
 		ItemFName,
 		ItemFContent,
+		ItemRandomBoxName,
+		ItemRandomBoxContent,
 		LackBadge,
 		LackDiamond,
 		LackStar,

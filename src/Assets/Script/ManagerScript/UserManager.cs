@@ -551,7 +551,7 @@ public class UserManager
 			if (this._bossClearData.DataList[i].BossNewID.Equals(bossID))
 			{
 				Debug.Log("ClearBoss:" + bossID);
-				return true;
+				return 0 < this._bossClearData.DataList[i].ClearShotCount;
 			}
 		}
 		return false;
@@ -980,7 +980,7 @@ public class UserManager
 					loginGameSparksDelegate(false);
 					return;
 				}
-				(new AuthenticationRequest()).SetPassword(string.Concat(deviceUserId, "pw")).SetUserName(deviceUserId).Send((AuthenticationResponse response) => {
+				(new AuthenticationRequest()).SetPassword(PlayerPrefs.GetString("checkPassword", string.Empty)).SetUserName(deviceUserId).Send((AuthenticationResponse response) => {
 					if (response.HasErrors)
 					{
 						loginGameSparksDelegate(false);
@@ -993,7 +993,7 @@ public class UserManager
 			});
 			return;
 		}
-		(new AuthenticationRequest()).SetPassword(string.Concat(str, "pw")).SetUserName(str).Send((AuthenticationResponse response) => {
+		(new AuthenticationRequest()).SetPassword(PlayerPrefs.GetString("checkPassword", string.Empty)).SetUserName(str).Send((AuthenticationResponse response) => {
 			if (response.HasErrors)
 			{
 				loginGameSparksDelegate(false);
@@ -1007,7 +1007,19 @@ public class UserManager
 
 	private void RegistGameSpark(string deviceUserId, UserManager.RegistGameSparksDelegate registGameSparks)
 	{
-		(new RegistrationRequest()).SetDisplayName(deviceUserId).SetPassword(string.Concat(deviceUserId, "pw")).SetUserName(deviceUserId).Send((RegistrationResponse response) => {
+		// 비밀번호는 아이디로 만들지 않고, 처음 가입할 때 암호학적 난수로 한 번 만들어 기기에 보관
+		string password = PlayerPrefs.GetString("checkPassword", string.Empty);
+		if (string.IsNullOrEmpty(password))
+		{
+			byte[] bytes = new byte[32];
+			using (System.Security.Cryptography.RandomNumberGenerator rng = System.Security.Cryptography.RandomNumberGenerator.Create())
+			{
+				rng.GetBytes(bytes);
+			}
+			password = Convert.ToBase64String(bytes);
+			PlayerPrefs.SetString("checkPassword", password);
+		}
+		(new RegistrationRequest()).SetDisplayName(deviceUserId).SetPassword(password).SetUserName(deviceUserId).Send((RegistrationResponse response) => {
 			if (!response.HasErrors)
 			{
 				PlayerPrefs.SetString("checkName", deviceUserId);
