@@ -252,6 +252,11 @@ public class DailyRewardUI : MonoBehaviour
 
     public void UpdateAdTime()
     {
+        // 자정이 지나면 다음 자정까지로
+        if (remainAdRewardTime <= DateTime.Now)
+        {
+            SetAdRewardTime();
+        }
         TimeSpan time = remainAdRewardTime - DateTime.Now;
         remainAdRewardTimeText.text = string.Format("{0:00}:{1:00}:{2:00}", time.Hours, time.Minutes, time.Seconds);
     }

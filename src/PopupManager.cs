@@ -10,6 +10,7 @@ public class PopupManager : Singleton<PopupManager>
 	const string RESOURCE_PATH = "Prefabs/Popup/";
     
 	GameObject _loading = null;
+	Coroutine _autoHideLoading = null;
 
     public enum Popup
     {
@@ -169,7 +170,10 @@ public class PopupManager : Singleton<PopupManager>
         if (null == _loading)
         {
             Object resource = null;
-            StartCoroutine(AutoHideLoading());
+            // 앞서 숨긴 로딩의 타이머가 새 로딩을 지우지 않게
+            if (null != _autoHideLoading)
+                StopCoroutine(_autoHideLoading);
+            _autoHideLoading = StartCoroutine(AutoHideLoading());
 
             if(empty)
                 resource = (Object)Resources.Load(RESOURCE_PATH + "EmptyLoading");

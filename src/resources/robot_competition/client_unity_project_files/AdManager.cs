@@ -20,6 +20,7 @@ public class AdManager : Singleton<AdManager>
     private bool _readyVideo;
     private OnRewarded _onRewarded;
     private bool _checkReplay;
+    private bool _rewarded;
     private TextAnchor _currentBannerAnchor;
 
     private RewardVideoBase _rewardVideoInfo;
@@ -321,6 +322,7 @@ public class AdManager : Singleton<AdManager>
     {
         Singleton<PopupManager>.Instance.HideLoading();
         _rewardVideoInfo.HandleOnRewarded();
+        _rewarded = true;
         _onRewarded(true);
         LoadRewardedVideo();
     }
@@ -339,7 +341,12 @@ public class AdManager : Singleton<AdManager>
         Singleton<PopupManager>.Instance.HideLoading();
         TempDataManager.Instance.PopData(TempDataManager.Key.PausePopup);
         _isVideoLoading = false;
-        _onRewarded(false);
+        // 끝까지 보고 닫으면 이미 성공을 알렸으니 실패를 다시 알리지 않음
+        if (!_rewarded)
+        {
+            _onRewarded(false);
+        }
+        _rewarded = false;
     }
 
     private void HandleOnRewardedVideoLoaded()

@@ -104,10 +104,10 @@ public class BossDataManager
 
             foreach (var name in _bossBaseID.Keys)
             {
-                if (bossData.ObjectName.Contains(name))
+                // 가장 긴 키가 이김 (BossStorage 가 BossS 에 먼저 걸리지 않게)
+                if (bossData.ObjectName.Contains(name) && name.Length > bossType.Length)
                 {
                     bossType = name;
-                    break;
                 }
             }
 
@@ -145,10 +145,10 @@ public class BossDataManager
 
             foreach (var name in _bossBaseID.Keys)
             {
-                if (bossData.ObjectName.Contains(name))
+                // 가장 긴 키가 이김 (BossStorage 가 BossS 에 먼저 걸리지 않게)
+                if (bossData.ObjectName.Contains(name) && name.Length > bossType.Length)
                 {
                     bossType = name;
-                    break;
                 }
             }
 
@@ -249,29 +249,41 @@ public class BossDataManager
 
     public static int GetBaseID(ModeType type)
     {
-        int value = 1000;
-        _bossBaseID.TryGetValue(type.ToString(), out value);
+        int value;
+        if (!_bossBaseID.TryGetValue(type.ToString(), out value))
+        {
+            value = 1000;
+        }
         return value;
     }
 
     public static int GetBaseID(string type)
     {
-        int value = 1000;
-        _bossBaseID.TryGetValue("Boss" + type, out value);
+        int value;
+        if (!_bossBaseID.TryGetValue("Boss" + type, out value))
+        {
+            value = 1000;
+        }
         return value;
     }
 
     public static int GetBossID(ModeType type, int index)
     {
-        int value = 1000;
-        _bossBaseID.TryGetValue(type.ToString(), out value);
+        int value;
+        if (!_bossBaseID.TryGetValue(type.ToString(), out value))
+        {
+            value = 1000;
+        }
         return value + index;
     }
 
     public static int GetBossID(string type, int index)
     {
-        int value = 1000;
-        _bossBaseID.TryGetValue("Boss" + type, out value);
+        int value;
+        if (!_bossBaseID.TryGetValue("Boss" + type, out value))
+        {
+            value = 1000;
+        }
 
         return value + index;
     }
