@@ -993,7 +993,8 @@ public class UserManager
 			});
 			return;
 		}
-		(new AuthenticationRequest()).SetPassword(PlayerPrefs.GetString("checkPassword", string.Empty)).SetUserName(str).Send((AuthenticationResponse response) => {
+		// 난수 비밀번호가 없던 때 가입한 계정은 서버에 남은 예전 비밀번호로
+		(new AuthenticationRequest()).SetPassword(PlayerPrefs.GetString("checkPassword", string.Concat(str, "pw"))).SetUserName(str).Send((AuthenticationResponse response) => {
 			if (response.HasErrors)
 			{
 				loginGameSparksDelegate(false);
