@@ -23,13 +23,18 @@ namespace GlowBricks.Tests
 				string output = host.Run("click /AgreeScene OnClick_Yes\nscene MainScene\nclick /MainScene/BattleModeButton OnClickButton\nwait 1\n"
 					+ $"show /BattleGameScene/Canvas/UI/BattleMode\nshow {Map}1P_Obstacle_Object\nshow {Map}2P_Obstacle_Object\nshow {Map}BossA_001/Brick_Red0 BrickBossGage.HP\n"
 					+ "show /BattleGameScene/Canvas/RewardGetItemPopup\n"
-					+ $"touch down 100 300\ntouch move 40 300\nshow {Map}2P_Obstacle_Object transform.position\ntouch up 40 300\n");
+					+ $"touch down 100 300\ntouch move 40 300\nshow {Map}2P_Obstacle_Object transform.position\ntouch up 40 300\n"
+					// two fingers, the first lifts: the second still drags its paddle; a cancelled finger holds nothing
+					+ $"touch down 100 300\ntouch down 520 900 1\ntouch up 100 300\ntouch move 420 900 1\nshow {Map}1P_Obstacle_Object transform.position\ntouch up 420 900 1\n"
+					+ $"touch down 100 300\ntouch cancel 100 300\ntouch down 300 900\ntouch move 300 901\nshow {Map}1P_Obstacle_Object transform.position\n");
 				Assert.Contains("/BattleGameScene/Canvas/UI/BattleMode = active", output);
 				Assert.Contains($"{Map}1P_Obstacle_Object = active", output);
 				Assert.Contains($"{Map}2P_Obstacle_Object = active", output);
 				Assert.Contains("BrickBossGage.HP = 10", output);
 				Assert.Contains("/BattleGameScene/Canvas/RewardGetItemPopup = active", output);
 				Assert.Contains("2P_Obstacle_Object transform.position = (-1.6, -3.2, -10.0)", output);	// the bottom paddle, held inside the board
+				Assert.Contains("1P_Obstacle_Object transform.position = (0.5, 4.2, -10.0)", output);
+				Assert.Contains("1P_Obstacle_Object transform.position = (-0.5, 4.2, -10.0)", output);
 			}
 		}
 

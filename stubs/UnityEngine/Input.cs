@@ -9,6 +9,7 @@ namespace UnityEngine
 	{
 		public Vector2 position { get; set; }
 		public TouchPhase phase { get; set; }
+		public int fingerId { get; set; }
 	}
 
 	public enum KeyCode
@@ -17,11 +18,11 @@ namespace UnityEngine
 		F1 = 282, F2
 	}
 
-	// Host events are queued; each frame takes at most one mouse event and one touch event.
+	// Host events are queued; each frame takes at most one mouse event and one touch event (of one finger; the others stay).
 	public static class Input
 	{
 		static readonly Queue<KeyValuePair<Vector3, bool>> mouseQueue = new Queue<KeyValuePair<Vector3, bool>>();
-		static readonly Queue<KeyValuePair<TouchPhase, Vector2>> touchQueue = new Queue<KeyValuePair<TouchPhase, Vector2>>();
+		static readonly Queue<Touch> touchQueue = new Queue<Touch>();
 		static Vector3 mouse;
 		static bool held, down, up;
 		static readonly List<Touch> touchList = new List<Touch>();
@@ -38,8 +39,8 @@ namespace UnityEngine
 
 		// Host: the mouse (button 0) at a screen pixel, held or not.
 		public static void HostMouse(Vector3 screenPos, bool buttonHeld) { mouseQueue.Enqueue(new KeyValuePair<Vector3, bool>(screenPos, buttonHeld)); }
-		// Host: one finger (it does not move the mouse; call HostMouse too for that).
-		public static void HostTouch(TouchPhase phase, Vector2 screenPos) { touchQueue.Enqueue(new KeyValuePair<TouchPhase, Vector2>(phase, screenPos)); }
+		// Host: a finger, 0 unless given (it does not move the mouse; call HostMouse too for that).
+		public static void HostTouch(TouchPhase phase, Vector2 screenPos, int finger = 0) { touchQueue.Enqueue(new Touch { phase = phase, position = screenPos, fingerId = finger }); }
 		// Host: a key pressed for the next frame.
 		public static void HostKey(KeyCode key) { pendingKeys.Add(key); }
 
@@ -49,8 +50,8 @@ namespace UnityEngine
 			if (touchQueue.Count > 0)
 			{
 				var e = touchQueue.Dequeue();
-				touchList.Clear();
-				touchList.Add(new Touch { phase = e.Key, position = e.Value });
+				int i = touchList.FindIndex(t => t.fingerId == e.fingerId);
+				if (i < 0) touchList.Add(e); else touchList[i] = e;
 			}
 			bool moved = mouseQueue.Count > 0;
 			if (moved)
@@ -91,11 +92,12 @@ namespace UnityEngine
 		{
 			keysDown.Clear();
 			down = up = false;
-			if (touchList.Count > 0)
+			touchList.RemoveAll(t => t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled);
+			for (int i = 0; i < touchList.Count; i++)
 			{
-				var touch = touchList[0];
-				if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) touchList.Clear();
-				else { touch.phase = TouchPhase.Stationary; touchList[0] = touch; }
+				var touch = touchList[i];
+				touch.phase = TouchPhase.Stationary;
+				touchList[i] = touch;
 			}
 		}
 

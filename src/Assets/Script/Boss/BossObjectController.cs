@@ -152,14 +152,14 @@ public class BossObjectController : MonoBehaviour
             float halfScreenWidth = Screen.width / 2;
             float touchBorderMinPosition = halfScreenWidth - touchWidth / 2;
 
+            _move_x_rate = MOVE_X_RATE;
+
             if (touchBorderMinPosition <= Input.mousePosition.x)
             {
                 if (touchBorderMinPosition + touchWidth >= Input.mousePosition.x)
                 {
                     float beginX = Input.mousePosition.x - touchBorderMinPosition;
                     _baseMoveRate = beginX / touchWidth * 2f - 1;
-
-                    _move_x_rate = MOVE_X_RATE;
                 }
             }
         }

@@ -209,7 +209,7 @@ public class BrickController : MonoBehaviour
                     }
                 }
 
-                if (1 < _brickNumber)
+                if (0 < normalData.NormalBrickInfoList.Count)
                 {
                     _brickNumber++;
                 }
@@ -949,6 +949,12 @@ public class BrickController : MonoBehaviour
                 _checkConsecutivelyClearItemUseCount = 0;
                 _checkLineClearItemUseLastTurn = 0;
             }
+        }
+        else
+        {
+            // 라인 클리어 없이 지웠을 경우
+            _checkConsecutivelyClearItemUseCount = 0;
+            _checkLineClearItemUseLastTurn = 0;
         }
 
         // 라인 클리어를 사용하지 않았다

@@ -123,27 +123,28 @@ public class BattleObjectController : MonoBehaviour
 
                         if (bottomInputRect.rect.Contains(localBottomPos))
                         {
-                            if (!touchList.ContainsKey(i))
-                                touchList[i] = "2P_Obstacle_Object";
+                            if (!touchList.ContainsKey(touch.fingerId))
+                                touchList[touch.fingerId] = "2P_Obstacle_Object";
                         }
 
                         else if (topInputRect.rect.Contains(localTopPos))
                         {
-                            if (!touchList.ContainsKey(i))
-                                touchList[i] = "1P_Obstacle_Object";
+                            if (!touchList.ContainsKey(touch.fingerId))
+                                touchList[touch.fingerId] = "1P_Obstacle_Object";
                         }
                         break;
 
                     // Drag
                     case TouchPhase.Moved:
-                        if (touchList.ContainsKey(i)){
-                            MessageManager.Instance.Send(MessageID.Play_Touch_Drag_Battle_Control, touchList[i], touch.position);
+                        if (touchList.ContainsKey(touch.fingerId)){
+                            MessageManager.Instance.Send(MessageID.Play_Touch_Drag_Battle_Control, touchList[touch.fingerId], touch.position);
                         }
                             break;
 
                     // Up
                     case TouchPhase.Ended:
-                        touchList.Remove(i);
+                    case TouchPhase.Canceled:
+                        touchList.Remove(touch.fingerId);
                         break;
                 }
             }
