@@ -206,6 +206,12 @@ namespace GlowBricks.Tests
 				Assert.Contains("2차 파손 스프라이트", output);
 				Assert.Contains("Meganum = 0", output);
 				Assert.Contains("GameClearBoss = active", output);
+
+				// A-2, a shot at x 580: the tenth ball comes off the moving wall at x 0.7 too flat (past 89 degrees), is steepened and goes on leftwards
+				using var fresh = new Host();
+				output = fresh.Run(Start + Open(1002) + "touch down 580 986\ntouch move 580 987\ntouch up 580 987\nwait 1.5\n"
+					+ "show /GameScene/Controllers/CharacterFactory/Character_000(Clone)010 transform.position\n");
+				Assert.Matches(@"\(Clone\)010 transform.position = \(-\d", output);
 			}
 		}
 

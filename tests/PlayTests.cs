@@ -211,7 +211,9 @@ namespace GlowBricks.Tests
 					// E: shoots every turn until clicked again
 					+ $"click {bar}AutoShotButton OnClickButton\n" + Shoot + $"wait 6\nclick {bar}AutoShotButton OnClickButton\nwait 8\n"
 					// B from line 3 sweeps the lowest row away; the shot after it ends its turn (33 balls: give it time)
-					+ $"click {bar}Slot1 OnClickButton\nshow {items}ItemBCheck\nwait 2\n" + Shoot + "wait 6\n");
+					+ $"click {bar}Slot1 OnClickButton\nshow {items}ItemBCheck\nwait 2\n" + Shoot + "wait 6\n"
+					// C a second time: its area again goes once it has broken a brick
+					+ $"click {bar}Slot2 OnClickButton\nwait 0.5\nshow {items}ItemCCheck/DestroyArea\n");
 				Assert.Contains($"{bar}Slot0/Count = 3", output);
 				Assert.Contains($"{bar}Slot3/Count = 1", output);
 				Assert.Matches(@"wait 1\.3\n\[play\] turn 2 ", output);
@@ -227,6 +229,7 @@ namespace GlowBricks.Tests
 				Assert.StartsWith("[play] turn 7 ", turns[6]);
 				Assert.Contains(" 3.1:1.5 ", turns[5]);
 				Assert.DoesNotContain(" 3.1:", turns[6]);
+				Assert.Contains($"{items}ItemCCheck/DestroyArea = inactive", output);
 			}
 		}
 	}

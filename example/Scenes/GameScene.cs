@@ -187,7 +187,8 @@ public static class GameSceneBuilder
 		effects.BackgroundWarningEffect = Inactive(Child(effects.gameObject, "BackgroundWarningEffect"));
 		effects.BackgroundBossEffect = Inactive(Child(effects.gameObject, "BackgroundBossEffect"));
 		effects.BoxCol = Inactive(Child(effects.gameObject, "BoxCol"));
-		effects.BoxCol.AddComponent<ParticleSystem>().duration = 0.5f;
+		ParticleSystem.MainModule boxColMain = effects.BoxCol.AddComponent<ParticleSystem>().main;
+		boxColMain.duration = 0.5f;
 		effects.horizontalBoomEffect = Resources.Load<GameObject>(P + "Effects/HorizontalBoom");
 		effects.verticalBoomEffect = Resources.Load<GameObject>(P + "Effects/VerticalBoom");
 		effects.boomEffect = Resources.Load<GameObject>(P + "Effects/Boom");

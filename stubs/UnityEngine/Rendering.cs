@@ -62,8 +62,18 @@ namespace UnityEngine
 	}
 
 	// Plays for `duration` seconds of game time (forever when looping); nothing is emitted.
+	// As in the engine, the top-level duration only reads: it is set through `main` (a prefab's "duration" loads through the private setter).
 	public class ParticleSystem : Component
 	{
-		public float duration { get; set; } = 5f;
+		[System.Obsolete("duration property is deprecated. Use main.duration instead.", false)]
+		public float duration { get; private set; } = 5f;
+		public MainModule main { get { return new MainModule(this); } }
+
+		public struct MainModule
+		{
+			readonly ParticleSystem _system;
+			internal MainModule(ParticleSystem system) { _system = system; }
+			public float duration { get { return _system.duration; } set { _system.duration = value; } }
+		}
 	}
 }

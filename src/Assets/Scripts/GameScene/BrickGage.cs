@@ -172,7 +172,7 @@ public class BrickGage : BrickBase {
 				{
 					hpText = UIFactoryManager.Instance.CreateHpText(transform.position).GetComponent<Text>();
 				}
-				else if (transform.rotation.z == 180)
+				else if (transform.rotation.eulerAngles.z == 180)
 				{
 					hpText = UIFactoryManager.Instance.CreateHpText(new Vector3(-transform.position.x, transform.position.y, transform.position.z)).GetComponent<Text>();
 				}

@@ -307,7 +307,7 @@ public abstract class CharacterBase : MonoBehaviour
             if (CollisonLimitAngle < summationVelocityAngle)
             {
                 Vector2 fruitVector = Quaternion.Euler(0, 0, Random.Range(84f, CollisonLimitAngle)) * axisVector;
-                if (0 > _rigidbody.velocity.x)
+                if (0 > _rigidbody.velocity.x * fruitVector.x)
                 {
                     fruitVector.x *= -1;
                 }
@@ -396,7 +396,7 @@ public abstract class CharacterBase : MonoBehaviour
 	{
 		SetBallPosition((Vector3)data);
 
-		if (null != GetComponent<Collider2D>())
+		if (null != GetComponent<Collider2D>() && gameObject.activeInHierarchy)
 		{
 			GetComponent<Collider2D>().enabled = false;
 			StartCoroutine(ResetCollision());

@@ -111,6 +111,8 @@ public class ShotDirectionRotate : MonoBehaviour
 	
 	private void MessagePlayTouchCancel(object sender ,object data)
 	{
+		StopRotateDirection();
+		_checkRotate = false;
 		gameObject.SetActive(false);
 	}
 	

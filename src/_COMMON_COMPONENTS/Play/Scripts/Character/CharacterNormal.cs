@@ -43,6 +43,7 @@ public class CharacterNormal : CharacterBase
     protected override void RemoveBallImpl()
     {
         MessageManager.Instance.Unsubscribe(MessageID.Play_Ball_SpeedUp, MessagePlayBallSpeedUp);
+        MessageManager.Instance.Unsubscribe(MessageID.Play_Ball_RandomDir, MessagePlayBallRandomDir);
     }
 
     void Update()

@@ -133,7 +133,7 @@ public class EffectFactory : MonoBehaviour
                 break;
 
             case Effect.WallItemParticle:
-                _effectPool_WallItem.Despawn(effectObject);
+                _effectPool_WallItem.Despawn(effectObject, delay);
                 break;
             default:
                 _effectPool_Etc.Despawn(effectObject, delay);

@@ -6,6 +6,12 @@ public class ItemCCheckDestroyArea : MonoBehaviour
 {
     private bool _disable = false;
 
+    private void OnEnable()
+    {
+        // 다시 사용될 때 초기화.
+        _disable = false;
+    }
+
     private void OnTriggerEnter2D(Collider2D col)
     {
         if (col.tag.Equals("Brick"))
