@@ -65,7 +65,7 @@ namespace UnityEngine
 	// As in the engine, the top-level duration only reads: it is set through `main` (a prefab's "duration" loads through the private setter).
 	public class ParticleSystem : Component
 	{
-		[System.Obsolete("duration property is deprecated. Use main.duration instead.", false)]
+		[System.Obsolete("set through main")]
 		public float duration { get; private set; } = 5f;
 		public MainModule main { get { return new MainModule(this); } }
 
