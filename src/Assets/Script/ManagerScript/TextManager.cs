@@ -17,7 +17,6 @@ public class TextManager
 		BattleAdsItemPopup,
 		BossAdsItemPopup,
 		BossDAdd50Stage,
-		BottomBarItemBuy,
 		ChangeLanguage,
 		CouponAlreadyUsed,
 		CouponUsed,
