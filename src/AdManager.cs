@@ -363,9 +363,9 @@ public class AdManager : Singleton<AdManager>
         }
     }
 
-    private void HandleOnRewardedVideoAdFailedToLoad(int data)
+    private void HandleOnRewardedVideoAdFailedToLoad(int errorCode)
     {
-        Debug.Log("AD HandleOnRewardedVideoAdFailedToLoad:" + data);
+        Debug.Log("AD HandleOnRewardedVideoAdFailedToLoad:" + errorCode);
         Singleton<PopupManager>.Instance.HideLoading();
         TempDataManager.Instance.PopData(TempDataManager.Key.PausePopup);
         _isVideoLoading = false;

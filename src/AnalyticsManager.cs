@@ -139,19 +139,19 @@ public class AnalyticsManager
                 sceneName = SceneName.BossStage + bossModeType.ToString();
                 break;
             case "GameScene":
-                ModeType normalMode = (ModeType)TempDataManager.Instance.GetData(TempDataManager.Key.Mode);
+                ModeType modeType = (ModeType)TempDataManager.Instance.GetData(TempDataManager.Key.Mode);
 
-                if (normalMode == ModeType.Normal)
+                if (modeType == ModeType.Normal)
                 {
                     sceneName = SceneName.GamePlay_Normal;
                 }
-                else if(normalMode == ModeType.Item)
+                else if(modeType == ModeType.Item)
                 {
                     sceneName = SceneName.GamePlay_Item;
                 }
                 else
                 {
-                    sceneName = SceneName.GamePlay_Boss + normalMode.ToString();
+                    sceneName = SceneName.GamePlay_Boss + modeType.ToString();
                 }
                 break;
         }

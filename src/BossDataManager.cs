@@ -80,9 +80,9 @@ public class BossDataManager
     {
         var list = Resources.LoadAll<TextAsset>("Datas/BossInfo");
 
-        foreach (var uiData in list)
+        foreach (var textAsset in list)
         {
-            var resultData = JsonReader.Deserialize<BossData>(uiData.text);
+            var resultData = JsonReader.Deserialize<BossData>(textAsset.text);
 
             if (!_bossDataDic.ContainsKey(resultData.BossID))
             {
@@ -90,7 +90,7 @@ public class BossDataManager
             }
             else
             {
-                Debug.Log("enumerator.Current:" + uiData + " " + resultData);
+                Debug.Log("enumerator.Current:" + textAsset + " " + resultData);
             }
         }
 
@@ -206,11 +206,8 @@ public class BossDataManager
 
     private BossStageData LoadBossStageData(string bossName)
     {
-        BossStageData data = null;
         TextAsset textAsset = Resources.Load<TextAsset>("Datas/Boss/" + bossName);
-        data = JsonReader.Deserialize<BossStageData>(textAsset.text);
-
-        return data;
+        return JsonReader.Deserialize<BossStageData>(textAsset.text);
     }
 
     public IEnumerator GetBossEnumerator(ModeType modeType)

@@ -83,11 +83,11 @@ public class UserManager
 	{
 		get
 		{
-			return (int)this._scoreData.NormalModeBestTurn;
+			return this._scoreData.NormalModeBestTurn;
 		}
 		set
 		{
-			if ((int)this._scoreData.NormalModeBestTurn < value)
+			if (this._scoreData.NormalModeBestTurn < value)
 			{
 				this._scoreData.NormalModeBestTurn = value;
 			}
@@ -98,11 +98,11 @@ public class UserManager
 	{
 		get
 		{
-			return (int)this._scoreData.ItemModeBestTurn;
+			return this._scoreData.ItemModeBestTurn;
 		}
 		set
 		{
-			if ((int)this._scoreData.ItemModeBestTurn < value)
+			if (this._scoreData.ItemModeBestTurn < value)
 			{
 				this._scoreData.ItemModeBestTurn = value;
 			}
@@ -113,11 +113,11 @@ public class UserManager
 	{
 		get
 		{
-			return (int)this._scoreData.NormalModeBestScore;
+			return this._scoreData.NormalModeBestScore;
 		}
 		set
 		{
-			if ((int)this._scoreData.NormalModeBestScore < value)
+			if (this._scoreData.NormalModeBestScore < value)
 			{
 				this._scoreData.NormalModeBestScore = value;
 			}
@@ -128,11 +128,11 @@ public class UserManager
 	{
 		get
 		{
-			return (int)this._scoreData.ItemModeBestScore;
+			return this._scoreData.ItemModeBestScore;
 		}
 		set
 		{
-			if ((int)this._scoreData.ItemModeBestScore < value)
+			if (this._scoreData.ItemModeBestScore < value)
 			{
 				this._scoreData.ItemModeBestScore = value;
 			}
@@ -143,38 +143,38 @@ public class UserManager
 	{
 		get
 		{
-			long bossClearData = 0L;
-			int num = 0;
-			int num1 = 0;
+			long totalScore = 0L;
+			int badgeCount = 0;
+			int starCount = 0;
 			for (int i = 0; i < this._bossClearData.DataList.Count; i++)
 			{
-				bossClearData = bossClearData + this._bossClearData.DataList[i].Score;
+				totalScore = totalScore + this._bossClearData.DataList[i].Score;
 				switch (this._bossClearData.DataList[i].ClearShotCount)
 				{
 					case 1:
 					{
-						num = num + 3;
+						badgeCount = badgeCount + 3;
 						break;
 					}
 					case 2:
 					{
-						num = num + 2;
+						badgeCount = badgeCount + 2;
 						break;
 					}
 					case 3:
 					{
-						num++;
+						badgeCount++;
 						break;
 					}
 				}
 				BossData bossData = BossDataManager.Instance.GetBossData(this._bossClearData.DataList[i].BossNewID);
 				if (bossData != null)
 				{
-					num1 = num1 + bossData.StarCount(this._bossClearData.DataList[i].ClearShotCount);
+					starCount = starCount + bossData.StarCount(this._bossClearData.DataList[i].ClearShotCount);
 				}
 			}
-			bossClearData = bossClearData + (long)(num1 * 1000) + (long)(num * 1000);
-			return bossClearData;
+			totalScore = totalScore + (long)(starCount * 1000) + (long)(badgeCount * 1000);
+			return totalScore;
 		}
 	}
 
@@ -182,12 +182,12 @@ public class UserManager
 	{
 		get
 		{
-			int bossClearData = 0;
+			int totalTurn = 0;
 			for (int i = 0; i < this._bossClearData.DataList.Count; i++)
 			{
-				bossClearData = bossClearData + (int)this._bossClearData.DataList[i].ClearShotCount;
+				totalTurn = totalTurn + this._bossClearData.DataList[i].ClearShotCount;
 			}
-			return bossClearData;
+			return totalTurn;
 		}
 	}
 
@@ -195,7 +195,7 @@ public class UserManager
 	{
 		get
 		{
-			return (bool)this._defaultData.NewItemGot;
+			return this._defaultData.NewItemGot;
 		}
 	}
 
@@ -203,7 +203,7 @@ public class UserManager
 	{
 		get
 		{
-			return (bool)this._defaultData.ItemModePlay;
+			return this._defaultData.ItemModePlay;
 		}
 	}
 
@@ -211,7 +211,7 @@ public class UserManager
 	{
 		get
 		{
-			return (bool)this._defaultData.IsSecondWeekOver;
+			return this._defaultData.IsSecondWeekOver;
 		}
 	}
 
@@ -219,7 +219,7 @@ public class UserManager
 	{
 		get
 		{
-			return (int)this._defaultData.Diamond;
+			return this._defaultData.Diamond;
 		}
 	}
 
@@ -292,11 +292,11 @@ public class UserManager
 
 	public bool AddCharacter(CharacterID ballID, bool newMark = false)
 	{
-		bool flag = false;
+		bool added = false;
 		if (0 > this._defaultData.BallList.IndexOf(ballID))
 		{
 			this._defaultData.BallList.Add(ballID);
-			flag = true;
+			added = true;
 
 			if (!this._defaultData.NewItemGot)
 			{
@@ -304,7 +304,7 @@ public class UserManager
 			}
 
 		}
-		return flag;
+		return added;
 	}
 
 	public void AddDiamond(int diamond)
@@ -326,8 +326,7 @@ public class UserManager
 		}
 		if (this._defaultData.ItemCount.ContainsKey(itemID.ToString()))
 		{
-			DefaultData obscuredInt = this._defaultData;
-			obscuredInt.ItemCount[itemID.ToString()] = obscuredInt.ItemCount[itemID.ToString()] + count;
+			this._defaultData.ItemCount[itemID.ToString()] = this._defaultData.ItemCount[itemID.ToString()] + count;
 		}
 		else
 		{
@@ -364,16 +363,14 @@ public class UserManager
 
 	public void AddVideoViewData()
 	{
-		if ((int)this._defaultData.RewardViewCount == 10)
+		if (this._defaultData.RewardViewCount == 10)
 		{
 			return;
 		}
-		int obscuredInt = (int)this._defaultData.RewardViewCount + 1;
-		if (!this._defaultData.viewRewardDataList.ContainsKey(obscuredInt.ToString()))
+		int nextViewCount = this._defaultData.RewardViewCount + 1;
+		if (!this._defaultData.viewRewardDataList.ContainsKey(nextViewCount.ToString()))
 		{
-			DefaultData defaultData = this._defaultData;
-			obscuredInt = (int)defaultData.RewardViewCount + 1;
-			defaultData.RewardViewCount = obscuredInt;
+			this._defaultData.RewardViewCount = nextViewCount;
 			this._defaultData.viewRewardDataList.Add(this._defaultData.RewardViewCount.ToString(), false);
 			this.SaveDefaultData();
 			Debug.Log("AddVideoViewData() Call");
@@ -420,15 +417,15 @@ public class UserManager
 
     public bool CheckBadge(int checkBadge)
 	{
-		int num = 0;
-		int num1 = 0;
-		this.GetBadgeCountAndStarCount(ref num, ref num1);
-		return 0 <= num - checkBadge;
+		int badgeCount = 0;
+		int starCount = 0;
+		this.GetBadgeCountAndStarCount(ref badgeCount, ref starCount);
+		return 0 <= badgeCount - checkBadge;
 	}
 
 	public bool CheckDailyReward()
 	{
-		bool flag = false;
+		bool isNewDay = false;
 		this.LoadDefaultData();
 		DateTime now = DateTime.Now;
 		DateTime dateTime = now;
@@ -437,27 +434,24 @@ public class UserManager
 			dateTime = Convert.ToDateTime(this._defaultData.CheckDailyRewardTime, System.Globalization.CultureInfo.InvariantCulture);
 			if (now.Year != dateTime.Year || now.Month != dateTime.Month || now.Day != dateTime.Day)
 			{
-				flag = true;
+				isNewDay = true;
 			}
 		}
 		else
 		{
-			flag = true;
+			isNewDay = true;
 		}
-		if (flag)
+		if (isNewDay)
 		{
-			DefaultData defaultData = this._defaultData;
-			int playDay = (int)defaultData.PlayDay + 1;
-			int num1 = playDay;
-			defaultData.PlayDay = playDay;
-			playDay = num1;
-			if (7 < playDay)
+			int playDay = this._defaultData.PlayDay + 1;
+			this._defaultData.PlayDay = playDay;
+			if (DAYLY_REWARD_COUNT < playDay)
 			{
 				this._defaultData.PlayDay = 1;
 				this._defaultData.IsSecondWeekOver = true;
 				playDay = 1;
 			}
-			if (playDay == 7 && this._defaultData.IsSecondWeekOver)
+			if (playDay == DAYLY_REWARD_COUNT && this._defaultData.IsSecondWeekOver)
 			{
 				playDay = 8;
 			}
@@ -477,7 +471,7 @@ public class UserManager
 			}
 			this.SaveDefaultData();
 		}
-		return flag;
+		return isNewDay;
 	}
 
 	public void CheckDailyAdReward()
@@ -512,10 +506,10 @@ public class UserManager
 
     public bool CheckStar(int checkStar)
 	{
-		int num = 0;
-		int num1 = 0;
-		this.GetBadgeCountAndStarCount(ref num, ref num1);
-		return 0 <= num1 - checkStar;
+		int badgeCount = 0;
+		int starCount = 0;
+		this.GetBadgeCountAndStarCount(ref badgeCount, ref starCount);
+		return 0 <= starCount - checkStar;
 	}
 
 	public bool HasBall(CharacterID ballID)
@@ -545,7 +539,6 @@ public class UserManager
 
 	public bool IsClearBoss(int bossID)
 	{
-		bool flag = true;
 		for (int i = 0; i < this._bossClearData.DataList.Count; i++)
 		{
 			if (this._bossClearData.DataList[i].BossNewID.Equals(bossID))
@@ -585,31 +578,31 @@ public class UserManager
 
 	public bool HasBossD50Stage()
 	{
-		return (bool)this._defaultData.BossDStage50Check;
+		return this._defaultData.BossDStage50Check;
 	}
 
     public bool IsBossModePlayed(ModeType bossMode)
 	{
-		bool flag = false;
-		this._defaultData.BossBuyAndPlay.TryGetValue(bossMode.ToString(), out flag);
-		return flag;
+		bool played = false;
+		this._defaultData.BossBuyAndPlay.TryGetValue(bossMode.ToString(), out played);
+		return played;
 	}
 
 	public void ClearBoss(int bossID, int clearTime, int clearShotCount, long score)
 	{
-		bool flag = true;
+		bool isNewEntry = true;
 		for (int i = 0; i < this._bossClearData.DataList.Count; i++)
 		{
 			if (this._bossClearData.DataList[i].BossNewID.Equals(bossID))
 			{
-				BossData bossDatum = BossDataManager.Instance.GetBossData(bossID);
-				if (!UserManager.Instance.HasBossD50Stage() && bossDatum.Type.Equals("D") && bossDatum.Number == 21)
+				BossData bossData = BossDataManager.Instance.GetBossData(bossID);
+				if (!UserManager.Instance.HasBossD50Stage() && bossData.Type.Equals("D") && bossData.Number == 21)
 				{
 					UserManager.Instance.GotBossD50Stage();
 				}
-				if (bossDatum.Number == 100)
+				if (bossData.Number == BossDataManager.MaxBossStage)
 				{
-					string type = bossDatum.Type;
+					string type = bossData.Type;
 					if (type == "A")
 					{
 						this.SetBossModeBuy(ModeType.BossB);
@@ -619,7 +612,7 @@ public class UserManager
 						this.SetBossModeBuy(ModeType.BossC);
 					}
 				}
-				flag = false;
+				isNewEntry = false;
 				if (0 < clearTime && (this._bossClearData.DataList[i].ClearTime > clearTime || 0 >= this._bossClearData.DataList[i].ClearTime))
 				{
 					this._bossClearData.DataList[i].ClearTime = clearTime;
@@ -635,7 +628,7 @@ public class UserManager
 				break;
 			}
 		}
-		if (flag)
+		if (isNewEntry)
 		{
 			this._bossClearData.DataList.Add(new UserManager.BossClearData.BossStageData()
 			{
@@ -669,10 +662,10 @@ public class UserManager
 			}
 			while (enumerator.MoveNext())
 			{
-				BossData current = enumerator.Current as BossData;
-				if (current != null)
+				BossData bossData = enumerator.Current as BossData;
+				if (bossData != null)
 				{
-					int bossClearShotCount = this.GetBossClearShotCount(current.BossID);
+					int bossClearShotCount = this.GetBossClearShotCount(bossData.BossID);
 					switch (bossClearShotCount)
 					{
 						case 1:
@@ -691,37 +684,37 @@ public class UserManager
 							break;
 						}
 					}
-					starCount = starCount + current.StarCount(bossClearShotCount);
+					starCount = starCount + bossData.StarCount(bossClearShotCount);
 				}
 			}
 		}
-		badgeCount = badgeCount - (int)this._defaultData.UsedBadgeCount;
-		starCount = starCount - (int)this._defaultData.UsedStarCount;
-		badgeCount = badgeCount + (int)this._defaultData.AcquiredBadgeCount;
-		starCount = starCount + (int)this._defaultData.AcquiredStarCount;
+		badgeCount = badgeCount - this._defaultData.UsedBadgeCount;
+		starCount = starCount - this._defaultData.UsedStarCount;
+		badgeCount = badgeCount + this._defaultData.AcquiredBadgeCount;
+		starCount = starCount + this._defaultData.AcquiredStarCount;
 	}
 
 	public int GetBossClearStageCount(ModeType bossType)
 	{
-		int num = 0;
-		BossData nullable = null;
+		int clearCount = 0;
+		BossData bossData = null;
 		for (int i = 0; i < this._bossClearData.DataList.Count; i++)
 		{
 			if (0 >= this._bossClearData.DataList[i].ClearShotCount)
 			{
 				continue;
 			}
-			nullable = BossDataManager.Instance.GetBossData(this._bossClearData.DataList[i].BossNewID);
-			if (nullable != null)
+			bossData = BossDataManager.Instance.GetBossData(this._bossClearData.DataList[i].BossNewID);
+			if (bossData != null)
 			{
-				ModeType modeType = (ModeType)Enum.Parse(typeof(ModeType), string.Concat("Boss", nullable.Type));
+				ModeType modeType = (ModeType)Enum.Parse(typeof(ModeType), string.Concat("Boss", bossData.Type));
 				if (modeType == bossType)
 				{
-					num++;
+					clearCount++;
 				}
 			}
 		}
-		return num;
+		return clearCount;
 	}
 
 	public int GetBossClearShotCount(int bossID)
@@ -731,7 +724,7 @@ public class UserManager
 		{
 			if (this._bossClearData.DataList[i].BossNewID.Equals(bossID))
 			{
-				clearShotCount = (int)this._bossClearData.DataList[i].ClearShotCount;
+				clearShotCount = this._bossClearData.DataList[i].ClearShotCount;
 				break;
 			}
 		}
@@ -745,7 +738,7 @@ public class UserManager
 		{
 			if (this._bossClearData.DataList[i].BossNewID.Equals(bossID))
 			{
-				clearTime = (int)this._bossClearData.DataList[i].ClearTime;
+				clearTime = this._bossClearData.DataList[i].ClearTime;
 				break;
 			}
 		}
@@ -767,9 +760,9 @@ public class UserManager
 	}
 	public int GetItemCount(ItemID itemID)
 	{
-		int num = 0;
-		this._defaultData.ItemCount.TryGetValue(itemID.ToString(), out num);
-		return num;
+		int count = 0;
+		this._defaultData.ItemCount.TryGetValue(itemID.ToString(), out count);
+		return count;
 	}
 
 	public int GetPlayDay()
@@ -851,24 +844,22 @@ public class UserManager
 		this.LoadDefaultData();
 		try
 		{
-			string str = File.ReadAllText(this.SAVE_PATH_SCORE);
-			str = Encrypt.AESDecrypt256(str, this._dataSaveKey);
-			this._scoreData = JsonReader.Deserialize<UserManager.ScoreData>(str);
+			string json = File.ReadAllText(this.SAVE_PATH_SCORE);
+			json = Encrypt.AESDecrypt256(json, this._dataSaveKey);
+			this._scoreData = JsonReader.Deserialize<UserManager.ScoreData>(json);
 		}
-		catch (Exception exception1)
+		catch (Exception ex)
 		{
-			Exception ex = exception1;
 			Debug.Log(string.Concat("<color=green>", ex, "</color>"));
 		}
 		try
 		{
-			string str1 = File.ReadAllText(this.SAVE_PATH_STAGE_CLEAR);
-			str1 = Encrypt.AESDecrypt256(str1, this._dataSaveKey);
-			this._bossClearData = JsonReader.Deserialize<UserManager.BossClearData>(str1);
+			string json = File.ReadAllText(this.SAVE_PATH_STAGE_CLEAR);
+			json = Encrypt.AESDecrypt256(json, this._dataSaveKey);
+			this._bossClearData = JsonReader.Deserialize<UserManager.BossClearData>(json);
 		}
-		catch (Exception exception3)
+		catch (Exception ex)
 		{
-			Exception ex = exception3;
 			Debug.Log(string.Concat("<color=green>", ex, "</color>"));
 		}
 	}
@@ -877,13 +868,12 @@ public class UserManager
 	{
 		try
 		{
-			string str = File.ReadAllText(this.SAVE_PATH_DEFAULT);
-			str = Encrypt.AESDecrypt256(str, this._dataSaveKey);
-			this._defaultData = JsonReader.Deserialize<UserManager.DefaultData>(str);
+			string json = File.ReadAllText(this.SAVE_PATH_DEFAULT);
+			json = Encrypt.AESDecrypt256(json, this._dataSaveKey);
+			this._defaultData = JsonReader.Deserialize<UserManager.DefaultData>(json);
 		}
-		catch (Exception exception1)
+		catch (Exception ex)
 		{
-			Exception ex = exception1;
 			Debug.Log(string.Concat("<color=green>", ex, "</color>"));
 		}
 		this.InitData();
@@ -891,11 +881,11 @@ public class UserManager
 
 	public void OverwriteData(string loadData)
 	{
-		string str = Encrypt.AESDecrypt256(loadData, this._dataSaveKey);
-		string[] strArrays = str.Split(new char[] { '#' });
-		this._defaultData = JsonReader.Deserialize<UserManager.DefaultData>(strArrays[0]);
-		this._scoreData = JsonReader.Deserialize<UserManager.ScoreData>(strArrays[1]);
-		this._bossClearData = JsonReader.Deserialize<UserManager.BossClearData>(strArrays[2]);
+		string decrypted = Encrypt.AESDecrypt256(loadData, this._dataSaveKey);
+		string[] parts = decrypted.Split(new char[] { '#' });
+		this._defaultData = JsonReader.Deserialize<UserManager.DefaultData>(parts[0]);
+		this._scoreData = JsonReader.Deserialize<UserManager.ScoreData>(parts[1]);
+		this._bossClearData = JsonReader.Deserialize<UserManager.BossClearData>(parts[2]);
 		this.SaveData();
 	}
 
@@ -911,9 +901,8 @@ public class UserManager
 			this._bossClearData = new UserManager.BossClearData();
 			this.InitData();
 		}
-		catch (Exception exception1)
+		catch (Exception ex)
 		{
-			Exception ex = exception1;
 			Debug.Log(string.Concat("<color=green>", ex, "</color>"));
 		}
 	}
@@ -971,8 +960,8 @@ public class UserManager
 	public void LoginGameSpark(UserManager.LoginGameSparksDelegate loginGameSparksDelegate)
 	{
 		Debug.Log("LoginGameSpark");
-		string str = PlayerPrefs.GetString("checkName", string.Empty);
-		if (string.IsNullOrEmpty(str))
+		string savedUserName = PlayerPrefs.GetString("checkName", string.Empty);
+		if (string.IsNullOrEmpty(savedUserName))
 		{
 			this.RegistGameSpark(this.UserID, (bool succeed, string deviceUserId) => {
 				if (!succeed)
@@ -994,7 +983,7 @@ public class UserManager
 			return;
 		}
 		// 난수 비밀번호가 없던 때 가입한 계정은 서버에 남은 예전 비밀번호로
-		(new AuthenticationRequest()).SetPassword(PlayerPrefs.GetString("checkPassword", string.Concat(str, "pw"))).SetUserName(str).Send((AuthenticationResponse response) => {
+		(new AuthenticationRequest()).SetPassword(PlayerPrefs.GetString("checkPassword", string.Concat(savedUserName, "pw"))).SetUserName(savedUserName).Send((AuthenticationResponse response) => {
 			if (response.HasErrors)
 			{
 				loginGameSparksDelegate(false);
@@ -1028,12 +1017,12 @@ public class UserManager
 			}
 			else
 			{
-				string empty = string.Empty;
+				string usernameError = string.Empty;
 				if (response.Errors.ContainsKey("USERNAME"))
 				{
-					empty = response.Errors.GetString("USERNAME");
+					usernameError = response.Errors.GetString("USERNAME");
 				}
-                if (empty.Equals("TAKEN"))
+                if (usernameError.Equals("TAKEN"))
 				{
 					PlayerPrefs.SetString("checkName", deviceUserId);
 					registGameSparks(true, deviceUserId);
@@ -1055,13 +1044,13 @@ public class UserManager
 	{
 		try
 		{
-			string str = JsonWriter.Serialize(this._defaultData);
-			string str1 = Encrypt.AESEncrypt256(str, this._dataSaveKey);
-			File.WriteAllText(this.SAVE_PATH_DEFAULT, str1);
+			string json = JsonWriter.Serialize(this._defaultData);
+			string encrypted = Encrypt.AESEncrypt256(json, this._dataSaveKey);
+			File.WriteAllText(this.SAVE_PATH_DEFAULT, encrypted);
 		}
-		catch (Exception exception1)
+		catch (Exception ex)
 		{
-			Debug.Log(string.Concat("<color=green>", exception1, "</color>"));
+			Debug.Log(string.Concat("<color=green>", ex, "</color>"));
 		}
 	}
 
@@ -1069,13 +1058,12 @@ public class UserManager
 	{
 		try
 		{
-			string str = JsonWriter.Serialize(this._scoreData);
-			string str1 = Encrypt.AESEncrypt256(str, this._dataSaveKey);
-			File.WriteAllText(this.SAVE_PATH_SCORE, str1);
+			string json = JsonWriter.Serialize(this._scoreData);
+			string encrypted = Encrypt.AESEncrypt256(json, this._dataSaveKey);
+			File.WriteAllText(this.SAVE_PATH_SCORE, encrypted);
 		}
-		catch (Exception exception1)
+		catch (Exception ex)
 		{
-			Exception ex = exception1;
 			Debug.Log(string.Concat("<color=green>", ex, "</color>"));
 		}
 		if (null != GoogleManager.Instance)
@@ -1089,26 +1077,24 @@ public class UserManager
 	{
 		try
 		{
-			string str = JsonWriter.Serialize(this._bossClearData);
-			string str1 = Encrypt.AESEncrypt256(str, this._dataSaveKey);
-			File.WriteAllText(this.SAVE_PATH_STAGE_CLEAR, str1);
+			string json = JsonWriter.Serialize(this._bossClearData);
+			string encrypted = Encrypt.AESEncrypt256(json, this._dataSaveKey);
+			File.WriteAllText(this.SAVE_PATH_STAGE_CLEAR, encrypted);
 		}
-		catch (Exception exception1)
+		catch (Exception ex)
 		{
-			Exception ex = exception1;
 			Debug.Log(string.Concat("<color=green>", ex, "</color>"));
 		}
 	}
 
 	public string GetSaveData()
 	{
-		string str = null;
 		this.SaveData();
-		string str1 = JsonWriter.Serialize(this._defaultData);
-		string str2 = JsonWriter.Serialize(this._scoreData);
-		string str3 = JsonWriter.Serialize(this._bossClearData);
-		str = string.Concat(new string[] { str1, "#", str2, "#", str3 });
-		return Encrypt.AESEncrypt256(str, this._dataSaveKey);
+		string defaultJson = JsonWriter.Serialize(this._defaultData);
+		string scoreJson = JsonWriter.Serialize(this._scoreData);
+		string bossClearJson = JsonWriter.Serialize(this._bossClearData);
+		string joined = string.Concat(new string[] { defaultJson, "#", scoreJson, "#", bossClearJson });
+		return Encrypt.AESEncrypt256(joined, this._dataSaveKey);
 	}
 
 	public void SelectItem(ItemID itemID)
@@ -1195,12 +1181,12 @@ public class UserManager
 
 	public void UpdateBossScore(int bossID, long score)
 	{
-		bool flag = true;
+		bool isNewEntry = true;
 		for (int i = 0; i < this._bossClearData.DataList.Count; i++)
 		{
 			if (this._bossClearData.DataList[i].BossNewID.Equals(bossID))
 			{
-				flag = false;
+				isNewEntry = false;
 				if (this._bossClearData.DataList[i].Score < score)
 				{
 					this._bossClearData.DataList[i].Score = score;
@@ -1208,7 +1194,7 @@ public class UserManager
 				break;
 			}
 		}
-		if (flag)
+		if (isNewEntry)
 		{
 			this._bossClearData.DataList.Add(new UserManager.BossClearData.BossStageData()
 			{
@@ -1222,42 +1208,42 @@ public class UserManager
 
 	public bool UseBadge(int badge)
 	{
-		bool flag = false;
+		bool used = false;
 		if (this.CheckBadge(badge))
 		{
             this._defaultData.UsedBadgeCount += badge;
 			this.SaveDefaultData();
-			flag = true;
+			used = true;
 		}
-		return flag;
+		return used;
 	}
 
 	public bool UseDiamond(int diamond)
 	{
-		bool flag = false;
+		bool used = false;
 		if (this.CheckDiamond(diamond))
 		{
 			this._defaultData.Diamond = this._defaultData.Diamond - diamond;
 			this.SaveDefaultData();
-			flag = true;
+			used = true;
 			if (MainSceneUI.Instance != null)
 			{
 				MainSceneUI.Instance.UpdateDiamond();
 			}
 		}
-		return flag;
+		return used;
 	}
 
 	public bool UseStar(int star)
 	{
-		bool flag = false;
+		bool used = false;
 		if (this.CheckStar(star))
 		{
 			this._defaultData.UsedStarCount += star;
 			this.SaveDefaultData();
-			flag = true;
+			used = true;
 		}
-		return flag;
+		return used;
 	}
 
     public void UseItem(ItemID itemID)
