@@ -40,7 +40,6 @@ public class BezierCurve : MonoBehaviour
     void UpdateMove()
     {
         time += Time.deltaTime * speed;
-        float timePos = Mathf.Lerp(0, 1, time);
         target.localPosition = GetPointOnBezierCurve(pt0, pt1, pt2, pt3, time);
 
         if(time >= 1f)

@@ -296,11 +296,11 @@ public class OptionController : MonoBehaviour
 
         Object tutorialObj = Resources.Load<Object>("Prefabs/Tutorial");
 
-        GameObject parentBtn = Instantiate(tutorialObj) as GameObject;
-        parentBtn.transform.localPosition = Vector3.zero;
-        parentBtn.transform.localRotation = Quaternion.identity;
-        parentBtn.transform.SetParent(GameObject.FindGameObjectWithTag("MainCanvas").transform, false);
-        parentBtn.transform.SetAsLastSibling();
+        GameObject tutorial = Instantiate(tutorialObj) as GameObject;
+        tutorial.transform.localPosition = Vector3.zero;
+        tutorial.transform.localRotation = Quaternion.identity;
+        tutorial.transform.SetParent(GameObject.FindGameObjectWithTag("MainCanvas").transform, false);
+        tutorial.transform.SetAsLastSibling();
     }
     
     private void UpdateGoogleButtonText()

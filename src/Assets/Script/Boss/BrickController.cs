@@ -113,9 +113,9 @@ public class BrickController : MonoBehaviour
         }
 
         // 일반 모드인지, 아이템모드인지 체크
-        bool activeGameObject = !((ModeType.Normal == (ModeType)TempDataManager.Instance.GetData(TempDataManager.Key.Mode))
+        bool inactiveGameObject = !((ModeType.Normal == (ModeType)TempDataManager.Instance.GetData(TempDataManager.Key.Mode))
             || (ModeType.Item == (ModeType)TempDataManager.Instance.GetData(TempDataManager.Key.Mode)));
-        gameObject.SetActive(!activeGameObject);
+        gameObject.SetActive(!inactiveGameObject);
 
         if (gameObject.activeSelf)
         {
@@ -197,8 +197,7 @@ public class BrickController : MonoBehaviour
                             break;
                     }
 
-                    var pos = new Vector2(normalData.NormalBrickInfoList[index].PositionX, normalData.NormalBrickInfoList[index].PositionY);
-                    brickTransform.position = pos;
+                    brickTransform.position = new Vector2(normalData.NormalBrickInfoList[index].PositionX, normalData.NormalBrickInfoList[index].PositionY);
 
                     brickTransform.SetParent(BrickBoard, false);
 
@@ -398,12 +397,12 @@ public class BrickController : MonoBehaviour
 
         for (int index = 0; index < count; index++)
         {
-            int num = GetCheckBrick(createEnableBrick);
+            int checkBrick = GetCheckBrick(createEnableBrick);
 
             while (true)
             {
-                int num2 = Random.Range(0, _createBrickSlotCheck.Length);
-                if (SetSlot(num2, num))
+                int randomSlotIndex = Random.Range(0, _createBrickSlotCheck.Length);
+                if (SetSlot(randomSlotIndex, checkBrick))
                 {
                     break;
                 }
@@ -442,7 +441,7 @@ public class BrickController : MonoBehaviour
             else
             {
                 // 한종류 벽돌 생성후 다음 벽돌 생성가능타입 체크
-                if (BRICK_CHECK_B1 < num)
+                if (BRICK_CHECK_B1 < checkBrick)
                 {
                     // 2칸 또는 3칸 벽돌이므로
                     createEnableBrick = BRICK_CHECK_B1;
@@ -473,9 +472,9 @@ public class BrickController : MonoBehaviour
 
             if (BrickType.None != brickType)
             {
-                var tmpTransform = BrickManager.CreateBrick(brickType);
+                var brickTransform = BrickManager.CreateBrick(brickType);
 
-                var brick = tmpTransform.GetComponent<BrickBase>();
+                var brick = brickTransform.GetComponent<BrickBase>();
                 brick.Number = _brickNumber;
                 brick.BrickType = brickType;
                 brick.RowIndex = _currentLine;
@@ -495,7 +494,7 @@ public class BrickController : MonoBehaviour
                         {
                             hp = 1.0f;
                         }
-                        tmpTransform.GetComponent<BrickGage>().SetHP(hp);
+                        brickTransform.GetComponent<BrickGage>().SetHP(hp);
                         break;
                     case BrickType.Brick01B:
                     case BrickType.Brick01BM:
@@ -503,12 +502,12 @@ public class BrickController : MonoBehaviour
                     case BrickType.Brick02BM:
                     case BrickType.Brick03B:
                     case BrickType.Brick03BM:
-                        tmpTransform.GetComponent<BrickBall>().SetBall(UserManager.Instance.CurrentBallID);
+                        brickTransform.GetComponent<BrickBall>().SetBall(UserManager.Instance.CurrentBallID);
                         break;
                 }
 
-                tmpTransform.SetParent(BrickBoard);
-                tmpTransform.localPosition = new Vector3(slotIndex * BRICK_BASE_WIDTH, _currentLine * BRICK_BASE_HEIGHT, 0f);
+                brickTransform.SetParent(BrickBoard);
+                brickTransform.localPosition = new Vector3(slotIndex * BRICK_BASE_WIDTH, _currentLine * BRICK_BASE_HEIGHT, 0f);
             }
         }
 
@@ -763,7 +762,7 @@ public class BrickController : MonoBehaviour
 
             switch (checkIndex)
             {
-                case 2:
+                case BRICK_CHECK_B1:
                     if (brickTypeIndex == 0)
                     {
                         brickType = BrickType.Brick01G;
@@ -778,7 +777,7 @@ public class BrickController : MonoBehaviour
                     }
                     break;
 
-                case 4:
+                case BRICK_CHECK_B2:
                     if (brickTypeIndex == 0)
                     {
                         brickType = BrickType.Brick02G;
@@ -793,7 +792,7 @@ public class BrickController : MonoBehaviour
                     }
                     break;
 
-                case 8:
+                case BRICK_CHECK_B3:
                     if (brickTypeIndex == 0)
                     {
                         brickType = BrickType.Brick03G;

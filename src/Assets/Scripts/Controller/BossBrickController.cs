@@ -268,7 +268,6 @@ public class BossBrickController : Singleton<BossBrickController>
     private void MessageBattleMapCreate(object sender, object data)
     {
         int bossID = (int)data;
-        BossData bossData = BossDataManager.Instance.GetBossData(bossID);
         
         StartCoroutine(CreateBrick(bossID));
 
@@ -374,7 +373,7 @@ public class BossBrickController : Singleton<BossBrickController>
                 }
                 string path = MTool_BoardController.GetStageObjectsPath((BlockItemType)scaleType, stageData.Objects[i].Name);
 
-                Object objetcMonster = Resources.Load(path + stageData.Objects[i].Name);
+                Object prefab = Resources.Load(path + stageData.Objects[i].Name);
                 if (stageData.Objects[i].Name.Contains("Mega"))
                 {
                     print("Mega!");
@@ -386,7 +385,7 @@ public class BossBrickController : Singleton<BossBrickController>
                 pos.x = stageData.Positions[index];
                 pos.y = stageData.Positions[index + 1];
 
-                obj = Instantiate(objetcMonster) as GameObject;
+                obj = Instantiate(prefab) as GameObject;
                 obj.name = stageData.Objects[i].Name + j;
                 obj.transform.position = pos;
 
@@ -545,14 +544,14 @@ public class BossBrickController : Singleton<BossBrickController>
         
         
         
-        ObstacleInfo tmp = null;
+        ObstacleInfo info = null;
 
         // 전체 블록 BrickObject리스트
         for (int i = 0; i < objectList.Count; ++i)
         {
-            tmp = new ObstacleInfo();
-            tmp.Brick = objectList[i];
-            obstacleInfoDic.Add(objectList[i].name, tmp);
+            info = new ObstacleInfo();
+            info.Brick = objectList[i];
+            obstacleInfoDic.Add(objectList[i].name, info);
         }
 
         
@@ -576,45 +575,45 @@ public class BossBrickController : Singleton<BossBrickController>
                 {
 
                     // 타겟블록x값 - 다른블록 x값 < 0 이고 거리가 블록 크기의 절반보다 크면 => 오른쪽에블록있음
-                    float x = targetTr.position.x - otherTr.position.x;
+                    float diff = targetTr.position.x - otherTr.position.x;
 
-                    if (0 > x)
+                    if (0 > diff)
                     {
-                        if (defaultBrickSize / 2f < Mathf.Abs(x))
+                        if (defaultBrickSize / 2f < Mathf.Abs(diff))
                         {
-                            ObstacleInfo oi = null;
+                            ObstacleInfo targetInfo = null;
 
-                            obstacleInfoDic.TryGetValue(targetTr.name, out oi);
-                            ObstacleInfo oi2 = null;
+                            obstacleInfoDic.TryGetValue(targetTr.name, out targetInfo);
+                            ObstacleInfo otherInfo = null;
 
-                            obstacleInfoDic.TryGetValue(otherTr.name, out oi2);
-                            oi.RightBrick = oi2;
+                            obstacleInfoDic.TryGetValue(otherTr.name, out otherInfo);
+                            targetInfo.RightBrick = otherInfo;
                             
-                            if (null != oi2)
+                            if (null != otherInfo)
                             {
-                                oi2.LeftBrick = oi;
+                                otherInfo.LeftBrick = targetInfo;
                             }
                         }
                     }
                     
                     //y값이 다를 경우
-                    x = targetTr.position.y - otherTr.position.y;
+                    diff = targetTr.position.y - otherTr.position.y;
 
-                    if (0 < x)
+                    if (0 < diff)
                     {
-                        if (defaultBrickSize / 2f < Mathf.Abs(x))
+                        if (defaultBrickSize / 2f < Mathf.Abs(diff))
                         {
-                            ObstacleInfo oi = null;
+                            ObstacleInfo targetInfo = null;
                             
-                            obstacleInfoDic.TryGetValue(targetTr.name, out oi);
-                            ObstacleInfo oi2 = null;
+                            obstacleInfoDic.TryGetValue(targetTr.name, out targetInfo);
+                            ObstacleInfo otherInfo = null;
 
-                            obstacleInfoDic.TryGetValue(otherTr.name, out oi2);
-                            oi.DownBrick = oi2;
+                            obstacleInfoDic.TryGetValue(otherTr.name, out otherInfo);
+                            targetInfo.DownBrick = otherInfo;
 
-                            if (null != oi2)
+                            if (null != otherInfo)
                             {
-                                oi2.UpBrick = oi;
+                                otherInfo.UpBrick = targetInfo;
                             }
                         }
                     }
@@ -736,12 +735,10 @@ public class BossBrickController : Singleton<BossBrickController>
         string objectName = "Obstacle_Object_Wall04";
 
         string path = MTool_BoardController.GetStageObjectsPath(BlockItemType.Figure,objectName);
-        Object objetcMonster = Resources.Load(path + objectName);
+        Object prefab = Resources.Load(path + objectName);
 
-        Vector3 pos = new Vector3(0.06f, -2.082f, 0);
-
-        GameObject obj = Instantiate(objetcMonster) as GameObject;
-        obj.transform.position = pos;
+        GameObject obj = Instantiate(prefab) as GameObject;
+        obj.transform.position = new Vector3(0.06f, -2.082f, 0);
 
         brickControl = obj.AddComponent<BrickControl>();
         //2.Boss stage 오브젝트에 넣어줌

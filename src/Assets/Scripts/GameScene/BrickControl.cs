@@ -114,10 +114,10 @@ public class BrickControl : MonoBehaviour
 		}
         
 		//중심 좌우 이동 처리 
-		var s = (float) data;
-		var w = ScreenWidth - _spriteRenderer.bounds.size.x;
+		var ratio = (float) data;
+		var moveWidth = ScreenWidth - _spriteRenderer.bounds.size.x;
 		_pos = _originPos;
-		_pos.x = w / 2.0f * s;
+		_pos.x = moveWidth / 2.0f * ratio;
 		transform.position = _pos;
 	}
 

@@ -163,7 +163,7 @@ public class BrickGage : BrickBase {
 	{
 		_currentHP = currentHp;
 		if (_currentModeType != ModeType.Item &&	//All Item Mode일 경우 hpText가 나오지 않게끔 설정
-			_currentModeType != 0)  				//Item Mode일 경우 All Item Mode에서 Item Mode로 넘어가는 값의 오류
+			_currentModeType != ModeType.None)  				//Item Mode일 경우 All Item Mode에서 Item Mode로 넘어가는 값의 오류
 		{
 
 			if (_currentHP <= 9.0f && hpText == null)
@@ -239,14 +239,13 @@ public class BrickGage : BrickBase {
 				
 				_currentHP--;
 				if (_currentModeType != ModeType.Item &&  //All Item Mode일 경우 hpText가 나오지 않게끔 설정
-					_currentModeType != 0)  //Item Mode일 경우 All Item Mode에서 Item Mode로 넘어가는 값의 오류
+					_currentModeType != ModeType.None)  //Item Mode일 경우 All Item Mode에서 Item Mode로 넘어가는 값의 오류
 				{
 					if (_currentHP == 9.0f)
 					{
 						if (transform.rotation.eulerAngles.z == 180.0f)
 						{
-							Vector3 tmpVec = this.transform.parent.parent.position;
-							hpText = UIFactoryManager.Instance.CreateHpText(tmpVec).GetComponent<Text>();
+							hpText = UIFactoryManager.Instance.CreateHpText(this.transform.parent.parent.position).GetComponent<Text>();
 						}
 						else
 						{

@@ -32,7 +32,7 @@ public class AgreeController : MonoBehaviour {
 		Application.Quit ();
 	}
 
-	void TipGetCuntrtText(string CountryCode)
+	void TipGetCountryText(string CountryCode)
 	{
 		TipString.Clear ();
 		switch (CountryCode)
@@ -265,7 +265,7 @@ public class AgreeController : MonoBehaviour {
 	void TipTextSetting()
 	{
 		Debug.Log (TextManager.Instance.CurrentContryCode);
-		TipGetCuntrtText (TextManager.Instance.CurrentContryCode);
+		TipGetCountryText (TextManager.Instance.CurrentContryCode);
 
 		for (int i = 0; i < TipText.Length; i++) {
 			TipText [i].text = TipString [i];

@@ -17,7 +17,6 @@ public class BossStageBossDBuyButton : MonoBehaviour {
 						{
 							for (int i = 1; i <= 20; ++i) {
 								int bossId = BossDataManager.GetBossID (ModeType.BossD, i);
-								BossData data = BossDataManager.Instance.GetBossData (bossId);
 								UserManager.Instance.ClearBoss (bossId, 0, 100, 0);
 							}
 							PlayerPrefs.SetInt ("LastPlayed" + ModeType.BossD + "Number", 21);

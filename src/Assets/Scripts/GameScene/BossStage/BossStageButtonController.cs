@@ -33,9 +33,7 @@ public class BossStageButtonController : MonoBehaviour {
 	}
 
 	void Start () {
-		ModeType type = ModeType.BossA;
-
-		CreateBossButtons (type);
+		CreateBossButtons (ModeType.BossA);
 	}
 
 	void MessageBossStageLoading(System.Object sender, System.Object data) {
@@ -62,8 +60,7 @@ public class BossStageButtonController : MonoBehaviour {
             CreateButtons (BossDataManager.Instance.GetBossEnumerator (mode));
 		}
 
-		int lastPlayedNumber = 0;
-		lastPlayedNumber = PlayerPrefs.GetInt ("LastPlayed" + mode + "Number", 0);
+		int lastPlayedNumber = PlayerPrefs.GetInt ("LastPlayed" + mode + "Number", 0);
 		if (0 < lastPlayedNumber) {
 			Vector3 pos = Content.localPosition;
 			pos.y = _buttonSpace.y * ((lastPlayedNumber - 1) / VERTICAL_SLOT_COUNT);
@@ -85,8 +82,7 @@ public class BossStageButtonController : MonoBehaviour {
             CreateButtons (BossDataManager.Instance.GetBossEnumerator (mode));
 		}
 
-		int lastPlayedNumber = 0;
-		lastPlayedNumber = PlayerPrefs.GetInt ("LastPlayed" + mode + "Number", 0);
+		int lastPlayedNumber = PlayerPrefs.GetInt ("LastPlayed" + mode + "Number", 0);
 		if (0 < lastPlayedNumber) {
 			Vector3 pos = Content.localPosition;
 			pos.y = _buttonSpace.y * ((lastPlayedNumber - 1) / VERTICAL_SLOT_COUNT);
@@ -177,7 +173,7 @@ public class BossStageButtonController : MonoBehaviour {
 					offset = VERTICAL_SLOT_COUNT - 1;
 
 				Vector2 vPos = new Vector2 (startPos.x + _buttonSpace.x * Mathf.Abs (offset - buttonCount % VERTICAL_SLOT_COUNT),
-					startPos.y - _buttonSpace.y * (int)(buttonCount / VERTICAL_SLOT_COUNT));
+					startPos.y - _buttonSpace.y * (buttonCount / VERTICAL_SLOT_COUNT));
 				_buttonPositions.Add (bossData.BossID, vPos);
 
 				bool buttonEnable = true;
@@ -205,7 +201,7 @@ public class BossStageButtonController : MonoBehaviour {
 		}
 
         // content's height
-        int contentHeightSlotCount = (int)(buttonCount / VERTICAL_SLOT_COUNT);
+        int contentHeightSlotCount = buttonCount / VERTICAL_SLOT_COUNT;
         if (0 < buttonCount % VERTICAL_SLOT_COUNT) ++contentHeightSlotCount;
         contentHeightSlotCount++;
         Vector2 contentSize = Content.GetComponent<RectTransform>().sizeDelta;
@@ -230,17 +226,17 @@ public class BossStageButtonController : MonoBehaviour {
 		Sprite icon = Resources.Load<Sprite> ("Textures/BossStageIcon/" + bossData.IconName);
 
 
-		int _starCount = UserManager.Instance.GetBossClearShotCount(bossData.BossID);
+		int clearShotCount = UserManager.Instance.GetBossClearShotCount(bossData.BossID);
 
         string clearTime = string.Empty;
-        int _clearTime = UserManager.Instance.GetBossClearTime(bossData.BossID);
-        if (0 < _clearTime) {
-            TimeSpan ts = TimeSpan.FromSeconds(_clearTime);
+        int clearSeconds = UserManager.Instance.GetBossClearTime(bossData.BossID);
+        if (0 < clearSeconds) {
+            TimeSpan ts = TimeSpan.FromSeconds(clearSeconds);
             clearNum++;
             clearTime = string.Format ("{0:D2}:{1:D2}:{2:D2}", ts.Hours, ts.Minutes, ts.Seconds);
         }
 
-        bossButton.SetStageInfo (bossData.BossID, icon, bossData.Name, bossData.StarCount(_starCount), clearTime, _starCount, buttonEnable);
+        bossButton.SetStageInfo (bossData.BossID, icon, bossData.Name, bossData.StarCount(clearShotCount), clearTime, clearShotCount, buttonEnable);
 
 		return button;
 	}
@@ -255,15 +251,15 @@ public class BossStageButtonController : MonoBehaviour {
 
 			Vector2 lineOffset = pos - parentPos;
 
-			Quaternion qua = Quaternion.identity;
+			Quaternion rotation = Quaternion.identity;
 			Vector3 scale = Vector3.one;
 			if(lineOffset.y == 0) {		// 가로
 				lineOffset.x /= 2f;
 				lineOffset.y += 20f;
-				qua = Quaternion.identity;
+				rotation = Quaternion.identity;
 			} else {					// 세로
 				lineOffset.y /= 2f;
-				qua = Quaternion.Euler(0, 0, 90);
+				rotation = Quaternion.Euler(0, 0, 90);
 				scale.x *= 1.5f;
 			}
 
@@ -272,7 +268,7 @@ public class BossStageButtonController : MonoBehaviour {
 			line = Instantiate (StageLine) as GameObject;
 			line.transform.localScale = scale;
 			line.transform.localPosition = linePosition;
-			line.transform.localRotation = qua;
+			line.transform.localRotation = rotation;
 			line.transform.SetParent (Content, false);
 			line.transform.SetAsFirstSibling ();
 
@@ -288,8 +284,7 @@ public class BossStageButtonController : MonoBehaviour {
 
 	int GetScrollLineIdx(int bossMapId) {
 		BossData boss = BossDataManager.Instance.GetBossData (bossMapId);
-		int idx = (int)(boss.Number / VERTICAL_SLOT_COUNT);
-		return idx;
+		return boss.Number / VERTICAL_SLOT_COUNT;
     }
 
     public void SetScrollPos(int bossMapId) {
@@ -298,7 +293,6 @@ public class BossStageButtonController : MonoBehaviour {
     }
 
     void MessageSetBossMapScroll(System.Object sender, System.Object data) {
-        int stageid = (int)data;
-        SetScrollPos(stageid);
+        SetScrollPos((int)data);
     }
 }

@@ -28,7 +28,7 @@ public class EffectFactory : MonoBehaviour
     private SpawnPool _effectPool_CollisonBrick;
     private SpawnPool _effectPool_CollisonCircle;                       // 보스전 추가
     private SpawnPool _effectPool_Etc;
-    private PathologicalGames.SpawnPool _effectPool_WallItem;
+    private SpawnPool _effectPool_WallItem;
 
     private void Awake()
     {

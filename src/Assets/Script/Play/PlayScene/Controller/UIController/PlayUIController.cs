@@ -208,10 +208,10 @@ public class PlayUIController : MonoBehaviour
     /// <param name="data"></param>
     void MessagePlayBossGameOver(object sender, object data)
     {
-        StartCoroutine(OverOver(data));
+        StartCoroutine(ShowBossGameOver(data));
     }
 
-    IEnumerator OverOver(object data)
+    IEnumerator ShowBossGameOver(object data)
     {
         yield return new WaitForSeconds(2.3f);
 
@@ -230,7 +230,7 @@ public class PlayUIController : MonoBehaviour
         if (bestScore < currentScore)
             bestScore = currentScore;
 
-        GameOverBoss.SetInfo(bossData.Name2, currentScore, bestScore, 3);
+        GameOverBoss.SetInfo(bossData.Name2, currentScore, bestScore, BossDataManager.ContinueTurn);
 
         yield return null;
     }
@@ -264,7 +264,7 @@ public class PlayUIController : MonoBehaviour
         if (bestScore < currentScore)
             bestScore = currentScore;
 
-        GameOverBoss.SetInfo(bossData.Name2, currentScore, bestScore, 3);
+        GameOverBoss.SetInfo(bossData.Name2, currentScore, bestScore, BossDataManager.ContinueTurn);
 
         yield return null;
     }
@@ -296,8 +296,7 @@ public class PlayUIController : MonoBehaviour
     /// <param name="data"></param>
     void MessagePlayUIActivity(object sender, object data)
     {
-        var active = 1 == (int)data;
-        Canvas.SetActive(active);
+        Canvas.SetActive(1 == (int)data);
     }
 
     void MessagePlayTouchDown(object sender, object data)
