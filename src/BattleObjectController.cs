@@ -269,24 +269,22 @@ public class BattleObjectController : MonoBehaviour
     private void MessageBattleBrickControlCreate(object sender, object data)
     {
         int brickControl = UnityEngine.Random.Range(0,10);
-        string obstacleObject1p = battleBrickControlList[brickControl];
-        string scenePath = MTool_BoardController.GetStageObjectsPath(BlockItemType.Figure, obstacleObject1p);
-        Object spawnObject1p = Resources.Load(scenePath + obstacleObject1p);
-        GameObject instanceObject1p = Instantiate(spawnObject1p) as GameObject;
+        string obstacleName = battleBrickControlList[brickControl];
+        string scenePath = MTool_BoardController.GetStageObjectsPath(BlockItemType.Figure, obstacleName);
+        Object obstaclePrefab = Resources.Load(scenePath + obstacleName);
+        GameObject instanceObject1p = Instantiate(obstaclePrefab) as GameObject;
         instanceObject1p.name = "1P_Obstacle_Object";
         instanceObject1p.AddComponent<BattleBrickControl>();
         instanceObject1p.transform.SetParent(bossBrickController.transform, false);
-        Vector3 temp1 = new Vector3(0.0f, 4.18f, -10.0f);
-        instanceObject1p.transform.localPosition = temp1;
+        instanceObject1p.transform.localPosition = new Vector3(0.0f, 4.18f, -10.0f);
         instanceObject1p.transform.localScale = Vector3.one;
         instanceObject1p.transform.localEulerAngles = new Vector3(0f, 0f, 180);
 
-        GameObject instanceObject2p = Instantiate(spawnObject1p) as GameObject;
+        GameObject instanceObject2p = Instantiate(obstaclePrefab) as GameObject;
         instanceObject2p.name = "2P_Obstacle_Object";
         instanceObject2p.AddComponent<BattleBrickControl>();
         instanceObject2p.transform.SetParent(bossBrickController.transform, false);
-        Vector3 temp2 = new Vector3(0.0f, -3.2f, -10.0f);
-        instanceObject2p.transform.localPosition = temp2;
+        instanceObject2p.transform.localPosition = new Vector3(0.0f, -3.2f, -10.0f);
         instanceObject2p.transform.localScale = Vector3.one;
     }
 }

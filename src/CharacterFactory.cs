@@ -25,8 +25,7 @@ public class CharacterFactory : MonoBehaviour
         if (false == _characterPrefabs.TryGetValue(ball, out prefabTransform))
         {
             // 프리팹 읽기.
-            System.Object obj = Resources.Load("Prefabs/Characters/" + data.ObjectName);
-            GameObject prefabObject = obj as GameObject;
+            GameObject prefabObject = Resources.Load("Prefabs/Characters/" + data.ObjectName) as GameObject;
             prefabTransform = prefabObject.transform;
             _characterPrefabs.Add(ball, prefabTransform);
 

@@ -5,7 +5,7 @@ public class CharaterAni : MonoBehaviour
     SpriteRenderer Image;
     int AniCount;
     float AniTime;
-    int roof;
+    int loopCount;
     private Vector2 ChangePos;
     public float delayTime = 0.06f;
     public static int AniType;
@@ -29,26 +29,26 @@ public class CharaterAni : MonoBehaviour
             switch (AniType)
             {
                 //기본 애니 
-                case 0:
-                    roof = 0;
+                case (int)CAC_TYPE.IDLE:
+                    loopCount = 0;
                     AniCount = 1;
                     AniType = 10;
                     break;
                 // 잡는 애니[오른쪽 drag]
-                case 1:
-                    roof = 0;
+                case (int)CAC_TYPE.LEFT_RIGHT:
+                    loopCount = 0;
                     AniCount = 1;
                     AniType = 11;
                     break;
                 // 잡는 애니[왼쪽 drag]
-                case 2:
-                    roof = 0;
+                case (int)CAC_TYPE.UP_DOWN:
+                    loopCount = 0;
                     AniCount = 1;
                     AniType = 12;
                     break;
                 // 잡는 애니[발사]
-                case 3:
-                    roof = 0;
+                case (int)CAC_TYPE.RELOAD:
+                    loopCount = 0;
                     AniCount = 1;
                     AniType = 13;
                     break;
@@ -89,10 +89,10 @@ public class CharaterAni : MonoBehaviour
         AniCount++;
         if (AniCount > 7)
         {
-            roof++;
+            loopCount++;
             AniCount = 1;
         }
-        if (roof > 2)
+        if (loopCount > 2)
         {
             AniType = 0;
         }
@@ -103,10 +103,10 @@ public class CharaterAni : MonoBehaviour
         AniCount++;
         if (AniCount > 7)
         {
-            roof++;
+            loopCount++;
             AniCount = 1;
         }
-        if (roof > 2)
+        if (loopCount > 2)
         {
             AniType = 0;
         }
@@ -117,10 +117,10 @@ public class CharaterAni : MonoBehaviour
         AniCount++;
         if (AniCount > 7)
         {
-            roof++;
+            loopCount++;
             AniCount = 1;
         }
-        if (roof > 2)
+        if (loopCount > 2)
         {
             AniType = 0;
         }

@@ -175,10 +175,10 @@ public class EffectController : MonoBehaviour
         }
     }
 
-    IEnumerator DisableObject(GameObject gameObject, float delay)
+    IEnumerator DisableObject(GameObject target, float delay)
     {
         yield return new WaitForSeconds(delay);
-        gameObject.SetActive(false);
+        target.SetActive(false);
     }
     
 
@@ -200,15 +200,15 @@ public class EffectController : MonoBehaviour
 
     void MessagePlayEffectBoom(object sender, object data)
     {
-        GameObject gameObject = Instantiate(boomEffect);
-        gameObject.transform.parent = this.transform;
-        gameObject.transform.position = (Vector3)data;
+        GameObject boom = Instantiate(boomEffect);
+        boom.transform.parent = this.transform;
+        boom.transform.position = (Vector3)data;
     }
 
     void MessagePlayEffectBarItem(object sender, object data)
     {
-        GameObject gameObject = Instantiate(barItemEffect);
-        gameObject.transform.parent = this.transform;
-        gameObject.transform.position = (Vector3)data;
+        GameObject barItem = Instantiate(barItemEffect);
+        barItem.transform.parent = this.transform;
+        barItem.transform.position = (Vector3)data;
     }
 }

@@ -92,16 +92,16 @@ public class InputController : MonoBehaviour
         _beginPosition = Input.mousePosition;
         _baseMoveRate = 0;
 
-        Vector3 tp = Camera.main.WorldToScreenPoint(BallCheckPointTop.position);
-        Vector3 bp = Camera.main.WorldToScreenPoint(BallCheckPointBottom.position);
+        Vector3 topScreenPos = Camera.main.WorldToScreenPoint(BallCheckPointTop.position);
+        Vector3 bottomScreenPos = Camera.main.WorldToScreenPoint(BallCheckPointBottom.position);
 
         _ballInput = false;
-        if (tp.y >= Input.mousePosition.y &&
-            bp.y <= Input.mousePosition.y)
+        if (topScreenPos.y >= Input.mousePosition.y &&
+            bottomScreenPos.y <= Input.mousePosition.y)
         {
-            Vector3 ss = Camera.main.WorldToScreenPoint(_ballPosition);
-            float dd = Mathf.Abs(ss.x - Input.mousePosition.x);
-            if (12 > dd)
+            Vector3 ballScreenPos = Camera.main.WorldToScreenPoint(_ballPosition);
+            float distanceX = Mathf.Abs(ballScreenPos.x - Input.mousePosition.x);
+            if (12 > distanceX)
             {
                 _ballInput = true;
             }
@@ -111,20 +111,20 @@ public class InputController : MonoBehaviour
         {
             if (_ballInput == false)
             {
-                Vector2 tlp;
-                RectTransformUtility.ScreenPointToLocalPointInRectangle(battleTopInputRect, _beginPosition, Camera.main, out tlp);
-                Vector2 blp;
-                RectTransformUtility.ScreenPointToLocalPointInRectangle(battleBottomInputRect, _beginPosition, Camera.main, out blp);
+                Vector2 localTopPos;
+                RectTransformUtility.ScreenPointToLocalPointInRectangle(battleTopInputRect, _beginPosition, Camera.main, out localTopPos);
+                Vector2 localBottomPos;
+                RectTransformUtility.ScreenPointToLocalPointInRectangle(battleBottomInputRect, _beginPosition, Camera.main, out localBottomPos);
 
                 bool isCorrect = false;
-                if (battleBottomInputRect.rect.Contains(blp))
+                if (battleBottomInputRect.rect.Contains(localBottomPos))
                 {
                     if (playController.battlePlayerIdx == 0)
                     {
                         isCorrect = true;
                     }
                 }
-                else if(battleTopInputRect.rect.Contains(tlp))
+                else if(battleTopInputRect.rect.Contains(localTopPos))
                 {
                     if (playController.battlePlayerIdx == 1)
                     {
@@ -141,12 +141,12 @@ public class InputController : MonoBehaviour
                     {
                         // 기준점에서 마우스 클릭한 곳까지 벡터
                         Vector2 dir = Input.mousePosition - wp;
-                        var dotValue = Vector2.Angle(Vector2.up, dir.normalized);
+                        var angle = Vector2.Angle(Vector2.up, dir.normalized);
                         if (0 < dir.x)
                         {
-                            dotValue *= -1;
+                            angle *= -1;
                         }
-                        _baseMoveRate = (dotValue / GetMaxDegree(dir.x));
+                        _baseMoveRate = (angle / GetMaxDegree(dir.x));
 
                         _screenInput = true;
                     }
@@ -159,8 +159,8 @@ public class InputController : MonoBehaviour
                         {
                             if (left + width >= Input.mousePosition.x)
                             {
-                                float width2 = (Input.mousePosition.x - left);
-                                _baseMoveRate = ((width2 / width) * 2) - 1;
+                                float offsetX = (Input.mousePosition.x - left);
+                                _baseMoveRate = ((offsetX / width) * 2) - 1;
                             }
                         }
 
@@ -182,12 +182,12 @@ public class InputController : MonoBehaviour
                 {
                     // 기준점에서 마우스 클릭한 곳까지 벡터
                     Vector2 dir = Input.mousePosition - wp;
-                    var dotValue = Vector2.Angle(Vector2.up, dir.normalized);
+                    var angle = Vector2.Angle(Vector2.up, dir.normalized);
                     if (0 < dir.x)
                     {
-                        dotValue *= -1;
+                        angle *= -1;
                     }
-                    _baseMoveRate = (dotValue / GetMaxDegree(dir.x));
+                    _baseMoveRate = (angle / GetMaxDegree(dir.x));
 
                     _screenInput = true;
                 }
@@ -200,8 +200,8 @@ public class InputController : MonoBehaviour
                     {
                         if (left + width >= Input.mousePosition.x)
                         {
-                            float width2 = (Input.mousePosition.x - left);
-                            _baseMoveRate = ((width2 / width) * 2) - 1;
+                            float offsetX = (Input.mousePosition.x - left);
+                            _baseMoveRate = ((offsetX / width) * 2) - 1;
                         }
                     }
 
@@ -255,12 +255,12 @@ public class InputController : MonoBehaviour
                 Vector3 wp = Camera.main.WorldToScreenPoint(selectShotDirection.position);
                 // 기준점에서 마우스 클릭한 곳까지 벡터
                 _dir = Input.mousePosition - wp;
-                var dotValue = Vector2.Angle(Vector2.up, _dir.normalized);
+                var angle = Vector2.Angle(Vector2.up, _dir.normalized);
                 if (0f < _dir.x)
                 {
-                    dotValue *= -1;
+                    angle *= -1;
                 }
-                _moveRate = dotValue / GetMaxDegree(_dir.x);
+                _moveRate = angle / GetMaxDegree(_dir.x);
             }
             else
             {

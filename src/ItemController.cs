@@ -37,10 +37,10 @@ public class ItemController : MonoBehaviour
             switch (mode)
             {
                 case ModeType.Item:
-                    var d = StageSaveManager.Instance.Data as StageSaveManager.NormalSaveData;
-                    if(d != null)
+                    var saveData = StageSaveManager.Instance.Data as StageSaveManager.NormalSaveData;
+                    if(saveData != null)
                     {
-                        currentLine = d.CurrentLine - 1;
+                        currentLine = saveData.CurrentLine - 1;
                     }
                     break;
             }

@@ -306,12 +306,12 @@ public abstract class CharacterBase : MonoBehaviour
             float summationVelocityAngle = Vector2.Angle(axisVector, _rigidbody.velocity.normalized);            
             if (CollisonLimitAngle < summationVelocityAngle)
             {
-                Vector2 fruitVector = Quaternion.Euler(0, 0, Random.Range(84f, CollisonLimitAngle)) * axisVector;
-                if (0 > _rigidbody.velocity.x * fruitVector.x)
+                Vector2 newDirection = Quaternion.Euler(0, 0, Random.Range(84f, CollisonLimitAngle)) * axisVector;
+                if (0 > _rigidbody.velocity.x * newDirection.x)
                 {
-                    fruitVector.x *= -1;
+                    newDirection.x *= -1;
                 }
-                _rigidbody.velocity = fruitVector * _rigidbody.velocity.magnitude;
+                _rigidbody.velocity = newDirection * _rigidbody.velocity.magnitude;
 
             }
 
@@ -322,8 +322,8 @@ public abstract class CharacterBase : MonoBehaviour
 
             if (_rigidbody.velocity.x == 0.0f)
             {
-                Vector2 fruitVector = Quaternion.Euler(0, 0, Random.Range(10f, 20f) - 10f) * Vector2.down;                
-                _rigidbody.velocity = fruitVector * _rigidbody.velocity.magnitude;
+                Vector2 newDirection = Quaternion.Euler(0, 0, Random.Range(10f, 20f) - 10f) * Vector2.down;                
+                _rigidbody.velocity = newDirection * _rigidbody.velocity.magnitude;
             }
         }
 

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class ShotExpandLine : ShotBaseLine 
 {
-	private static int check = 1;
+	private static int _hitCount = 1;
 
 	private LineRenderer _line;
 	private Vector2 _endPosition = Vector2.zero;
@@ -45,7 +45,7 @@ public class ShotExpandLine : ShotBaseLine
 				_line.SetPosition(2, resultInfo.point);
 			}
 
-			check++;
+			_hitCount++;
 		}
 	}
 }

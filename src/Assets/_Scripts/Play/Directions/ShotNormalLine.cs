@@ -14,7 +14,7 @@ public class ShotNormalLine : ShotBaseLine
 	public override void UpdateLine()
 	{
 		var direction = transform.rotation * Vector2.up;
-		var startPos = (Vector2)transform.position + ((Vector2)direction * 1.0f);
+		var startPos = (Vector2)transform.position + ((Vector2)direction);
 		
 		RaycastHit2D info = Physics2D.Raycast (startPos, direction, 
 		                                       100000, 

@@ -79,11 +79,11 @@ public class BossInfo : MonoBehaviour
 	private void UpdateStar(int star)
 	{
 		if(_starCount != star) {
-			var starCount = _starCount - star;
+			var removeCount = _starCount - star;
 			
 			int startIndex = 3 - _starCount;
-			for(int i = 0; i < starCount; i++) {
-				RemoveStart(startIndex);
+			for(int i = 0; i < removeCount; i++) {
+				RemoveStar(startIndex);
 				startIndex++;
 			}
 			
@@ -109,7 +109,7 @@ public class BossInfo : MonoBehaviour
 		}
 	}
 	
-	private void RemoveStart(int index)
+	private void RemoveStar(int index)
 	{
 		if(Stars.Length <= index || 0 > index) {
 			return;
