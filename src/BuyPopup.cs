@@ -162,13 +162,9 @@ public class BuyPopup : MonoBehaviour
 
         Singleton<SoundManager>.Instance.PlayFX(SoundManager.FX.FX_Item_Wear, false);
 
-        int price = 0;
-
-        price = _price;
-
         if (_moneyType == MoneyType.Diamond)
         {
-            if (UserManager.Instance.CheckDiamond(price) == false)
+            if (UserManager.Instance.CheckDiamond(_price) == false)
             {
                 Singleton<PopupManager>.Instance.ShowNoticePopup(NoticePopup.ButtonType.YesOrNo, TextManager.Instance.GetText(TextManager.Text.LackDiamond), delegate (bool yes)
                 {
@@ -375,7 +371,7 @@ public class BuyPopup : MonoBehaviour
 
     void Update()
     {
-        if (0f < _rewardVideoSecondCheck)
+        if (0 < _rewardVideoSecondCheck)
         {
             _secondCheck += Time.unscaledDeltaTime;
 

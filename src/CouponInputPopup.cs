@@ -88,7 +88,7 @@ public class CouponInputPopup : MonoBehaviour
 
     void SetReward_PJS(string itemCode)
     {
-        int sw = 2;
+        int couponResult = 2;
 
         GetItemSave = new int[CuponStringData.Length];
         for (int i = 0; i < CuponStringData.Length; ++i)
@@ -102,17 +102,17 @@ public class CouponInputPopup : MonoBehaviour
                     UserManager.Instance.AddStar(5);
                     UserManager.Instance.AddBadge(5);
                     setItemSaveData(i, 1);
-                    sw = 0;
+                    couponResult = 0;
                 }
                 else if (GetItemSave[i] == 1)
                 {
-                    sw = 1;
+                    couponResult = 1;
                 }
 
             }
         }
 
-        switch (sw)
+        switch (couponResult)
         {
             case 0: // 보상지급
                 Singleton<PopupManager>.Instance.ShowNoticePopup(NoticePopup.ButtonType.OK, TextManager.Instance.GetText(TextManager.Text.CouponUsed), null);

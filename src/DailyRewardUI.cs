@@ -245,9 +245,9 @@ public class DailyRewardUI : MonoBehaviour
 
     public void SetAdRewardTime()
     {
-        DateTime today = DateTime.Now;
-        today = today.AddDays(1);
-        remainAdRewardTime = new DateTime(today.Year, today.Month, today.Day, 0, 0, 0);
+        DateTime tomorrow = DateTime.Now;
+        tomorrow = tomorrow.AddDays(1);
+        remainAdRewardTime = new DateTime(tomorrow.Year, tomorrow.Month, tomorrow.Day, 0, 0, 0);
     }
 
     public void UpdateAdTime()

@@ -48,19 +48,19 @@ public class MTool_ObjectButtonController : MonoBehaviour
         {
             // 1x1
             case BlockItemType.OneByOne:
-                CreateBlockItem1();
+                CreateOneByOne();
                 break;
             // 2x2
             case BlockItemType.TwoByTwo:
-                CreateBlockItem2();
+                CreateTwoByTwo();
                 break;
             // 3x2
             case BlockItemType.TwoByThree:
-                CreateBlockItem3();
+                CreateTwoByThree();
                 break;
             // 3x3
             case BlockItemType.ThreeByThree:
-                CreateBlockItem4();
+                CreateThreeByThree();
                 break;
             case BlockItemType.Figure:
                 scrollContent.sizeDelta = new Vector2(600, 60);
@@ -80,7 +80,7 @@ public class MTool_ObjectButtonController : MonoBehaviour
         }
     }
     // 1x1 ブロック
-    private void CreateBlockItem1()
+    private void CreateOneByOne()
     {
         _buttonInfoDic.Add("Remove", new ButtonInfo() { Position = new Vector2(0, 0), Scale = 1.0f });
         _buttonInfoDic.Add("Item_Ball", new ButtonInfo() { Position = new Vector2(0, 0), Scale = 50 });
@@ -226,7 +226,7 @@ public class MTool_ObjectButtonController : MonoBehaviour
     }
 
     // 2x2 ブロック
-    private void CreateBlockItem2()
+    private void CreateTwoByTwo()
     {
         _buttonInfoDic.Add("Remove", new ButtonInfo() { Position = new Vector2(0, 0), Scale = 1.0f });
         _buttonInfoDic.Add("Item_Ball", new ButtonInfo() { Position = new Vector2(0, 0), Scale = 50 });
@@ -369,7 +369,7 @@ public class MTool_ObjectButtonController : MonoBehaviour
 
     // 3x2 の横置き
     // 実際の大きさは3x2
-    private void CreateBlockItem3()
+    private void CreateTwoByThree()
     {
         _buttonInfoDic.Add("Remove", new ButtonInfo() { Position = new Vector2(0, 0), Scale = 1.0f });
         _buttonInfoDic.Add("Item_Ball", new ButtonInfo() { Position = new Vector2(0, 0), Scale = 50 });
@@ -511,7 +511,7 @@ public class MTool_ObjectButtonController : MonoBehaviour
     }
 
     // 3x3
-    private void CreateBlockItem4()
+    private void CreateThreeByThree()
     {
         _buttonInfoDic.Add("Remove", new ButtonInfo() { Position = new Vector2(0, 0), Scale = 1.0f });
         _buttonInfoDic.Add("Item_Ball", new ButtonInfo() { Position = new Vector2(0, 0), Scale = 50 });

@@ -118,8 +118,6 @@ public class PopupManager : Singleton<PopupManager>
         _closedWebview = closedWebview;
 
         System.DateTime tCurTime = System.DateTime.Now;
-        System.DateTime loggedTime = tCurTime;
-        string dataTime = PlayerPrefs.GetString("ADTimeCheck", string.Empty);
 
         bool bShow = false;
         if (!_webViewShow)
@@ -133,13 +131,9 @@ public class PopupManager : Singleton<PopupManager>
             ShowLoading();
             _webView = CreateWebView();
 
-            int sideMargin = 0;
-            int topMargin = 0;
-            int bottomMargin = 0;
-
-                sideMargin = 54;
-                topMargin = 61;
-                bottomMargin = 270;
+            int sideMargin = 54;
+            int topMargin = 61;
+            int bottomMargin = 270;
            
 
 
@@ -176,11 +170,11 @@ public class PopupManager : Singleton<PopupManager>
             _autoHideLoading = StartCoroutine(AutoHideLoading());
 
             if(empty)
-                resource = (Object)Resources.Load(RESOURCE_PATH + "EmptyLoading");
+                resource = Resources.Load(RESOURCE_PATH + "EmptyLoading");
             else
-                resource = (Object)Resources.Load(RESOURCE_PATH + "Loading");
+                resource = Resources.Load(RESOURCE_PATH + "Loading");
 
-			_loading = (GameObject)Instantiate (resource) as GameObject;
+			_loading = (GameObject)Instantiate (resource);
 
 			GameObject MainCanvas = GameObject.FindGameObjectWithTag ("MainCanvas");
 			if (null != MainCanvas && null != _loading)
@@ -275,7 +269,7 @@ public class PopupManager : Singleton<PopupManager>
 			Object resource = Resources.Load (RESOURCE_PATH + pop.ToString());
 			if (null != resource)
 			{
-				popupObject = (GameObject)Instantiate (resource) as GameObject;
+				popupObject = (GameObject)Instantiate (resource);
                 popupObject.name = pop.ToString();
 				if (null != popupObject)
 				{
@@ -309,7 +303,7 @@ public class PopupManager : Singleton<PopupManager>
             Object resource = Resources.Load(RESOURCE_PATH + pop.ToString());
             if (null != resource)
             {
-                popupObject = (GameObject)Instantiate(resource) as GameObject;
+                popupObject = (GameObject)Instantiate(resource);
                 popupObject.name = pop.ToString();
                 if (null != popupObject)
                 {

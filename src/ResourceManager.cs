@@ -8,27 +8,15 @@ public class ResourceManager
 
     public Sprite GetIcon(string iconName)
     {
-        Sprite retSprite = null;
-
-        retSprite = Resources.Load<Sprite>("Textures/Icons/" + iconName);
-
-        return retSprite;
+        return Resources.Load<Sprite>("Textures/Icons/" + iconName);
     }
 
     public Sprite GetButton(string buttonName)
     {
-        Sprite retSprite = null;
-
-        retSprite = Resources.Load<Sprite>("Textures/Buttons/" + buttonName);
-
-        return retSprite;
+        return Resources.Load<Sprite>("Textures/Buttons/" + buttonName);
     }
     public Sprite GetScore(string scoreName)
     {
-        Sprite retSprite = null;
-
-        retSprite = Resources.Load<Sprite>("Textures/BossScore/" + scoreName);
-
-        return retSprite;
+        return Resources.Load<Sprite>("Textures/BossScore/" + scoreName);
     }
 }

@@ -85,9 +85,9 @@ public class SoundManager : Singleton<SoundManager>
     {
 
         gameObject.AddComponent<AudioSource>();
-        GameObject bgmTrans = new GameObject();
-        bgmTrans.name = "BGMSource";
-        BGMSource = bgmTrans.AddComponent<AudioSource>();
+        GameObject bgmObject = new GameObject();
+        bgmObject.name = "BGMSource";
+        BGMSource = bgmObject.AddComponent<AudioSource>();
         BGMSource.transform.parent = transform;
 
         _spawnPool = PoolManager.Pools.Create("SoundsSource", gameObject);

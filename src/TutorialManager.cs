@@ -20,7 +20,7 @@ public class TutorialManager : Singleton<TutorialManager>
             return false;
         }
 
-        GameObject tutorial = Instantiate(prefab) as GameObject;
+        GameObject tutorial = Instantiate(prefab);
         tutorial.transform.SetParent(canvas.transform, false);
         tutorial.transform.SetAsLastSibling();
         return true;
