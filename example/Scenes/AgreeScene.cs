@@ -11,7 +11,7 @@ public static class AgreeSceneBuilder
 		root.SetActive(false);
 		GameObject canvas = new GameObject("Canvas");
 		canvas.transform.SetParent(root.transform, false);
-		canvas.transform.tag = "MainCanvas";
+		canvas.tag = "MainCanvas";
 		Text[] tips = new Text[11];
 		for (int i = 0; i < tips.Length; i++) {
 			GameObject tip = new GameObject("Tip" + i);

@@ -311,7 +311,7 @@ public static class GameSceneBuilder
 
 	static GameObject Spawn(GameObject parent, string prefab)
 	{
-		GameObject go = (GameObject)Object.Instantiate(Resources.Load<GameObject>(P + prefab));
+		GameObject go = Object.Instantiate(Resources.Load<GameObject>(P + prefab));
 		go.name = prefab;
 		go.transform.SetParent(parent.transform, true);
 		return go;

@@ -9,7 +9,7 @@ public static class LogoSceneBuilder
 		root.SetActive(false);
 		GameObject canvas = new GameObject("Canvas");
 		canvas.transform.SetParent(root.transform, false);
-		canvas.transform.tag = "MainCanvas";
+		canvas.tag = "MainCanvas";
 		root.AddComponent<LogoController>();
 		root.SetActive(true);
 	}

@@ -46,7 +46,7 @@ namespace UnityEngine
 
 		internal static void BeginFrame()
 		{
-			var t = keysDown; keysDown = pendingKeys; pendingKeys = t; pendingKeys.Clear();
+			var previous = keysDown; keysDown = pendingKeys; pendingKeys = previous; pendingKeys.Clear();
 			if (touchQueue.Count > 0)
 			{
 				var e = touchQueue.Dequeue();

@@ -96,7 +96,7 @@ namespace UnityEngine
 			Vector3 s = t.lossyScale;
 			Quaternion q = t.rotation;
 			Shape sh = new Shape();
-			sh.c = (Vector2)(t.position + q * Vector3.Scale(col.offset, s));
+			sh.c = t.position + q * Vector3.Scale(col.offset, s);
 			sh.u = ((Vector2)(q * Vector3.right)).normalized;
 			sh.v = ((Vector2)(q * Vector3.up)).normalized;
 			CircleCollider2D cc = col as CircleCollider2D;
@@ -110,7 +110,7 @@ namespace UnityEngine
 		}
 
 		// Overlap of a and b: n points from b towards a, depth > 0 means penetration; true if depth > -skin.
-		static bool Touch(Shape a, Shape b, float skin, out Vector2 n, out float depth, out Vector2 p)
+		static bool Overlap(Shape a, Shape b, float skin, out Vector2 n, out float depth, out Vector2 p)
 		{
 			if (a.circle && b.circle)
 			{
@@ -212,7 +212,7 @@ namespace UnityEngine
 						Rigidbody2D orb = rbs[j];
 						if (j == i || lo[i].x > hi[j].x + Skin || hi[i].x < lo[j].x - Skin || lo[i].y > hi[j].y + Skin || hi[i].y < lo[j].y - Skin || cols[j].isTrigger || (orb != null && (orb == rb || (orb.Moves && j < i))) || Ignored(cols[i], cols[j])) continue;
 						Vector2 nrm, p; float depth;
-						if (!Touch(shapes[i], shapes[j], Skin, out nrm, out depth, out p)) continue;
+						if (!Overlap(shapes[i], shapes[j], Skin, out nrm, out depth, out p)) continue;
 						bool both = orb != null && orb.Moves;
 						float v1 = Vector2.Dot(rb.velocity, nrm), v2 = both ? Vector2.Dot(orb.velocity, nrm) : 0f;
 						// Within the contact skin and approaching, or overlapping: a contact (velocity is reflected before the message).
@@ -246,7 +246,7 @@ namespace UnityEngine
 					long key = Key(a, b);
 					if (lo[i].x > hi[j].x + Skin || hi[i].x < lo[j].x - Skin || lo[i].y > hi[j].y + Skin || hi[i].y < lo[j].y - Skin || now.ContainsKey(key) || Ignored(a, b)) continue;
 					Vector2 nrm, p; float depth;
-					if (!Touch(shapes[i], shapes[j], trigger ? 0f : Skin, out nrm, out depth, out p) || (trigger && depth <= 1E-5f)) continue;
+					if (!Overlap(shapes[i], shapes[j], trigger ? 0f : Skin, out nrm, out depth, out p) || (trigger && depth <= 1E-5f)) continue;
 					now[key] = new Contact { a = a, b = b, trigger = trigger, n = nrm, p = p };
 				}
 			}

@@ -98,7 +98,7 @@ namespace UnityEngine
 		}
 	}
 
-	// The .prefab format of the team contract (JSON: name, tag, layer, active, position, rotation, scale, components, children).
+	// The .prefab format (JSON: name, tag, layer, active, position, rotation, scale, components, children).
 	static class Prefab
 	{
 		const BindingFlags All = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
