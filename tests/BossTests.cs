@@ -2,7 +2,7 @@ using Xunit;
 
 namespace GlowBricks.Tests
 {
-	// Boss stages (issue 6): the map, boss play from data, clear, game over and continue, stage objects, saved stage.
+	// Boss stages: the map, boss play from data, clear, game over and continue, stage objects, saved stage.
 	public class BossTests
 	{
 		const string Start = "click /AgreeScene OnClick_Yes\nwait 1\nscene BossStageScene BossA\n";

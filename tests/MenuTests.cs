@@ -2,7 +2,7 @@ using Xunit;
 
 namespace GlowBricks.Tests
 {
-	// The buy popup, the main screen, sound, ads, analytics and social (issue 4, jobs 5 and 7-11).
+	// The buy popup, the main screen, sound, ads, analytics and social.
 	public class MenuTests
 	{
 		static int Count(string output, string text)

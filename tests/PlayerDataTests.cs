@@ -6,7 +6,7 @@ using Xunit;
 
 namespace GlowBricks.Tests
 {
-	// Issue 3: player data, catalogs and texts, through the host's call/show verbs.
+	// Player data, catalogs and texts, through the host's call/show verbs.
 	public class PlayerDataTests
 	{
 		const string U = "UserManager.Instance.";
@@ -53,7 +53,7 @@ namespace GlowBricks.Tests
 			}
 		}
 
-		// Issue 13: each job saves what it gives and takes; the next start reads it back.
+		// Each part saves what it gives and takes; the next start reads it back.
 		[Fact]
 		public void PurchaseCouponAndBossDBuyKeptAfterARestart()
 		{

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace GlowBricks.Tests
 {
-	// Popups and the option screen (issue 4, jobs 1-6), played through the host after agreeing to the tips.
+	// Popups and the option screen, played through the host after agreeing to the tips.
 	public class PopupTests
 	{
 		internal const string Options = "scene MainScene\nclick /MainScene/OptionButton OnClickButton";
